@@ -1,0 +1,87 @@
+using TilePatternsFromData.Tile_Arrangements;
+
+namespace TilePatternsFromData.Tile_Arrangements
+{
+	public class StaggeredSolidColourArrangement : TileArrangement
+	{
+		public StaggeredSolidColourArrangement(UserParameterSet tileArrangementParameterSet) : base (tileArrangementParameterSet)
+		{
+
+		}
+
+		protected override string DefaultBlit
+		{
+			get
+			{
+				return "solidcolourbrick";
+			}
+		}
+		
+		
+		protected override void DefineDestinationBitmapSize()
+		{
+			mUserParameters.m_nDestinationImagePixelsSizeX =
+				 mUserParameters.m_nWorldBrickSizeX + mUserParameters.m_nGroutThickness; 
+
+			mUserParameters.m_nDestinationImagePixelsSizeY =
+		 		(mUserParameters.m_nWorldBrickSizeY + mUserParameters.m_nGroutThickness) * 2; 
+		}
+
+		protected override void DefineDestinationMMSize()
+		{
+			mUserParameters.m_nDestinationImageMMSizeX =
+				 mUserParameters.m_nWorldBrickSizeX + mUserParameters.m_nGroutThickness; 
+
+			mUserParameters.m_nDestinationImageMMSizeY =
+		 		(mUserParameters.m_nWorldBrickSizeY + mUserParameters.m_nGroutThickness) * 2; 
+		}
+
+		
+
+
+		protected override bool SetupDestinationRegions()
+			{
+			int nHorizontalKerf = mUserParameters.m_nWorldBrickSizeX + mUserParameters.m_nGroutThickness;
+			int nVerticalKerf = mUserParameters.m_nWorldBrickSizeY + mUserParameters.m_nGroutThickness;
+			
+			Blit defaultBlit = null;
+			
+			if (mUserParameters.BlitProfiles != null)
+			{
+				string szDefaultBlit = "solidcolourbrick";
+				
+				if (mUserParameters.m_szBlit1.Length > 0)
+					szDefaultBlit = mUserParameters.m_szBlit1;
+				
+				defaultBlit = mUserParameters.BlitProfiles.GetBlitProfileByName
+					(szDefaultBlit);
+				
+				if (defaultBlit == null)
+					return false;
+			}
+			
+			// by row 1
+			
+			DestinationRegion destinationRow1 =
+				new DestinationRegion ( new ExpressionEvalRegion(0, 0,
+				                                                 nHorizontalKerf, nVerticalKerf) );
+			destinationRow1.AddBlit (defaultBlit);
+			
+			DestinationRegions.Add (destinationRow1);
+			
+			// by row 2
+			
+			DestinationRegion destinationRow2 =
+				new DestinationRegion ( new ExpressionEvalRegion(nVerticalKerf,
+				                                                 0 - mUserParameters.m_nStaggerOffset,
+				                                                 nHorizontalKerf, nVerticalKerf) );
+			destinationRow2.AddBlit (defaultBlit);
+			
+			DestinationRegions.Add (destinationRow2);
+			
+			
+			return true;
+		}
+
+	}
+}

@@ -1,0 +1,13 @@
+using System.Windows.Controls;
+
+
+
+namespace TilePatternsFromData.Tile_Arrangements.CalibratedModular
+{
+	class UserParametersCalibratedModularArrangement
+	{
+        public UserParametersCalibratedModularArrangement()
+        {
+        }
+	}
+}

@@ -1,0 +1,22 @@
+using System.Windows.Forms;
+using System.Drawing.Imaging;
+
+
+
+
+
+
+
+
+namespace TextureEdit
+    {
+    interface ITextureEditLauncher
+        {
+
+        void LaunchTextureEdit();
+
+
+
+
+        }
+    }

@@ -1,0 +1,10 @@
+namespace WelsaRix.Units
+{
+    internal class UnitSortOrder
+    {
+        public enum UnitSortOrderOption
+        {
+            ByPriceRecordIndex, ByTtype, ByGroup, Unsorted
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace CatalogueBasedPricing.CatalogueManagement
+{
+    internal interface ICatalogueRangeManager
+    {
+        bool AssignDefaultRangeNameToNonJalnetixPricingDataSource(object source, string range);
+    }
+}

@@ -1,0 +1,23 @@
+using System.Runtime.Serialization;
+
+namespace jaltazo.dalnotor.de.hksecom.PublicEComService {
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://jaltazo.selsavio-kuechen.de/hksecom/PublicEComService")]
+    public class sendOrderResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public jaltazo.dalnotor.de.hksecom.PublicEComService.ErrorMsg errorMessage;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=1)]
+        public jaltazo.dalnotor.de.hksecom.PublicEComService.orderResponseData orderResponseData;
+        
+        public sendOrderResponseBody() {
+        }
+        
+        public sendOrderResponseBody(jaltazo.dalnotor.de.hksecom.PublicEComService.ErrorMsg errorMessage, jaltazo.dalnotor.de.hksecom.PublicEComService.orderResponseData orderResponseData) {
+            this.errorMessage = errorMessage;
+            this.orderResponseData = orderResponseData;
+        }
+    }
+}
