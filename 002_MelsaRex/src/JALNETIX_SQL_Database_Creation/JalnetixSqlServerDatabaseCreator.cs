@@ -9,6 +9,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using DataType = Microsoft.SqlServer.Management.Smo.DataType;
+using Settings = MelsaRex.Properties.Settings;
 using GeneralUserInterfaceComponents;
 using GeneralUserInterfaceComponents.Helpers;
 using System.Collections.Generic;
@@ -22,6 +23,7 @@ namespace MelsaRex
 
         private string _sqlDbName;
         private DatabaseConnectionPool _databaseConnectionPool;
+        private SqlServerConnector _connector;
         private BackgroundWorkerProgressForm _backgroundWorkerProgressForm;
         public void InitiateExportDataToSqlServer(string jalnetixCsvFilePath)
         {
@@ -43,7 +45,7 @@ namespace MelsaRex
 
                 try
                 {
-                    var connector = new SqlServerConnector();
+                    var connector = _connector = new SqlServerConnector();
                     connector.Init(Settings.Default.SqlServerUrl);
                     if (sqlServerWindowsAuthentication)
                         connector.Init(sqlServerUrl);
@@ -53,14 +55,14 @@ namespace MelsaRex
                     if (connector.DatabaseExists(_sqlDbName))
                     {
                         if (MessageBox.Show("Database \"" + _sqlDbName + "\" already exists. Do you want to overwrite it?", "Database already exists", MessageBoxButtons.YesNo) == DialogResult.Yes)
-                            _databaseConnectionPool = connector.CreateSqlDatabase(_sqlDbName, overwrite: true);
+                            _databaseConnectionPool = connector.CreateSqlDatabase(_sqlDbName, okToOverwrite: true);
                         else
                             // User chose NO or chosen box was closed - don't want to overwrite data
                             return;
                     }
                     else
                     {
-                        _databaseConnectionPool = connector.CreateSqlDatabase(_sqlDbName, overwrite: false);
+                        _databaseConnectionPool = connector.CreateSqlDatabase(_sqlDbName, okToOverwrite: false);
                     }
                 }
                 catch (SqlServerManagerException exception)
@@ -120,7 +122,7 @@ namespace MelsaRex
                         break;
                     }
                     else
-                        metaDataFilePath = @"..\" + metaDataFilePath;
+                        metaDataFilePath = System.IO.Path.Combine("..", metaDataFilePath);
                 }
             }
             catch (Exception)
@@ -230,8 +232,7 @@ namespace MelsaRex
             #endregion
             #region Actually upload to SQL Server
 
-            var connector = new SqlServerConnector();
-            connector.Init(Settings.Default.SqlServerUrl);
+            var connector = _connector; // holds the login the user entered
 
             var metaDataTable = _databaseConnectionPool.CreateTable("MetaData");
             var columnOriginalFilePath = new Column(metaDataTable, "OriginalFilePath", DataType.NVarChar(260)) { Nullable = false };

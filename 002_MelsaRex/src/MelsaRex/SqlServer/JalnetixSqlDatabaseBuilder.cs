@@ -125,14 +125,14 @@ namespace MelsaRex.SqlServer
 					var metadata = new FieldMetadata(
 						recordType,
 						pos,
-						fieldNameGerman,
-						columnNumber,
 						keyString,
+						fieldNameGerman,
 						fieldNameEnglish,
 						omb,
 						maxFieldLength,
 						dataType,
-						rangeOfValues);
+						rangeOfValues,
+						"");
 					_fieldsMetadata.Add(metadata);
 				}
 			}

@@ -15,7 +15,7 @@ namespace MelsaRex.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("localhost")]
         public string SqlServerUrl {
             get {
                 return ((string)(this["SqlServerUrl"]));
