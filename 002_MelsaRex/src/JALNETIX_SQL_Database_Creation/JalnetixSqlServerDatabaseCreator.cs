@@ -1,4 +1,4 @@
-using ArtiQuote;
+using CatalogueBasedPricing;
 using GeneralUserInterfaceComponents.Forms;
 using MelsaRex.Properties;
 using MelsaRex.SqlServer;

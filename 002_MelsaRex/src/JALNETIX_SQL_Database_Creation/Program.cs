@@ -1,4 +1,4 @@
-using ArtiQuote.PublicAccess;
+using CatalogueBasedPricing.PublicAccess;
 using System;
 using System.Windows.Forms;
 using JalnetixSqlDatabaseCreator = MelsaRex.JalnetixSqlServerDatabaseCreator;

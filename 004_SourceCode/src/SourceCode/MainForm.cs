@@ -1,8 +1,8 @@
 using ArticadInterop;
-using ArtiQuote;
-using ArtiQuote.CatalogueProcessing;
-using ArtiQuote.DataEncryption;
-using ArtiQuote.PublicAccess;
+using CatalogueBasedPricing;
+using CatalogueBasedPricing.CatalogueProcessing;
+using CatalogueBasedPricing.DataEncryption;
+using CatalogueBasedPricing.PublicAccess;
 using Materials_Library;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-using ArtiQuote.DataEncryption;
+using CatalogueBasedPricing.DataEncryption;
 using System.Collections.Generic;
 using System.IO;
 

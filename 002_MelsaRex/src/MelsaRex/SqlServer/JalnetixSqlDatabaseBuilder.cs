@@ -8,7 +8,7 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml;
-using ArtiQuote;
+using CatalogueBasedPricing;
 using GeneralUserInterfaceComponents.Helpers;
 using Microsoft.SqlServer.Management.Smo;
 

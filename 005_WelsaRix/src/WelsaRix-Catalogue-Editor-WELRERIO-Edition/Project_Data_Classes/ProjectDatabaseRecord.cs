@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
-using ArtiQuote.PublicAccess;
+using CatalogueBasedPricing.PublicAccess;
 using WelsaRix.Appliances;
 using WelsaRix.Doors;
 using WelsaRix.Units;

@@ -1,4 +1,4 @@
-using ArtiQuote.Utilities;
+using CatalogueBasedPricing.Utilities;
 using WelsaRix.Doors;
 using WelsaRix.ProjectData;
 using WelsaRix.Properties;

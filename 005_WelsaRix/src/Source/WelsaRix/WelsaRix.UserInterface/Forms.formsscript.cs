@@ -19,9 +19,9 @@ using WelsaRix.UserInterface.Controls;
 using WelsaRix.UserInterface.Forms;
 using WelsaRix.Units;
 using WelsaRix.ArticadEmbedded.ArticadRoomDefintions;
-using ArtiQuote.PublicAccess;
-using ArtiQuote.UserInterface.Forms;
-using ArtiQuote.Utilities;
+using CatalogueBasedPricing.PublicAccess;
+using CatalogueBasedPricing.UserInterface.Forms;
+using CatalogueBasedPricing.Utilities;
 using GeneralUserInterfaceComponents;
 using GeneralUserInterfaceComponents.Forms;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using ArtiQuote.Utilities;
+using CatalogueBasedPricing.Utilities;
 using WelsaRix.FilenameStorage;
 using WelsaRix.PriceDatabase;
 using WelsaRix.PriceDatabase.Combinations;
