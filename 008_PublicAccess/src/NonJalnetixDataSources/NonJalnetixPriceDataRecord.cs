@@ -19,6 +19,10 @@ namespace CatalogueBasedPricing.NonJalnetixDataSources
         public string Description1 { get; set; } = "";
         public string Description2 { get; set; } = "";
         public string PricingType { get; set; } = "";
+        public string Btype { get; set; } = "";
+        public string Wtype { get; set; } = "";
+        public string Reserved { get; set; } = "";
+        public string Reserved2 { get; set; } = "";
         public int Width { get; set; }
         public int Depth { get; set; }
         public int Height { get; set; }
@@ -38,7 +42,7 @@ namespace CatalogueBasedPricing.NonJalnetixDataSources
 
         public IFormatProvider FormatProvider => DataSource?.FormatProvider ?? CultureInfo.CurrentCulture;
 
-        internal static readonly string[] FieldNames = { "Code", "Description1", "Description2", "PricingType", "Width", "Depth", "Height", "Price" };
+        internal static readonly string[] FieldNames = { "Code", "Description1", "Description2", "PricingType", "Btype", "Wtype", "Reserved", "Reserved2", "Width", "Depth", "Height", "Price" };
 
         /// <summary>
         /// The component type given to the record by its pricing type, or else by its catalogue.
@@ -70,6 +74,10 @@ namespace CatalogueBasedPricing.NonJalnetixDataSources
             Description1 = other.Description1;
             Description2 = other.Description2;
             PricingType = other.PricingType;
+            Btype = other.Btype;
+            Wtype = other.Wtype;
+            Reserved = other.Reserved;
+            Reserved2 = other.Reserved2;
             Width = other.Width;
             Depth = other.Depth;
             Height = other.Height;
@@ -128,6 +136,10 @@ namespace CatalogueBasedPricing.NonJalnetixDataSources
             writer.WriteElementString("Description1", Description1);
             writer.WriteElementString("Description2", Description2);
             writer.WriteElementString("PricingType", PricingType);
+            writer.WriteElementString("Btype", Btype);
+            writer.WriteElementString("Wtype", Wtype);
+            writer.WriteElementString("Reserved", Reserved);
+            writer.WriteElementString("Reserved2", Reserved2);
             writer.WriteElementString("Width", Width.ToString(CultureInfo.InvariantCulture));
             writer.WriteElementString("Depth", Depth.ToString(CultureInfo.InvariantCulture));
             writer.WriteElementString("Height", Height.ToString(CultureInfo.InvariantCulture));
@@ -149,6 +161,10 @@ namespace CatalogueBasedPricing.NonJalnetixDataSources
                 Description1 = node["Description1"]?.InnerText ?? "",
                 Description2 = node["Description2"]?.InnerText ?? "",
                 PricingType = node["PricingType"]?.InnerText ?? "",
+                Btype = node["Btype"]?.InnerText ?? "",
+                Wtype = node["Wtype"]?.InnerText ?? "",
+                Reserved = node["Reserved"]?.InnerText ?? "",
+                Reserved2 = node["Reserved2"]?.InnerText ?? "",
                 Width = ReadInt(node["Width"]),
                 Depth = ReadInt(node["Depth"]),
                 Height = ReadInt(node["Height"]),

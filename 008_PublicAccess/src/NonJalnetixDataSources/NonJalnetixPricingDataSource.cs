@@ -143,8 +143,8 @@ namespace CatalogueBasedPricing.NonJalnetixDataSources
         }
 
         /// <summary>
-        /// Reads a CSV pricing file: a header row naming the fields (Code, Description1, Description2, PricingType, Width,
-        /// Depth, Height, Price; any other column is the price of the range it names), then a row per record. Prices are in
+        /// Reads a CSV pricing file: a header row naming the fields (Code, Description1, Description2, PricingType, Btype,
+        /// Wtype, Reserved, Reserved2, Width, Depth, Height, Price; any other column is the price of the range it names), then a row per record. Prices are in
         /// cents, or in currency units with decimals when <paramref name="pricesAreDecimals"/>.
         /// </summary>
         internal bool ReadCsv(string[] lines, bool pricesAreDecimals, List<string> report)
@@ -179,6 +179,10 @@ namespace CatalogueBasedPricing.NonJalnetixDataSources
                         case "description1": record.Description1 = value; break;
                         case "description2": record.Description2 = value; break;
                         case "pricingtype": record.PricingType = value; break;
+                        case "btype": record.Btype = value; break;
+                        case "wtype": record.Wtype = value; break;
+                        case "reserved": record.Reserved = value; break;
+                        case "reserved2": record.Reserved2 = value; break;
                         case "width": record.Width = ParseSize(value, lineIndex, report); break;
                         case "depth": record.Depth = ParseSize(value, lineIndex, report); break;
                         case "height": record.Height = ParseSize(value, lineIndex, report); break;
@@ -265,6 +269,7 @@ namespace CatalogueBasedPricing.NonJalnetixDataSources
                     lines.AddRange(_records.Select(r => string.Join(",", new[]
                     {
                         CsvField(r.Code), CsvField(r.Description1), CsvField(r.Description2), CsvField(r.PricingType),
+                        CsvField(r.Btype), CsvField(r.Wtype), CsvField(r.Reserved), CsvField(r.Reserved2),
                         r.Width.ToString(CultureInfo.InvariantCulture), r.Depth.ToString(CultureInfo.InvariantCulture),
                         r.Height.ToString(CultureInfo.InvariantCulture), PriceText(r.PriceInCents)
                     }.Concat(ranges.Select(range => r.RangePrices.TryGetValue(range, out var p) ? PriceText(p) : "")))));

@@ -11,6 +11,19 @@ namespace CatalogueBasedPricing.PublicAccess
         string Description1 { get; set; }
         string Description2 { get; set; }
         string PricingType { get; set; }
+
+        /// <summary>
+        /// The ArtiCAD base unit type (ttype) of the item, when it is a base unit.
+        /// </summary>
+        string Btype { get; set; }
+
+        /// <summary>
+        /// The ArtiCAD wall unit type (ttype) of the item, when it is a wall unit.
+        /// </summary>
+        string Wtype { get; set; }
+
+        string Reserved { get; set; }
+        string Reserved2 { get; set; }
         int Width { get; set; }
         int Depth { get; set; }
         int Height { get; set; }

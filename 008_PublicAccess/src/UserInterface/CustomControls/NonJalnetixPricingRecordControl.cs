@@ -42,7 +42,8 @@ namespace CatalogueBasedPricing.UserInterface.CustomControls
         private bool _editable = true;
         private NonJalnetixPriceDataRecord _record;
 
-        private static readonly string[] Fields = { "Code", "Description1", "Description2", "PricingType", "Width", "Depth", "Height", "Price" };
+        private static readonly string[] Fields = NonJalnetixPriceDataRecord.FieldNames;
+        private static readonly string[] TextFields = { "Description1", "Description2", "PricingType", "Btype", "Wtype", "Reserved", "Reserved2" };
 
         public NonJalnetixPricingRecordControl()
         {
@@ -93,9 +94,8 @@ namespace CatalogueBasedPricing.UserInterface.CustomControls
             _populating = true;
             _record = record;
             _fieldBoxes["Code"].Text = record?.Code ?? "";
-            _fieldBoxes["Description1"].Text = record?.Description1 ?? "";
-            _fieldBoxes["Description2"].Text = record?.Description2 ?? "";
-            _fieldBoxes["PricingType"].Text = record?.PricingType ?? "";
+            foreach (var field in TextFields)
+                _fieldBoxes[field].Text = record == null ? "" : (string) typeof(NonJalnetixPriceDataRecord).GetProperty(field).GetValue(record);
             _fieldBoxes["Width"].Text = record?.Width.ToString(CultureInfo.InvariantCulture) ?? "";
             _fieldBoxes["Depth"].Text = record?.Depth.ToString(CultureInfo.InvariantCulture) ?? "";
             _fieldBoxes["Height"].Text = record?.Height.ToString(CultureInfo.InvariantCulture) ?? "";
@@ -125,14 +125,13 @@ namespace CatalogueBasedPricing.UserInterface.CustomControls
             var record = new NonJalnetixPriceDataRecord
             {
                 Code = _fieldBoxes["Code"].Text.Trim(),
-                Description1 = _fieldBoxes["Description1"].Text,
-                Description2 = _fieldBoxes["Description2"].Text,
-                PricingType = _fieldBoxes["PricingType"].Text.Trim(),
                 Width = ReadSize("Width", errors),
                 Depth = ReadSize("Depth", errors),
                 Height = ReadSize("Height", errors),
                 PriceInCents = ReadPrice("Price", _fieldBoxes["Price"].Text, errors)
             };
+            foreach (var field in TextFields)
+                typeof(NonJalnetixPriceDataRecord).GetProperty(field).SetValue(record, _fieldBoxes[field].Text.Trim());
             if (record.Code.Length == 0)
                 errors.Add("The code must not be empty.");
 
