@@ -39,6 +39,7 @@ namespace CatalogueBasedPricing.UserInterface.CustomControls
         };
         private readonly Label _priceLabel = new Label { Dock = DockStyle.Bottom, AutoSize = false, Height = 20 };
         private bool _populating;
+        private string _shownValues = "";
         private bool _editable = true;
         private NonJalnetixPriceDataRecord _record;
 
@@ -61,7 +62,7 @@ namespace CatalogueBasedPricing.UserInterface.CustomControls
             _rangePricesGrid.Columns.Add("Range", "Range");
             _rangePricesGrid.Columns.Add("RangePrice", "Range price");
             _rangePricesGrid.CellValueChanged += (sender, args) => RaiseChanged("RangePrices");
-            _rangePricesGrid.RowsRemoved += (sender, args) => RaiseChanged("RangePrices");
+            _rangePricesGrid.UserDeletedRow += (sender, args) => RaiseChanged("RangePrices");
 
             Controls.Add(_rangePricesGrid);
             Controls.Add(_priceLabel);
@@ -114,7 +115,14 @@ namespace CatalogueBasedPricing.UserInterface.CustomControls
                     ? (result.IndividualDiscountedRetail / 100.0).ToString("C2", record.FormatProvider)
                     : result.GetStatusReport(null, null);
             }
+            _shownValues = CurrentValues();
             _populating = false;
+        }
+
+        private string CurrentValues()
+        {
+            return string.Join("\n", Fields.Select(f => _fieldBoxes[f].Text)
+                .Concat(_rangePricesGrid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).SelectMany(r => r.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value)))));
         }
 
         /// <summary>
@@ -178,7 +186,8 @@ namespace CatalogueBasedPricing.UserInterface.CustomControls
 
         private void RaiseChanged(string fieldName)
         {
-            if (!_populating && _editable)
+            // Only a change of what was shown counts: controls may raise change events as their windows are made.
+            if (!_populating && _editable && CurrentValues() != _shownValues)
                 OnNonJalnetixPricingRecordControlChanged?.Invoke(this, new NonJalnetixPricingRecordControlChangedEventArgs(fieldName));
         }
     }
