@@ -30,7 +30,7 @@ namespace CatalogueBasedPricing.UserInterface.CustomControls
             }
         }
 
-        private readonly TableLayoutPanel _layout = new TableLayoutPanel { Dock = DockStyle.Top, ColumnCount = 2, AutoSize = true };
+        private readonly TableLayoutPanel _layout = new TableLayoutPanel { Dock = DockStyle.Top, ColumnCount = 4, AutoSize = true };
         private readonly Dictionary<string, TextBox> _fieldBoxes = new Dictionary<string, TextBox>();
         private readonly DataGridView _rangePricesGrid = new DataGridView
         {
@@ -57,7 +57,9 @@ namespace CatalogueBasedPricing.UserInterface.CustomControls
                 _layout.Controls.Add(box);
             }
             _layout.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
-            _layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+            _layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
+            _layout.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
+            _layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
 
             _rangePricesGrid.Columns.Add("Range", "Range");
             _rangePricesGrid.Columns.Add("RangePrice", "Range price");
