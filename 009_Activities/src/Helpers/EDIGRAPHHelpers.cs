@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 
 namespace EDIGraphImportExport.Helpers
@@ -35,6 +36,23 @@ namespace EDIGraphImportExport.Helpers
 
             long outValue;
             if (!long.TryParse(value, out outValue))
+            {
+                return defaultValue;
+            }
+
+            return outValue;
+        }
+
+        public static long GetNodeLongFromHex(this XmlNode xmlNode, string xPath, long defaultValue = 0)
+        {
+            string value = xmlNode.GetNodeText(xPath);
+            if (value.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
+            {
+                value = value.Substring(2);
+            }
+
+            long outValue;
+            if (!long.TryParse(value, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out outValue))
             {
                 return defaultValue;
             }

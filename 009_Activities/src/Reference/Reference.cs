@@ -1,3 +1,5 @@
+using jaltazo.dalnotor.de.hksecom.PublicEComService;
+
 [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
 [System.ServiceModel.ServiceContractAttribute(Namespace="http://ecom.kitchen-supplier.example/ecom/PublicEComService", ConfigurationName="PublicEComServicePortType")]
 public interface PublicEComServicePortType {

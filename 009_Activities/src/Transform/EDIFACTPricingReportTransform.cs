@@ -196,7 +196,7 @@ namespace EDIGraphImportExport.Transforms
                 }
             }
 
-            int segmentCounter = 15;
+            int segmentCounter = 12;
 
             orderBuilder.Append(
                 // Header
@@ -225,6 +225,7 @@ namespace EDIGraphImportExport.Transforms
                         "CTA+OC+:" + bestellerName + "'");
 
                 orderBuilder.Append("COM+" + bestellerEmail + ":EM'");
+                segmentCounter += 3;
             }
 
             int itemNo = 1;
@@ -357,7 +358,7 @@ namespace EDIGraphImportExport.Transforms
 
                         itemNo++;
                         ref150++;
-                        segmentCounter += 8;
+                        segmentCounter += 6;
                         itemCounter++;
                     }
                 }

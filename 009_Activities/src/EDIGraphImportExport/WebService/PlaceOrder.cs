@@ -27,9 +27,10 @@ namespace EDIGraphImportExport.WebServiceOrdering{
             data.customerOrderNo = _orderNumber;
             data.version = "EANCOM_ORDER_V2.01";
 
-            var binding = new BasicHttpBinding(BasicHttpSecurityMode.Transport);
+            var address = Properties.Settings.Default.PublicEComServiceAddress;
+            var binding = new BasicHttpBinding(address.StartsWith("https") ? BasicHttpSecurityMode.Transport : BasicHttpSecurityMode.None);
             binding.SendTimeout = TimeSpan.FromSeconds(600);
-            var endpointAddress = new EndpointAddress("https://ecom.supplier.example/ecom/PublicEComService");
+            var endpointAddress = new EndpointAddress(address);
             var portTypeClient = new PublicEComServicePortTypeClient(binding, endpointAddress);
             try {
                 portTypeClient.sendOrder(requestMessage, data, out var responseData);
