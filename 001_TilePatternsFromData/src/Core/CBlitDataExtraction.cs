@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using TilePatternsFromData.SourceMap;
 using TilePatternsFromData.SourceMap.ImageMaps;
 using TilePatternsFromData.Blits;
-using TilePatternsFromData.Blits.BlitDrawParameters;
 using TilePatternsFromData.ImageMaps;
 using TilePatternsFromData.ExpressionEvaluator;
 

@@ -11,6 +11,9 @@ namespace TextureEdit
 
         public LaunchTextureEdit(LaunchTextureEdit previousPerson)
             {
+            this._editedTexturePath = previousPerson._editedTexturePath;
+            this._saveAsPath = previousPerson._saveAsPath;
+            this._helpPath = previousPerson._helpPath;
             }
 
 

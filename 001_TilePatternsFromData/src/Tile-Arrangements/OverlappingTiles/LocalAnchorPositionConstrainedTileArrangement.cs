@@ -150,7 +150,7 @@ namespace TilePatternsFromData.Tile_Arrangements.OverlappingTiles
 
 			Blit defaultBlit = DefaultArrangementBlit;
 
-			string szModularizationTileProfilePath = Path.Combine( mUserParameters.m_szTilerProfileSetAbsolutePath, "local_anchors\\" + mUserParameters.m_szPatternParam1 + ".xml" );
+			string szModularizationTileProfilePath = Path.Combine( mUserParameters.m_szTilerProfileSetAbsolutePath, "local_anchors", mUserParameters.m_szPatternParam1 + ".xml" );
 			if( !File.Exists( szModularizationTileProfilePath ) ) {
 				return false;
 			}
