@@ -1,5 +1,5 @@
 using PriviBex.Licensing;
-using PriviBex.Utilities;
+using EDIGraphImportExport.Helpers;
 using PriviBex.WPF.BitmapCropper.Model;
 using PriviBex.WPF.BitmapCropper.View;
 using PriviBex.WPF.BitmapCropper.ViewModel;
