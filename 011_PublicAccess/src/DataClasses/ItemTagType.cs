@@ -23,7 +23,7 @@ namespace PriviBex.DataClasses
             if (Id != "" && Id == other.Id)
                 return true;
 
-            return string.Equals(Name, other.Name, System.StringComparison.CurrentCultureIgnoreCase);
+            return Name != "" && string.Equals(Name, other.Name, System.StringComparison.CurrentCultureIgnoreCase);
         }
 
         public override string ToString()

@@ -7,7 +7,7 @@ namespace PriviBex.DataClasses
     /// <summary>
     /// A set of tags as carried in the requests' XML:
     /// &lt;Tag&gt;&lt;Id&gt;..&lt;/Id&gt;&lt;Name&gt;..&lt;/Name&gt;&lt;/Tag&gt; elements under one parent node.
-    /// No two tags share an id or a name (names compare case-insensitively); a tag without a name is ignored.
+    /// No two tags share an id or a name (names compare case-insensitively); a tag with neither is ignored.
     /// </summary>
     public class ItemTagsType
     {
@@ -20,7 +20,7 @@ namespace PriviBex.DataClasses
 
         public bool Add(ItemTagType tag)
         {
-            if (tag == null || tag.Name.Trim() == "" || Find(tag) != null)
+            if (tag == null || (tag.Id == "" && tag.Name.Trim() == "") || Find(tag) != null)
                 return false;
 
             ItemTagsList.Add(tag);
