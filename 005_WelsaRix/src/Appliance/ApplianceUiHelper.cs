@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using ArtiQuote.DataEncryption;
+using CatalogueBasedPricing.DataEncryption;
 using WelsaRix.Appliances;
 using WelsaRix.ProjectData;
 using WelsaRix.Properties;

@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
-using ArqX = ArtiQuote.PublicAccess;
+using ArqX = CatalogueBasedPricing.PublicAccess;
 
 namespace WelsaRix.ProjectData
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using ArtiQuote.Utilities;
+using CatalogueBasedPricing.Utilities;
 
 namespace WelsaRix.Doors
 {

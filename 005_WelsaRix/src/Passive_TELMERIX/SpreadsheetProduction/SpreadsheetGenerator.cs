@@ -1,4 +1,4 @@
-using ArtiQuote.PublicAccess;
+using CatalogueBasedPricing.PublicAccess;
 using WelsaRix.ProjectData;
 using WelsaRix.Units;
 using System;

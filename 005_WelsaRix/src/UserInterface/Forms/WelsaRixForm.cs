@@ -261,7 +261,7 @@ namespace WelsaRix.UserInterface.Forms
             if (!EnsurePricingTypesFilePathExists())
                 return;
 
-            var launcher = new ArtiQuote.PublicAccess.NonJalnetixCatalogueEditorLauncher();
+            var launcher = new CatalogueBasedPricing.PublicAccess.NonJalnetixCatalogueEditorLauncher();
             launcher.Init(_codesDatabase.PricingDataSource, _pricingTypesFilePath);
             if (!launcher.LaunchCatalogueBrowser(true))
                 return;
@@ -291,7 +291,7 @@ namespace WelsaRix.UserInterface.Forms
                                                  newPricingRecordsWithIndexByCode.ContainsKey(code)
                         ? newPricingRecordsWithIndexByCode[code]
                         : null;
-                    ArtiQuote.PublicAccess.INonJalnetixPriceDataRecord newMatchingPricingRecord =
+                    CatalogueBasedPricing.PublicAccess.INonJalnetixPriceDataRecord newMatchingPricingRecord =
                         pricingMatchingPackage?.Record;
                     var newPricingRecordIndex = pricingMatchingPackage?.Index ?? -1;
                     projectRecord.PriceRecord = newMatchingPricingRecord;
@@ -397,7 +397,7 @@ namespace WelsaRix.UserInterface.Forms
         }
 
         private bool CreateTelmerixRecordsForUnlinkedPricingRecords(
-            ArtiQuote.PublicAccess.INonJalnetixPriceDataRecord[] initialSelection = null,
+            CatalogueBasedPricing.PublicAccess.INonJalnetixPriceDataRecord[] initialSelection = null,
             bool silentReturnIfRedundant = false)
         {
             var pricingRecordsWithoutLinks = _codesDatabase.GetUnlinkedPriceRecords();
@@ -405,7 +405,7 @@ namespace WelsaRix.UserInterface.Forms
             if (!pricingRecordsWithoutLinks.Any() & silentReturnIfRedundant)
                 return false;
 
-            ArtiQuote.PublicAccess.INonJalnetixPriceDataRecord[] selectedRecords;
+            CatalogueBasedPricing.PublicAccess.INonJalnetixPriceDataRecord[] selectedRecords;
             using (var dialog = new SelectItemsFromListForm
                 {Text = @"Unlinked Pricing Records"})
             {
@@ -415,7 +415,7 @@ namespace WelsaRix.UserInterface.Forms
                     initialSelection?.Cast<object>().ToArray());
                 if (dialog.ShowDialog() != DialogResult.OK)
                     return false;
-                selectedRecords = dialog.SelectedItems.Cast<ArtiQuote.PublicAccess.INonJalnetixPriceDataRecord>().ToArray();
+                selectedRecords = dialog.SelectedItems.Cast<CatalogueBasedPricing.PublicAccess.INonJalnetixPriceDataRecord>().ToArray();
             }
 
             if (!selectedRecords.Any())

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
-using ArtiQuote.PublicAccess;
+using CatalogueBasedPricing.PublicAccess;
 using WelsaRix.Appliances;
 using WelsaRix.Doors;
 using WelsaRix.Units;
@@ -601,7 +601,7 @@ namespace WelsaRix.ProjectData {
 			// Just in case a unit has some door arrangements expressed in both ways, read the old style
 			// and add it to the list. Attempting to just this one the new way could conceivably mean some data was lost, although that should have been impossible really. 
 
-			var oldStyleDefinition = ArtiQuote.Utilities.XmlDocumentExtensions.GetNodeText(xmlNode, "DoorArrangementId", null);
+			var oldStyleDefinition = EDIGraphImportExport.Helpers.XmlDocumentExtensions.GetNodeText(xmlNode, "DoorArrangementId", null);
 			if(!string.IsNullOrEmpty(oldStyleDefinition)) {
 				var doorHingingString = Doors.DoorHinging.DoorHingingType.Omit;
 				var nDoorHinging = xmlNode.SelectSingleNode("DoorHinging");
@@ -661,7 +661,7 @@ namespace WelsaRix.ProjectData {
 			AutoMergeComment = GetNodeString(xmlNode, "AutoMergeComment");
 			AutoSiloComment = GetNodeString(xmlNode, "AutoSiloComment");
 			AutoTtypeComment = GetNodeString(xmlNode, "AutoTtypeComment");
-			PriceRecordIndex = ArtiQuote.Utilities.XmlDocumentExtensions.GetNodeInt(xmlNode, "PriceRecordIndex", -1);
+			PriceRecordIndex = EDIGraphImportExport.Helpers.XmlDocumentExtensions.GetNodeInt(xmlNode, "PriceRecordIndex", -1);
 			if(PriceRecordIndex == -1) {
 				var priceRecordNumber = GetNodeString(xmlNode, "PriceRecord");
 				if(int.TryParse(priceRecordNumber, out PriceRecordIndex)) PriceRecordIndex--;

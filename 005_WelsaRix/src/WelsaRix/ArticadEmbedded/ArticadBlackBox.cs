@@ -9,10 +9,10 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using ArticadInterop;
-using ArtiQuote.PublicAccess;
+using CatalogueBasedPricing.PublicAccess;
 using LocalisedStrings;
 using Materials_Library;
-using ArtiQuote.Utilities;
+using CatalogueBasedPricing.Utilities;
 
 namespace WelsaRix.ArticadEmbedded {
     /// <summary>

@@ -1,4 +1,4 @@
-using ArtiQuote.Utilities;
+using CatalogueBasedPricing.Utilities;
 using WelsaRix.Doors;
 using WelsaRix.ProjectData;
 using WelsaRix.Properties;
@@ -112,7 +112,7 @@ namespace WelsaRix.CatalogueProduction
             return true;
         }
 
-        public bool WriteCatalogueBundle(ProjectDatabase codesDatabase, UnitDefinition[] baseUnitDefinitions, UnitDefinition[] wallUnitDefinitions, bool includePriceProperty, UnitSortOrder.UnitSortOrderOption sortOrder, string iniSourcePath, string doorsSourcePath, string appliancesSourcePath, string catalogueAppliancesFileContent, ArtiQuote.PublicAccess.INonJalnetixPricingDataSource appliancePricingData, List<string> report)
+        public bool WriteCatalogueBundle(ProjectDatabase codesDatabase, UnitDefinition[] baseUnitDefinitions, UnitDefinition[] wallUnitDefinitions, bool includePriceProperty, UnitSortOrder.UnitSortOrderOption sortOrder, string iniSourcePath, string doorsSourcePath, string appliancesSourcePath, string catalogueAppliancesFileContent, CatalogueBasedPricing.PublicAccess.INonJalnetixPricingDataSource appliancePricingData, List<string> report)
         {
             bool success = true;
 

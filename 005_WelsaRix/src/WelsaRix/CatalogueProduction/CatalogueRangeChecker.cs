@@ -1,9 +1,9 @@
-using ArtiQuote.Utilities;
+using CatalogueBasedPricing.Utilities;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using ArtiQuote.PublicAccess;
+using CatalogueBasedPricing.PublicAccess;
 
 namespace WelsaRix.CatalogueProduction
 {

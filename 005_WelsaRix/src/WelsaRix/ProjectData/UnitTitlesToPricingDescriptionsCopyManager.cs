@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using ArtiQuote.PublicAccess;
+using CatalogueBasedPricing.PublicAccess;
 using GeneralUserInterfaceComponents;
 using GeneralUserInterfaceComponents.Forms;
 

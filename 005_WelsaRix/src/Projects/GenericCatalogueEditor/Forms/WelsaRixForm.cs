@@ -32,7 +32,7 @@ namespace WelsaRix.UserInterface.Forms
 
             // Select pricing record.
             object[] allItems = _codesDatabase.PricingDataSource.AllRecords.Cast<object>().ToArray();
-            ArtiQuote.PublicAccess.INonJalnetixPriceDataRecord selectedItem;
+            CatalogueBasedPricing.PublicAccess.INonJalnetixPriceDataRecord selectedItem;
 
             int newPriceRecordIndex;
             string newPriceRecordReason, nowTime;
@@ -44,7 +44,7 @@ namespace WelsaRix.UserInterface.Forms
 
                 if (listSearchForm.SelectedItem == null) return; // No change made.
 
-                selectedItem = listSearchForm.SelectedItem as ArtiQuote.PublicAccess.INonJalnetixPriceDataRecord;
+                selectedItem = listSearchForm.SelectedItem as CatalogueBasedPricing.PublicAccess.INonJalnetixPriceDataRecord;
             }
 
             if (selectedItem == null) return; // No change made.

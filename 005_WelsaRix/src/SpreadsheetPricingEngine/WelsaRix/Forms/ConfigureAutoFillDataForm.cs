@@ -1,4 +1,4 @@
-using ArtiQuote.Utilities;
+using CatalogueBasedPricing.Utilities;
 using WelsaRix.ProjectData;
 using WelsaRix.Units;
 using System;

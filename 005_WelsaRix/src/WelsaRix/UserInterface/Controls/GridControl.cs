@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml;
 using WelsaRix.ProjectData;
-using WelsaRix.ProjectData.CatalogueData;
 using WelsaRix.UserInterface.ControlHelpers;
 using GeneralUserInterfaceComponents;
 

@@ -1,6 +1,6 @@
-using ArtiQuote.UserInterface.CustomControls;
-using ArtiQuote.UserInterfaceHelperClasses;
-using ArtiQuote.Utilities;
+using CatalogueBasedPricing.UserInterface.CustomControls;
+using CatalogueBasedPricing.UserInterfaceHelperClasses;
+using CatalogueBasedPricing.Utilities;
 using System;
 using System.IO;
 using System.Media;

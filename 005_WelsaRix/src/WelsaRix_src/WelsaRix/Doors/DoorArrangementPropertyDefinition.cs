@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Xml;
-using ArtiQuote.Utilities;
+using CatalogueBasedPricing.Utilities;
 using WelsaRix.Properties;
 using WelsaRix.UnitProperties;
 

@@ -1,5 +1,5 @@
 using System.Xml;
-using ArtiQuote.Utilities;
+using CatalogueBasedPricing.Utilities;
 namespace WelsaRix.UnitProperties
 {
     class GenericPropertyOverride

@@ -13,7 +13,7 @@ using WelsaRix.Properties;
 using System.Linq;
 using WelsaRix.ProjectStorage;
 using WelsaRix.UserInterface.ControlHelpers;
-using ArtiQuote.Utilities;
+using CatalogueBasedPricing.Utilities;
 using GeneralUserInterfaceComponents;
 using static GeneralUserInterfaceComponents.Forms.InfoBoxForm;
 

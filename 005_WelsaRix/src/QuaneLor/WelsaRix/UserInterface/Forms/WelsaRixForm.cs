@@ -1,8 +1,6 @@
 using WelsaRix.ArticadEmbedded;
 using WelsaRix.CatalogueProduction;
-using WelsaRix.MfcCompatibility;
 using WelsaRix.ProjectData;
-using WelsaRix.ProjectData.PartAdditions;
 using WelsaRix.ProjectStorage;
 using WelsaRix.Properties;
 using WelsaRix.UnitProperties;
@@ -10,7 +8,7 @@ using WelsaRix.Units;
 using WelsaRix.UserInterface.ControlHelpers;
 using WelsaRix.UserInterface.Controls;
 using WelsaRix.UserInterface.Forms;
-using ArtiQuote.PublicAccess;
+using CatalogueBasedPricing.PublicAccess;
 using GeneralUserInterfaceComponents.Forms;
 using System;
 using System.Collections.Generic;
@@ -20,11 +18,9 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using ArtiQuote.PublicAccess.Administration;
+using CatalogueBasedPricing.PublicAccess.Administration;
 using GeneralUserInterfaceComponents;
-using WelsaRix.ArticadEmbedded.ProductStatistics;
 using LocalisedStrings;
-using WelsaRix.Utility;
 
 namespace WelsaRix.UserInterface.Forms
 {

@@ -1,5 +1,4 @@
 using System.Linq;
-using WelsaRix.UserInterface.SupportTools;
 using GeneralUserInterfaceComponents.Forms;
 
 namespace WelsaRix.ProjectData

@@ -1,19 +1,7 @@
-using WelsaRix.CatalogueEntries;
-using WelsaRix.Data;
-using WelsaRix.Info;
-using WelsaRix.Materials;
-using WelsaRix.Options;
-using WelsaRix.Pricer;
 using WelsaRix.Properties;
-using WelsaRix.Tools;
-using WelsaRix.UnitAdjusters;
 using WelsaRix.UnitProperties;
 using WelsaRix.Units;
-using WelsaRix.UserInterface.ConfigForms;
-using WelsaRix.UserInterface.ConfigForms.Trim;
 using WelsaRix.UserInterface.Forms;
-using ClosablePanel;
-using GeneralForms;
 using GeneralUserInterfaceComponents;
 using System;
 using System.Runtime.CompilerServices;
@@ -33,7 +21,7 @@ namespace WelsaRix.UserInterface.Forms
 
         private class PricingRecordWithIndex
         {
-            public ArtiQuote.PublicAccess.INonJalnetixPriceDataRecord Record;
+            public CatalogueBasedPricing.PublicAccess.INonJalnetixPriceDataRecord Record;
             public int Index;
         }
     }
