@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
-using CatalogueBasedPricing.Utilities;
+using EDIGraphImportExport.Helpers;
 using WelsaRix.ProjectData;
 
 namespace WelsaRix.UserInterface.ControlHelpers;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using CatalogueBasedPricing.Utilities;
+using EDIGraphImportExport.Helpers;
 
 namespace WelsaRix.Doors
 {

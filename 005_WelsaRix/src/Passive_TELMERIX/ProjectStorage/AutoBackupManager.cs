@@ -6,6 +6,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using GeneralUserInterfaceComponents.Helpers;
+using CatalogueBasedPricing.Utilities;
 
 namespace WelsaRix.ProjectStorage
 {

@@ -7,7 +7,7 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Xml;
 using CatalogueBasedPricing.PublicAccess;
-using CatalogueBasedPricing.Utilities;
+using EDIGraphImportExport.Helpers;
 using WelsaRix.Appliances;
 using WelsaRix.Doors;
 using WelsaRix.Units;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Xml;
-using CatalogueBasedPricing.Utilities;
+using EDIGraphImportExport.Helpers;
 using WelsaRix.UnitProperties;
 
 // ReSharper disable InconsistentNaming

@@ -177,7 +177,7 @@ namespace WelsaRix.UserInterface.Forms
         private void MenuOverrideArticadSystemFiles_Click(object sender, EventArgs e)
         {
             // Allow reload of the base definitions file.
-            LoadSystemFiles(forceApplianceReload: true, forceUiReload: true);
+            LoadSystemFiles(notJustBaseAndWallUnitFiles: true, askUser: true);
         }
 
         private void MenuFileOpenProject_Click(object sender, EventArgs e)
@@ -496,7 +496,7 @@ namespace WelsaRix.UserInterface.Forms
             {
                 // Set up vars for scanning the selected records.
                 UnitSilo.SiloType firstRecordSilo = itemRecord.Silo;
-                string firstRecordPropertyOverrides = itemRecord.GetPropertyOverridesDefinition(_baseUnitDefinitions, _wallUnitDefinitions);
+                string firstRecordPropertyOverrides = itemRecord.GetPropertyOverridesDefinition(_baseUnitDefinitions, _wallUnitDefinitions, Settings.Default.IncludePriceProperty);
 
                 // If we have different Silos, there's nothing more to do.
                 if (selectedRecords.Any(rec => rec.Silo != firstRecordSilo || rec.Ttype != firstRecordTtype))
@@ -506,7 +506,7 @@ namespace WelsaRix.UserInterface.Forms
                 MakeLeftAndRightButton.Enabled = true;
 
                 // Check that these all share the same property overrides.
-                if (selectedRecords.Any(rec => rec.GetPropertyOverridesDefinition(_baseUnitDefinitions, _wallUnitDefinitions) != firstRecordPropertyOverrides))
+                if (selectedRecords.Any(rec => rec.GetPropertyOverridesDefinition(_baseUnitDefinitions, _wallUnitDefinitions, Settings.Default.IncludePriceProperty) != firstRecordPropertyOverrides))
                 {
                     return;
                 }

@@ -12,7 +12,6 @@ using WelsaRix.Units;
 using WelsaRix.UserInterface.ControlHelpers;
 using WelsaRix.UserInterface.Controls;
 using GeneralUserInterfaceComponents.Forms;
-using GeneralUserInterfaceComponents.ScaleControls;
 
 namespace WelsaRix.UserInterface.Forms
 {

@@ -1,4 +1,4 @@
-using CatalogueBasedPricing.Utilities;
+using EDIGraphImportExport.Helpers;
 using WelsaRix.ProjectData;
 using WelsaRix.Units;
 using System;

@@ -215,7 +215,7 @@ namespace WelsaRix.UserInterface.ControlHelpers
 				doorArrangementPropertyUserInterfaceSettings.SelectedHinging = GenericOptions.NoChangeOption;
 				if (doorHingingTypeMatchesAllUnits)
 					doorArrangementPropertyUserInterfaceSettings.SelectedHinging = _doorHingingComboBox.Items.OfType<DoorHinging>()
-						.SingleOrDefault(option => option.HingingType == principalSelectedRecordHingingDefinition) ?? GenericOptions.NoChangeOption;
+						.SingleOrDefault(option => option.HingingType == principalSelectedRecordHingingDefinition) ?? (object)GenericOptions.NoChangeOption;
 
 				//Process door frame type
 				DoorFrame.DoorFrameType principalSelectedRecordFrameDefinition = doorArrangementPropertyDefinition.DoorFrameType;
@@ -224,7 +224,7 @@ namespace WelsaRix.UserInterface.ControlHelpers
 				doorArrangementPropertyUserInterfaceSettings.SelectedFrame = GenericOptions.NoChangeOption;
 				if (doorFrameTypeMatchesAllUnits)
 					doorArrangementPropertyUserInterfaceSettings.SelectedFrame = _doorFrameComboBox.Items.OfType<DoorFrame>()
-						.SingleOrDefault(option => option.FrameType == principalSelectedRecordFrameDefinition) ?? GenericOptions.NoChangeOption;
+						.SingleOrDefault(option => option.FrameType == principalSelectedRecordFrameDefinition) ?? (object)GenericOptions.NoChangeOption;
 
 				//Process property attributes
 				var currentDoorArrangementIndex = doorArrangementIndex;

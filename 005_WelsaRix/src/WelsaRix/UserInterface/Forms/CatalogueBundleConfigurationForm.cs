@@ -33,7 +33,7 @@ namespace WelsaRix.UserInterface.Forms
 			this.CatalogueFilePathTextBox.Text   = defaultCatalogueFilePath;
 			this.CatalogueIdTextBox.Text         = defaultCatalogueId;
 			this.CatalogueTitleTextBox.Text      = defaultCatalogueTitle;
-			this.UnitSortOrderComboBox.SelectedIndex = (int)Units.UnitSortOrder.UnitSortOrderOption.Original;
+			this.UnitSortOrderComboBox.SelectedIndex = (int)Units.UnitSortOrder.UnitSortOrderOption.ByPriceRecordIndex;
 
 
 			if (!string.IsNullOrEmpty(originalCatalogueAppliancesFilePath) && File.Exists(originalCatalogueAppliancesFilePath))

@@ -2,7 +2,7 @@ using System;
 using System.Xml;
 using System.Text;
 using System.Linq;
-using CatalogueBasedPricing.Utilities;
+using EDIGraphImportExport.Helpers;
 using WelsaRix.Doors;
 using static WelsaRix.Units.UnitDefinitionsProcessor;
 

@@ -1,5 +1,5 @@
 using System.Xml;
-using CatalogueBasedPricing.Utilities;
+using EDIGraphImportExport.Helpers;
 namespace WelsaRix.UnitProperties
 {
     class GenericPropertyOverride

@@ -18,7 +18,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using CatalogueBasedPricing.PublicAccess.Administration;
 using GeneralUserInterfaceComponents;
 using LocalisedStrings;
 

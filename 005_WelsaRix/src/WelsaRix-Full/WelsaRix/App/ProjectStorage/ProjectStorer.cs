@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml;
 using CatalogueBasedPricing.PublicAccess;
-using CatalogueBasedPricing.Utilities;
+using EDIGraphImportExport.Helpers;
 using WelsaRix.ArticadEmbedded;
 using WelsaRix.ProjectData;
 using WelsaRix.UserInterface.ControlHelpers;
