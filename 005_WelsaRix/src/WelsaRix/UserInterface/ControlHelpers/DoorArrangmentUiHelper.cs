@@ -591,5 +591,40 @@ namespace WelsaRix.UserInterface.ControlHelpers
 
 			return true;
 		}
+
+		/// <summary>
+		/// Lets ArtiCAD choose or customise the door arrangement of the current door property, with the project's custom
+		/// arrangements available, and selects the result in the door arrangement controls.
+		/// </summary>
+		public void SelectOrCustomiseDoorArrangement(int unitTtype, int roomLayer, string propertyOverrides,
+			Dictionary<DoorArrangementDefinition, List<ProjectDatabaseRecord>> customDoorArrangementsInUse)
+		{
+			var doorArrangementIndex = _doorArrangementIndexComboBox.SelectedIndex - 1; // the first item is the null option
+			if (doorArrangementIndex < 0) return;
+
+			var customDoorArrangementFilePath = Path.GetTempFileName();
+			CatalogueProduction.CatalogueBundleManager.OutputDoorArrangementDefinitions(customDoorArrangementsInUse.Keys.ToArray(), customDoorArrangementFilePath);
+			var result = _articadBlackBox.SelectOrCustomiseDoorArrangement(unitTtype, roomLayer, propertyOverrides, doorArrangementIndex, customDoorArrangementFilePath);
+			_articadBlackBox.UnloadTemporaryCustomDoorArrangements(customDoorArrangementFilePath);
+			File.Delete(customDoorArrangementFilePath);
+			if (string.IsNullOrWhiteSpace(result) || result.StartsWith("-")) return;
+
+			var resultLines = result.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+			var chosen = DoorArrangementDefinitionsProcessor.ProcessData(resultLines, true).FirstOrDefault();
+			if (chosen == null)
+				chosen = _doorArrangementDefinitions.FirstOrDefault(definition => definition.ArrangementId == result.Trim());
+			else
+			{
+				var existing = AllDoorArrangementDefinitions.FirstOrDefault(definition => definition.UsesSameDefinition(chosen));
+				if (existing != null) chosen = existing;
+				else
+				{
+					_customDoorArrangementFileDefinitions = _customDoorArrangementFileDefinitions.Concat(new[] { chosen }).ToArray();
+					ReworkCustomDoorArrangementIds();
+					_doorArrangementsComboBox.Items.Add(chosen);
+				}
+			}
+			if (chosen != null) _doorArrangementsComboBox.SelectedItem = chosen;
+		}
 	}
 }
