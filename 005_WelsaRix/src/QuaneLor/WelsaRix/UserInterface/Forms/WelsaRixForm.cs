@@ -1,8 +1,6 @@
 using WelsaRix.ArticadEmbedded;
 using WelsaRix.CatalogueProduction;
-using WelsaRix.MfcCompatibility;
 using WelsaRix.ProjectData;
-using WelsaRix.ProjectData.PartAdditions;
 using WelsaRix.ProjectStorage;
 using WelsaRix.Properties;
 using WelsaRix.UnitProperties;
@@ -20,11 +18,8 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using CatalogueBasedPricing.PublicAccess.Administration;
 using GeneralUserInterfaceComponents;
-using WelsaRix.ArticadEmbedded.ProductStatistics;
 using LocalisedStrings;
-using WelsaRix.Utility;
 
 namespace WelsaRix.UserInterface.Forms
 {
