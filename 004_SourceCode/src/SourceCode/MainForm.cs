@@ -121,12 +121,12 @@ namespace CatalogueApplianceReader.Forms
                 string request = "<Request><Command>InitData</Command></Request>";
                 string response2 = _cataloguePricing.ProcessRemoteMessage(request);
 
-                request = $"<Request><Command>SetDefaultPricingData</Command><Data><PricingFolder>{_workingRoomPath}\\pricing</PricingFolder><DefaultPricingFactorsFileName>DefaultPricingFactors.PricingFactors</DefaultPricingFactorsFileName></Data></Request>";
+                request = $"<Request><Command>SetDefaultPricingData</Command><Data><PricingFolder>{Path.Combine(_workingRoomPath, "pricing")}</PricingFolder><DefaultPricingFactorsFileName>DefaultPricingFactors.PricingFactors</DefaultPricingFactorsFileName></Data></Request>";
                 response2 = _cataloguePricing.ProcessRemoteMessage(request);
 
                 request = $"<Request><Command>SetCatalogueFileSpecs</Command><Data>" +
-                    $"<Folder>{_workingRoomPath}\\Catalogues</Folder>" +
-                    $"<ShdFolder>{_workingRoomPath}\\Catalogues\\SHD</ShdFolder>" +
+                    $"<Folder>{Path.Combine(_workingRoomPath, "Catalogues")}</Folder>" +
+                    $"<ShdFolder>{Path.Combine(_workingRoomPath, "Catalogues", "SHD")}</ShdFolder>" +
                     "<ColourLinklternatesFile>Colour Link Alternates.txt</ColourLinklternatesFile>" +
                     "<DltAlternatesFile>DLT Alternates.txt</DltAlternatesFile>" +
                     "<ShdDefaultParametersFileName>Default Parameters.txt</ShdDefaultParametersFileName>" +
@@ -286,12 +286,12 @@ namespace CatalogueApplianceReader.Forms
                                     foreach (string inputFile in fileDialog.FileNames)
                                     {
                                         string filename = Path.GetFileName(inputFile);
-                                        string destinationPath = Path.Combine(outputFolder, filename);
+                                        string destinationPath = Path.Combine(outputFolder, filename.ToUpper());
 
                                         // Encryption is upper case only
                                         if (!FileEncryptionProcessor.EncryptTextFile(
-                                            inputFile.ToUpper(),
-                                            destinationPath.ToUpper(),
+                                            inputFile,
+                                            destinationPath,
                                             KeyTextBox.Text,
                                             report))
                                         {
@@ -326,11 +326,11 @@ namespace CatalogueApplianceReader.Forms
                         filename = Path.GetFileName(existingFiles[0]);
 
                         string filePath = Path.Combine(subFolder, "English App File", filename);
-                        string encryptedFilePath = Path.Combine(subFolder, "English App File Encrypted", filename);
+                        string encryptedFilePath = Path.Combine(subFolder, "English App File Encrypted", filename.ToUpper());
 
                         if (!FileEncryptionProcessor.EncryptTextFile(
-                                filePath.ToUpper(),
-                                encryptedFilePath.ToUpper(),
+                                filePath,
+                                encryptedFilePath,
                                 KeyTextBox.Text,
                                 report))
                         {
@@ -393,10 +393,10 @@ namespace CatalogueApplianceReader.Forms
 
         private void MaterialsProcess(string[] filenames, string outputFolder, List<string> report, IProgress<int> progress)
         {
-            string materialsSelectionFilename = Path.Combine(_workingRoomPath, "Catalogues\\SHD\\SHD.MaterialsSelections");
-            string materialsLibraryFilename = Path.Combine(_workingRoomPath, "Catalogues\\SHD\\SHD Materials.MaterialsLibrary");
-            string materialsTexturesFolder = Path.Combine(_workingRoomPath, "Catalogues\\SHD\\Textures");
-            string graphicsFolder = Path.Combine(_workingRoomPath, GraphicsFolder.Text);
+            string materialsSelectionFilename = Path.Combine(_workingRoomPath, "Catalogues", "SHD", "SHD.MaterialsSelections");
+            string materialsLibraryFilename = Path.Combine(_workingRoomPath, "Catalogues", "SHD", "SHD Materials.MaterialsLibrary");
+            string materialsTexturesFolder = Path.Combine(_workingRoomPath, "Catalogues", "SHD", "Textures");
+            string graphicsFolder = Path.Combine(_workingRoomPath, GraphicsFolder.Text.Replace('\\', Path.DirectorySeparatorChar));
 
             Dictionary<string, string> materialsSelections = ParseMaterialsSelections(materialsSelectionFilename);
             Dictionary<string, XElement> materialsLibrary = ParseMaterialsLibrary(materialsLibraryFilename, out string libraryGlobalId, out string libraryNiceName);
@@ -435,7 +435,7 @@ namespace CatalogueApplianceReader.Forms
                 string[] materialsFiles = File.ReadAllLines(filename);
 
                 // Copy over APP file (German language in most cases, needs translating)
-                FileInfo appInfo = new FileInfo(Path.Combine(_workingRoomPath, filenameNoPath + ".app"));
+                FileInfo appInfo = new FileInfo(Path.Combine(_workingRoomPath, filenameNoPath + ".APP"));
                 appInfo.CopyTo(Path.Combine(germanAppFolder, filenameNoPath + ".app"), true);
 
                 int progressSoFar = 0;
@@ -539,7 +539,7 @@ namespace CatalogueApplianceReader.Forms
         {
             _report = new List<string>();
 
-            string[] catalogues = File.ReadAllLines(@"Data\SourceCatalogues.txt");
+            string[] catalogues = File.ReadAllLines(Path.Combine("Data", "SourceCatalogues.txt"));
             int progressSoFar = 0;
             foreach (string catalogue in catalogues)
             {

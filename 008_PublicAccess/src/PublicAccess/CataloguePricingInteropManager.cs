@@ -7,7 +7,7 @@ namespace CatalogueBasedPricing.PublicAccess
     /// ArtiCAD's access to the JALNETIX catalogues and their prices, through XML request messages.
     /// No JALNETIX licence exists here: a licence test is answered as unlicensed.
     /// </summary>
-    public class CataloguePricingInteropManager
+    public partial class CataloguePricingInteropManager
     {
         private MaterialsInteropManager _materialsManager;
 
@@ -19,9 +19,9 @@ namespace CatalogueBasedPricing.PublicAccess
         public string ProcessRemoteMessage(string request)
         {
             string command;
+            var document = new XmlDocument();
             try
             {
-                var document = new XmlDocument();
                 document.LoadXml(request);
                 command = document.SelectSingleNode("/Request/Command")?.InnerText ?? "";
             }
@@ -31,7 +31,7 @@ namespace CatalogueBasedPricing.PublicAccess
             }
             if (command == "Test")
                 return "<Response><Status>Unlicensed</Status></Response>";
-            return "<Response><Error>Unknown command " + System.Security.SecurityElement.Escape(command) + "</Error></Response>";
+            return ProcessCatalogueMessage(command, document) ?? "<Response><Error>Unknown command " + System.Security.SecurityElement.Escape(command) + "</Error></Response>";
         }
     }
 }
