@@ -1,7 +1,4 @@
 using FirebirdSql.Data.FirebirdClient;
-using Google.Apis.Auth.OAuth2;
-using Google.Apis.Storage.v1;
-using Google.Cloud.Storage.V1;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;

@@ -14,7 +14,6 @@ using System.Security.Cryptography;
 using System.Net.Http;
 using System.Net.Http.Headers;
 
-using Google.Cloud.Storage.V1;
 
 using FirebirdSql.Data.FirebirdClient;
 using Newtonsoft.Json;

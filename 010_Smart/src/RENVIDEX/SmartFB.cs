@@ -1,5 +1,3 @@
-using Google.Apis.Auth.OAuth2;
-using Google.Cloud.Storage.V1;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Data;

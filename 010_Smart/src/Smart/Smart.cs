@@ -79,7 +79,7 @@ namespace Smart
             if (kSuppTable.Rows.Count > 0)
             {
                 Hashtable kChkSup = new Hashtable();
-                kChkSup = CheckIfExternalSupplier(kBID, kToken, kUserID, kSupp, kSuppTable.Rows[0]);
+                kChkSup = CheckIfExternalSupplier(kBID, kToken, kUserID, kSupp, kSuppTable.Rows[0], null);
                 if (kChkSup["BID"] != kBID)
                 {
                     string kMyBid = kBID;

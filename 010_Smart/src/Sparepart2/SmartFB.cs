@@ -8,10 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using OBVAVO;
-using Google.Cloud.Storage.V1;
 using FirebirdSql.Data.FirebirdClient;
-using MiraLix;
 
 namespace Smart
 {

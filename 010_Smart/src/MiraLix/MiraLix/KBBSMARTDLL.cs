@@ -5,8 +5,6 @@ using System.IO.Compression;
 using System.Net.Http;
 using System.Windows.Forms;
 using System.Xml;
-using Google.Apis.Auth.OAuth2;
-using Google.Cloud.Storage.V1;
 using Newtonsoft.Json;
 namespace Smart
 {

@@ -6,12 +6,10 @@ using System.Data;
 using System.Windows.Forms;
 using System.IO;
 using System.Collections;
-using Google.Cloud.Storage.V1;
 using System.Data.Common;
 using System.Linq;
 using System.Net.Http;
 using Newtonsoft.Json;
-using Google.Apis.Auth.OAuth2;
 using Newtonsoft.Json.Linq;
 
 namespace Smart
