@@ -20,7 +20,7 @@ namespace Smart
             string sRes = "";
             int i;
             ArrayList arrText = new ArrayList();
-            StreamReader objReader = new StreamReader(AppDomain.CurrentDomain.BaseDirectory + @"\Bin\SmartAS.ini");
+            StreamReader objReader = new StreamReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Bin", "SmartAS.ini"));
             i = 0;
             while (objReader.Peek() > -1)
             {
@@ -694,8 +694,10 @@ namespace Smart
             if (kAPIID == 1) { sFile = "dbor.txt"; }
             if (kAPIID == 2) { sFile = "dbcl.txt"; }
             if (kAPIID == 3) { sFile = "dbstr.txt"; }
-            if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + "\\" + sFile)) { sSmartPath = AppDomain.CurrentDomain.BaseDirectory; }
-            StreamReader objReader = new StreamReader(sSmartPath + "\\" + sFile);
+            if (kAPIID == 4) { sFile = "Options.ini"; }
+            if (File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, sFile))) { sSmartPath = AppDomain.CurrentDomain.BaseDirectory; }
+            if (kAPIID == 4) { return sSmartPath.TrimEnd('\\', '/') + Path.DirectorySeparatorChar; }
+            StreamReader objReader = new StreamReader(Path.Combine(sSmartPath, sFile));
             while (objReader.Peek() > -1)
             {
                 string sLine = objReader.ReadLine();
