@@ -68,7 +68,7 @@ namespace Smart
                 dtOR = QueryOpen(1, kBID, kToken, kUserID, "SELECT * FROM ORDERS WHERE ORDERNO=" + kOrderno.ToString());
                 if (iIndex != -1)
                 {
-                    QueryOpen(1, kBID, kToken, kUserID, "UPDATE ORDERS SET SECTPGC" + kWhat.ToString() + "=" + iIndex.ToString() + ",SECTPGQ" + kWhat.ToString() + "=" + iIndex.ToString() + " WHERE ORDERNO=" + kOrderno.ToString());
+                    QueryOpen(1, kBID, kToken, kUserID, "UPDATE ORDERS SET SECTPGC" + kWhat.ToString() + "=" + (iIndex + 1).ToString() + ",SECTPGQ" + kWhat.ToString() + "=" + (iIndex + 1).ToString() + " WHERE ORDERNO=" + kOrderno.ToString());
                     string strPIC = kGetKBBCRangeName(kBID, kToken, kUserID, kSupp, kOrderno, kWhat, asPName);
                     kFillInDeafultSB(kBID, kToken, kUserID, kSupp, kOrderno, kWhat, strPIC, iIndex + 1, 0);
                 }

@@ -149,7 +149,7 @@ namespace Program.Tests.Smart
             Assert.Equal(0, sm.ArticadXmlTransfer(BID, "tok", 1, Sample("articad.xml"), 0, order, 1, Pars("CODES", "1")));
             DataTable lines = Lines(order);
             Assert.Equal("Soft close", Line(lines, "B600")["MANNOTES"]);
-            DataRow door = Line(lines, "715.0x497.0");
+            DataRow door = Line(lines, "715x497");
             Assert.Equal("715x497 door", door["NAME1"]);
             Assert.Equal("Y", door["LEFT"]);
             Assert.Equal(3, Line(lines, "HOB1")["WHAT"]);
@@ -176,7 +176,7 @@ namespace Program.Tests.Smart
             DataTable blocks = Blocks(order);
             Assert.Equal("OAK", blocks.Select("BLOCKID=0 AND SSHORTPROPERTYNAME='200'").Single()["SSHORTNAME"]);
             Assert.Equal("WHT", blocks.Select("BLOCKID=11 AND SSHORTPROPERTYNAME='200'").Single()["SSHORTNAME"]);
-            Assert.Equal(0, Order(order)["SECTPGC1"]);
+            Assert.Equal(1, Order(order)["SECTPGQ1"]);
         }
 
         [Fact]
@@ -245,10 +245,10 @@ namespace Program.Tests.Smart
             DataRow door = kids.Select("TYPEI=10").Single();
             Assert.Equal("DR715X497", door["CODE"]);
             Assert.Equal(2, door["SUPP"]);
-            Assert.Equal(40.0, door["QUOTE"]);
+            Assert.Equal(40.0, Convert.ToDouble(door["QUOTE"]));
             DataRow legs = kids.Select("CODE='LEG'").Single();
             Assert.Equal(4.0, legs["QTY"]);
-            Assert.Equal(2.25, legs["COST"]);
+            Assert.Equal(2.25, Convert.ToDouble(legs["COST"]));
         }
 
         [Fact]
