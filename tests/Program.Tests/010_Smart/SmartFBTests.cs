@@ -202,10 +202,19 @@ namespace Program.Tests.Smart
         }
 
         [Fact]
-        public void KDJSonTransfer_reads_the_export()
+        public void KDJSonTransfer_writes_priced_lines_and_style_blocks()
         {
             int order = NewOrder();
             Assert.Equal(0, sm.KDJSonTransfer(BID, "tok", 1, Sample("kd.json"), 0, order, 1, Pars("CODES", "1", "PRICES", "1")));
+            DataTable lines = Lines(order);
+            DataRow b = Line(lines, "B600");
+            Assert.Equal(150.0, b["QUOTE"]);
+            Assert.Equal(30.0, b["VATP"]);
+            Assert.Equal("Y", b["LEFT"]);
+            DataRow legs = Line(lines, "LEG");
+            Assert.Equal("Y", legs["ISCHILD"]);
+            Assert.Equal(1, legs["POS"]);
+            Assert.Equal("Oak Shaker", Blocks(order).Rows.Cast<DataRow>().Single()["SWIDENAME"]);
         }
 
         // --- catalogue and prices ---

@@ -205,6 +205,93 @@ namespace Smart
 					System.Diagnostics.Debug.Write("No styles in item " + (string)item["ID"]);
 				}
 			}
+			// Style blocks: the headings' styles are the order's main block
+			int nSectMan1 = GetFieldAsInt(dtOrders.Rows[0], "SECTMAN1");
+			QueryOpen(1, kBID, kToken, kUserID, "DELETE FROM STYLEBLOCKS WHERE ORDERNO=" + kOrderno.ToString() + " AND SWHAT=1 AND SUPP=" + nSectMan1.ToString());
+			foreach (DataRow rowS in dtStyles.Select("ITEMID=-1"))
+			{
+				Hashtable hsSB = new Hashtable();
+				hsSB["SSHORTNAME"] = GetFieldAsString(rowS, "SSHORTNAME");
+				hsSB["SWIDENAME"] = GetFieldAsString(rowS, "SWIDENAME");
+				hsSB["SPROPERTYPOSID"] = -1;
+				hsSB["SPROPERTYNAME"] = GetFieldAsString(rowS, "SPROPERTYNAME");
+				hsSB["SSHORTPROPERTYNAME"] = GetFieldAsString(rowS, "SSHORTPROPERTYNAME");
+				hsSB["ORDERNO"] = kOrderno;
+				hsSB["SWHAT"] = 1;
+				hsSB["SUPP"] = nSectMan1;
+				hsSB["BLOCKID"] = 0;
+				QueryOpen(1, kBID, kToken, kUserID, GenerateInsertStr("STYLEBLOCKS", "ID", hsSB));
+			}
+			// Lines: an item without a parent takes the next position, a child item its parent's
+			Hashtable hsPos = new Hashtable();
+			foreach (DataRow rowI in dtItemsA.Rows)
+			{
+				int nParent = GetFieldAsInt(rowI, "PARENTID");
+				if (nParent == 0) hsPos[GetFieldAsInt(rowI, "ID")] = hsPos.Count + 1;
+				string sPos = nParent == 0 ? hsPos[GetFieldAsInt(rowI, "ID")].ToString() : (hsPos.ContainsKey(nParent) ? hsPos[nParent].ToString() : "1");
+				string sName = GetFieldAsString(rowI, "NAME").Replace("'", " ");
+				if (sName.Length > 213) sName = sName.Substring(0, 212);
+				string sName1 = GetFieldAsString(rowI, "WIDTH") + " " + sName.ToLower() + ", height:" + GetFieldAsString(rowI, "HEIGHT") + ", depth:" + GetFieldAsString(rowI, "DEPTH");
+				if (sName1.Length > 113) sName1 = sName1.Substring(0, 112);
+				Hashtable h1 = new Hashtable();
+				h1["ISCHILD"] = nParent != 0 ? "Y" : "N";
+				h1["POS"] = sPos;
+				h1["CODE"] = "!NOTIN!";
+				h1["CODE1"] = "!NOTIN!";
+				if (sTypes == "1")
+				{
+					h1["CODE"] = GetFieldAsString(rowI, "CODE").Replace(" ", "").Trim().ToUpper();
+					h1["CODE1"] = h1["CODE"];
+				}
+				h1["NAME"] = sName;
+				h1["NAME1"] = sName1;
+				h1["SUPP"] = kSupp;
+				h1["QTY"] = GetFieldAsString(rowI, "QTY");
+				h1["QTY1"] = GetFieldAsString(rowI, "QTY");
+				h1["COST"] = 0d;
+				h1["QUOTE"] = 0d;
+				h1["DISCOUNT"] = 0d;
+				h1["VATP"] = 0d;
+				if (sPrices == "1")
+				{
+					h1["COST"] = GetFieldAsDouble(rowI, "COST");
+					h1["QUOTE"] = GetFieldAsDouble(rowI, "QUOTE");
+					h1["DISCOUNT"] = GetFieldAsDouble(rowI, "DISCOUNT");
+					h1["VATP"] = Math.Round((GetFieldAsDouble(rowI, "QUOTE") - GetFieldAsDouble(rowI, "DISCOUNT")) * nVatPerc, 4);
+				}
+				h1["ORDERNO"] = kOrderno;
+				h1["WHAT"] = kWhat;
+				h1["WIDTH"] = GetFieldAsString(rowI, "WIDTH");
+				h1["HEIGHT"] = GetFieldAsString(rowI, "HEIGHT");
+				h1["DEPTH"] = GetFieldAsString(rowI, "DEPTH");
+				h1["TAXCODE"] = GetFieldAsString(rowI, "VATRATE") == "0" ? "T0" : sVatCode;
+				h1["TYPEI"] = 0;
+				h1["LEFT"] = "N";
+				h1["RIGHT"] = "N";
+				h1["FTPROP1"] = "Unhinged";
+				if (GetFieldAsString(rowI, "FTPROP1") == "Left")
+				{
+					h1["FTPROP1"] = "Left";
+					h1["LEFT"] = "Y";
+				}
+				if (GetFieldAsString(rowI, "FTPROP1") == "Right")
+				{
+					h1["FTPROP1"] = "Right";
+					h1["RIGHT"] = "Y";
+				}
+				h1["MANNOTES"] = GetFieldAsString(rowI, "MANNOTES");
+				h1["SREF3"] = GetFieldAsString(rowI, "ID");
+				bool bAdd = true;
+				if (dtItems.Rows.Count > 0)
+				{
+					h1 = kCheckIfAlreadyThere(kBID, kToken, kUserID, h1, dtItems, sName1, GetFieldAsString(rowI, "ID"), kWhat);
+					if (h1 == null) bAdd = false;
+				}
+				if (bAdd)
+					QueryOpen(1, kBID, kToken, kUserID, GenerateInsertStr("OGOODS", "ID", h1));
+			}
+			if (dtItems.Rows.Count > 0)
+				QueryOpen(1, kBID, kToken, kUserID, "DELETE FROM OGOODS WHERE ORDERNO=" + kOrderno.ToString() + " and OFTI5 is null and SREF3 is not null");
 			return 0;
 		}
 	}
