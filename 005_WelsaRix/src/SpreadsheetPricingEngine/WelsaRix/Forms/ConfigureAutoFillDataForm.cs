@@ -1,4 +1,4 @@
-using ArtiQuote.Utilities;
+using EDIGraphImportExport.Helpers;
 using WelsaRix.ProjectData;
 using WelsaRix.Units;
 using System;
