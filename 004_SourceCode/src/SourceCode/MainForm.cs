@@ -270,7 +270,7 @@ namespace CatalogueApplianceReader.Forms
                         fileDialog.Title = "Select files to be encrypted";
                         fileDialog.Multiselect = true;
                         fileDialog.DefaultExt = ".app";
-                        fileDialog.Filter = "Appliance catalogues (*.app)|*.app||";
+                        fileDialog.Filter = "Appliance catalogues (*.app)|*.app;*.APP||";
 
                         // Process input if the user clicked OK.
                         if (fileDialog.ShowDialog() == DialogResult.OK)
