@@ -151,8 +151,9 @@ namespace WelsaRix.UserInterface.Forms
         private void MonitorArticadBlackBoxLauncher(object state)
         {
             var articadBlackBox = (ArticadBlackBox)state;
-            if (!articadBlackBox.IsInitialised()) return;
+            if (!articadBlackBox.IsInitialised() && IsHandleCreated) return;
             _articadBlackBoxLaunchFailurePoller.Change(Timeout.Infinite, Timeout.Infinite);
+            if (!IsHandleCreated) return; // the window has closed
             var launchReport = articadBlackBox.GetLaunchReport();
             if (!launchReport.Any()) return;
             FormUtilities.ThreadSafe(this, () => UnitPreviewsControl.ShowTextOverride(
