@@ -723,6 +723,7 @@ namespace SyteNia
             }
 
             dataGridView1.RowsAdded -= new DataGridViewRowsAddedEventHandler(dataGridView1_RowsAdded);
+            dataGridView1.AllowUserToAddRows = false; // no new-row line while loading: Mono's grid drops a loaded line for it
 
             XmlNode entryNode;
             for (entryNode = topNode.SelectSingleNode("Lines/Entry");
@@ -762,6 +763,7 @@ namespace SyteNia
                 extraLineEntryData.Add(dataRow["seq"].ToString(), extralineentrydata);
                 dataTable.Rows.Add(dataRow);
             }
+            dataGridView1.AllowUserToAddRows = true;
             dataGridView1.RowsAdded += new DataGridViewRowsAddedEventHandler(dataGridView1_RowsAdded);
 
         }

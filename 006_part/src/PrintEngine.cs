@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Windows.Forms;
+
+namespace SyteNia
+{
+    /// <summary>
+    /// Prints its objects (header blocks and tables) one after another on the pages
+    /// of a PrintDocument; a table's rows flow onto further pages, each
+    /// starting with the table's headings again.
+    /// </summary>
+    public class PrintEngine
+    {
+        private List<object> PrintObjects = new List<object>();
+        private PrintDocument Document = new PrintDocument();
+        private Font TextFont = new Font(FontFamily.GenericSansSerif, 9);
+        private Font HeadingFont = new Font(FontFamily.GenericSansSerif, 9, FontStyle.Bold);
+        private int ObjectIndex;
+        private int RowIndex;
+
+        public PrintEngine()
+        {
+            Document.DocumentName = "Part list";
+            Document.BeginPrint += delegate { ObjectIndex = 0; RowIndex = 0; };
+            Document.PrintPage += PrintPage;
+        }
+
+        public void Clear()
+        {
+            PrintObjects.Clear();
+        }
+
+        public void AddPrintObject(object printObject)
+        {
+            PrintObjects.Add(printObject);
+        }
+
+        public void ShowPageSettings()
+        {
+            using (PageSetupDialog dialog = new PageSetupDialog())
+            {
+                dialog.Document = Document;
+                dialog.ShowDialog();
+            }
+        }
+
+        public void ShowPreview()
+        {
+            using (PrintPreviewDialog dialog = new PrintPreviewDialog())
+            {
+                dialog.Document = Document;
+                dialog.ShowDialog();
+            }
+        }
+
+        public void ShowPrintDialog()
+        {
+            using (PrintDialog dialog = new PrintDialog())
+            {
+                dialog.Document = Document;
+                if (dialog.ShowDialog() == DialogResult.OK)
+                    Document.Print();
+            }
+        }
+
+        private void PrintPage(object sender, PrintPageEventArgs e)
+        {
+            RectangleF bounds = e.MarginBounds;
+            float lineHeight = TextFont.GetHeight(e.Graphics) + 2;
+            float y = bounds.Top;
+            while (ObjectIndex < PrintObjects.Count)
+            {
+                if (PrintObjects[ObjectIndex] is HeaderInfo header)
+                {
+                    y = PrintHeader(e.Graphics, header, bounds, y, lineHeight);
+                }
+                else if (PrintObjects[ObjectIndex] is TableInfo table)
+                {
+                    y = PrintTable(e.Graphics, table, bounds, y, lineHeight);
+                    if (RowIndex < table.RowCount)
+                        break;
+                }
+                ObjectIndex++;
+                RowIndex = 0;
+            }
+            e.HasMorePages = ObjectIndex < PrintObjects.Count;
+        }
+
+        private float PrintHeader(Graphics graphics, HeaderInfo header, RectangleF bounds, float y, float lineHeight)
+        {
+            string[,] fields = {
+                { "Customer Name", header.CustomerName, "Site name", header.SiteName },
+                { "Cust. Numb.", header.CustomerNumber, "Estimate number", header.EstimateNumber },
+                { "Cust. order number", header.OrderNumber, "Est. vers. number", header.EstimateVersionNumber },
+                { "House type", header.HouseType, "Room description", header.RoomDescription } };
+            float half = bounds.Width / 2;
+            for (int line = 0; line < fields.GetLength(0); line++)
+            {
+                for (int side = 0; side < 2; side++)
+                {
+                    float x = bounds.Left + side * half;
+                    DrawCell(graphics, fields[line, side * 2], HeadingFont, x, y, 130, lineHeight);
+                    DrawCell(graphics, fields[line, side * 2 + 1], TextFont, x + 130, y, half - 140, lineHeight);
+                }
+                y += lineHeight;
+            }
+            return y + lineHeight;
+        }
+
+        private float PrintTable(Graphics graphics, TableInfo table, RectangleF bounds, float y, float lineHeight)
+        {
+            foreach (StringTableColumnEntry column in table.Columns)
+                DrawCell(graphics, column.Heading, HeadingFont, bounds.Left + column.LeftPos, y, ColumnWidth(table, column, bounds), lineHeight);
+            y += lineHeight;
+            graphics.DrawLine(Pens.Black, bounds.Left, y, bounds.Right, y);
+            y += 2;
+
+            int rowCount = table.RowCount;
+            bool rowPrinted = false;
+            while (RowIndex < rowCount && (y + lineHeight <= bounds.Bottom || !rowPrinted))
+            {
+                foreach (StringTableColumnEntry column in table.Columns)
+                {
+                    if (RowIndex < column.Rows.Count)
+                        DrawCell(graphics, column.Rows[RowIndex], TextFont, bounds.Left + column.LeftPos, y, ColumnWidth(table, column, bounds), lineHeight);
+                }
+                y += lineHeight;
+                RowIndex++;
+                rowPrinted = true;
+            }
+            return y + lineHeight;
+        }
+
+        // A column reaches to the next column on its right, the last one to the right margin
+        private float ColumnWidth(TableInfo table, StringTableColumnEntry column, RectangleF bounds)
+        {
+            float right = bounds.Width;
+            foreach (StringTableColumnEntry other in table.Columns)
+            {
+                if (other.LeftPos > column.LeftPos && other.LeftPos < right)
+                    right = other.LeftPos;
+            }
+            return Math.Max(right - column.LeftPos - 4, 1);
+        }
+
+        private void DrawCell(Graphics graphics, string text, Font font, float x, float y, float width, float height)
+        {
+            using (StringFormat format = new StringFormat(StringFormatFlags.NoWrap))
+            {
+                format.Trimming = StringTrimming.EllipsisCharacter;
+                graphics.DrawString(text ?? "", font, Brushes.Black, new RectangleF(x, y, width, height), format);
+            }
+        }
+    }
+}
