@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 
@@ -48,27 +49,33 @@ namespace SyteNia
 
         public void ShowPreview()
         {
+            // The dialogs may leave their own print controller in the document (Mono's do): keep ours
+            PrintController printController = Document.PrintController;
             using (PrintPreviewDialog dialog = new PrintPreviewDialog())
             {
                 dialog.Document = Document;
                 dialog.ShowDialog();
             }
+            Document.PrintController = printController;
         }
 
         public void ShowPrintDialog()
         {
+            PrintController printController = Document.PrintController;
             using (PrintDialog dialog = new PrintDialog())
             {
                 dialog.Document = Document;
                 if (dialog.ShowDialog() == DialogResult.OK)
                     Document.Print();
             }
+            Document.PrintController = printController;
         }
 
         private void PrintPage(object sender, PrintPageEventArgs e)
         {
             RectangleF bounds = e.MarginBounds;
-            float lineHeight = TextFont.GetHeight(e.Graphics) + 2;
+            e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
+            float lineHeight = TextFont.GetHeight(100) + 2; // hundredths of an inch, as the page's positions
             float y = bounds.Top;
             while (ObjectIndex < PrintObjects.Count)
             {
@@ -145,12 +152,17 @@ namespace SyteNia
             return Math.Max(right - column.LeftPos - 4, 1);
         }
 
+        // The text is drawn as a path, clipped to its cell: libgdiplus draws plain text on a
+        // printer's page at another scale than the lines, a path it draws at the page's scale.
         private void DrawCell(Graphics graphics, string text, Font font, float x, float y, float width, float height)
         {
-            using (StringFormat format = new StringFormat(StringFormatFlags.NoWrap))
+            using (GraphicsPath path = new GraphicsPath())
             {
-                format.Trimming = StringTrimming.EllipsisCharacter;
-                graphics.DrawString(text ?? "", font, Brushes.Black, new RectangleF(x, y, width, height), format);
+                path.AddString(text ?? "", font.FontFamily, (int)font.Style, font.SizeInPoints * 100 / 72, new PointF(x, y), StringFormat.GenericDefault);
+                GraphicsState state = graphics.Save();
+                graphics.SetClip(new RectangleF(x, y, width, height * 1.5f));
+                graphics.FillPath(Brushes.Black, path);
+                graphics.Restore(state);
             }
         }
     }
