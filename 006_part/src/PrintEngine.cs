@@ -20,6 +20,7 @@ namespace SyteNia
         private Font HeadingFont = new Font(FontFamily.GenericSansSerif, 9, FontStyle.Bold);
         private int ObjectIndex;
         private int RowIndex;
+        private float PageRight;
 
         public PrintEngine()
         {
@@ -75,6 +76,7 @@ namespace SyteNia
         {
             RectangleF bounds = e.MarginBounds;
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
+            PageRight = e.PageBounds.Right;
             float lineHeight = TextFont.GetHeight(100) + 2; // hundredths of an inch, as the page's positions
             float y = bounds.Top;
             while (ObjectIndex < PrintObjects.Count)
@@ -140,10 +142,10 @@ namespace SyteNia
             return y + lineHeight;
         }
 
-        // A column reaches to the next column on its right, the last one to the right margin
+        // A column reaches to the next column on its right, the last one to the paper's edge
         private float ColumnWidth(TableInfo table, StringTableColumnEntry column, RectangleF bounds)
         {
-            float right = bounds.Width;
+            float right = PageRight - bounds.Left;
             foreach (StringTableColumnEntry other in table.Columns)
             {
                 if (other.LeftPos > column.LeftPos && other.LeftPos < right)
