@@ -4,21 +4,14 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using CatalogueBasedPricing.Utilities;
-using WelsaRix.FilenameStorage;
-using WelsaRix.PriceDatabase;
-using WelsaRix.PriceDatabase.Combinations;
 using WelsaRix.ProjectData;
 using WelsaRix.ProjectStorage;
 using WelsaRix.Properties;
 using WelsaRix.UnitProperties;
 using WelsaRix.Units;
-using WelsaRix.UnitSearch;
 using WelsaRix.UserInterface.ControlHelpers;
 using WelsaRix.UserInterface.Controls;
-using WelsaRix.UserInterface.Panels;
-using WelsaRix.UserSettings;
 using GeneralUserInterfaceComponents.Forms;
-using GeneralUserInterfaceComponents.ScaleControls;
 
 namespace WelsaRix.UserInterface.Forms
 {
