@@ -3,22 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using ArtiQuote.Utilities;
-using WelsaRix.FilenameStorage;
-using WelsaRix.PriceDatabase;
-using WelsaRix.PriceDatabase.Combinations;
+using CatalogueBasedPricing.Utilities;
 using WelsaRix.ProjectData;
 using WelsaRix.ProjectStorage;
 using WelsaRix.Properties;
 using WelsaRix.UnitProperties;
 using WelsaRix.Units;
-using WelsaRix.UnitSearch;
 using WelsaRix.UserInterface.ControlHelpers;
 using WelsaRix.UserInterface.Controls;
-using WelsaRix.UserInterface.Panels;
-using WelsaRix.UserSettings;
 using GeneralUserInterfaceComponents.Forms;
-using GeneralUserInterfaceComponents.ScaleControls;
 
 namespace WelsaRix.UserInterface.Forms
 {
