@@ -154,16 +154,22 @@ namespace MelsaRexTests
             Exception failure = null;
             var ui = new Thread(() =>
             {
+                // Mono posts the worker events of every thread to the first UI thread of the process: post them to this one.
+                var poster = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic);
+                var firstUiThreadPoster = poster?.GetValue(null);
                 try
                 {
-                    // Mono posts the worker events of every thread to the first UI thread of the process: post them to this one.
-                    var poster = new Control();
-                    poster.CreateControl();
-                    typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, poster);
+                    var control = new Control();
+                    control.CreateControl();
+                    poster?.SetValue(null, control);
                     job();
                 }
                 catch (Exception e) { failure = e; }
-                finally { done = true; }
+                finally
+                {
+                    poster?.SetValue(null, firstUiThreadPoster);
+                    done = true;
+                }
             });
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
