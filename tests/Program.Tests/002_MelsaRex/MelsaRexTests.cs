@@ -152,11 +152,12 @@ namespace MelsaRexTests
             var seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());
             var done = false;
             Exception failure = null;
+            // Mono posts the worker events of every thread to the first UI thread of the process (made here if none is yet):
+            // while the job runs, post them to the job's thread.
+            var poster = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic);
+            var firstUiThreadPoster = poster?.GetValue(null);
             var ui = new Thread(() =>
             {
-                // Mono posts the worker events of every thread to the first UI thread of the process: post them to this one.
-                var poster = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic);
-                var firstUiThreadPoster = poster?.GetValue(null);
                 try
                 {
                     var control = new Control();
