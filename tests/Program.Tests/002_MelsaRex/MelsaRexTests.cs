@@ -168,6 +168,8 @@ namespace MelsaRexTests
                 catch (Exception e) { failure = e; }
                 finally
                 {
+                    foreach (var form in Application.OpenForms.OfType<BackgroundWorkerProgressForm>().ToArray())
+                        form.Dispose(); // the program hides its progress windows; other tests look at the open ones
                     poster?.SetValue(null, firstUiThreadPoster);
                     done = true;
                 }
