@@ -115,7 +115,7 @@ X1,Untyped extra,,0,0,0,5.00,
                 var timer = new Timer { Interval = 200 };
                 timer.Tick += (sender, args) =>
                 {
-                    var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form);
+                    var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form && f.Visible && f.GetType().Name == "MessageBoxForm");
                     if (box == null) return;
                     timer.Stop();
                     box.Close();
