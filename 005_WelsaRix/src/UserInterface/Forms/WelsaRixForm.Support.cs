@@ -46,7 +46,9 @@ namespace WelsaRix.UserInterface.Forms
             FormUtilities.ThreadSafe(this, () =>
             {
                 CurrentlySelectedRecords = records;
+                AdjustCopyMenuItem();
                 if (!records.Any()) return;
+                _manualUpdateInProgress = true; // the controls follow the records: no proposed changes to show meanwhile
                 SetupStatusUserInterfacesettings();
                 var firstRecordSilo = records.First().Silo;
                 var allSilosEqual = records.All(r => r.Silo == firstRecordSilo);
@@ -107,7 +109,8 @@ namespace WelsaRix.UserInterface.Forms
                 UpdatePropertyAttributeControl(ShelvesMustHaveValuePictureBox, r => r.ShelvesMustHaveValueDefinition);
                 UpdatePropertyAttributeControl(ShelvesHiddenPictureBox, r => r.ShelvesHiddenDefinition);
                 UpdateVariableListComboBox(CommentsComboBox, r => r.UserComment);
-                EnableUpdateButtons(false);
+                _manualUpdateInProgress = false;
+                ShowUpdatePreview(false);
             });
         }
 

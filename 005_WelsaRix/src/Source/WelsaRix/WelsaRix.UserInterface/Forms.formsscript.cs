@@ -699,7 +699,7 @@ namespace WelsaRix.UserInterface.Forms
             }
 
             MemoryStream memoryStream = new MemoryStream();
-            XmlWriter xml = XmlWriter.Create(memoryStream, new XmlWriterSettings { Encoding = System.Text.Encoding.Default, Indent = false });
+            XmlWriter xml = XmlWriter.Create(memoryStream, new XmlWriterSettings { Encoding = new System.Text.UTF8Encoding(false), Indent = false }); // no byte order mark: the text is read back as UTF-8
             xml.WriteStartDocument();
             xml.WriteStartElement("Records");
             foreach (ProjectDatabaseRecord selectedRecord in selectedRecords)

@@ -599,8 +599,8 @@ namespace WelsaRix.UserInterface.ControlHelpers
 		public void SelectOrCustomiseDoorArrangement(int unitTtype, int roomLayer, string propertyOverrides,
 			Dictionary<DoorArrangementDefinition, List<ProjectDatabaseRecord>> customDoorArrangementsInUse)
 		{
-			var doorArrangementIndex = _doorArrangementIndexComboBox.SelectedIndex - 1; // the first item is the null option
-			if (doorArrangementIndex < 0) return;
+			var doorArrangementIndex = _doorArrangementIndexComboBox.SelectedIndex;
+			if (doorArrangementIndex < 0 || _doorArrangementIndexComboBox.SelectedItem == GenericOptions.NullOption) return;
 
 			var customDoorArrangementFilePath = Path.GetTempFileName();
 			CatalogueProduction.CatalogueBundleManager.OutputDoorArrangementDefinitions(customDoorArrangementsInUse.Keys.ToArray(), customDoorArrangementFilePath);

@@ -1,0 +1,515 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace Program.Tests.WelsaRix
+{
+    /// <summary>
+    /// Runs the Catalogue Editor's window with a project reverse-engineered from the sample codes files, and drives it
+    /// through its menus, buttons and dialogs.
+    /// </summary>
+    internal sealed class EditorSession
+    {
+        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        internal static readonly Assembly WelsaRix = Assembly.Load("WelsaRix");
+        internal static readonly string DataFolder = Path.Combine(Path.GetDirectoryName(typeof(EditorSession).Assembly.Location), "Data", "005_WelsaRix");
+
+        internal readonly Form Form;
+        internal readonly List<string> Messages = new List<string>();
+        private readonly List<KeyValuePair<string, Action<Form>>> _answers = new List<KeyValuePair<string, Action<Form>>>();
+        private readonly HashSet<Form> _answered = new HashSet<Form>();
+        private Exception _failure;
+        private bool _started;
+
+        private EditorSession()
+        {
+            Form = (Form)Activator.CreateInstance(WelsaRix.GetType("WelsaRix.UserInterface.Forms.WelsaRixForm", true), true);
+        }
+
+        /// <summary>
+        /// Opens the window, makes a project from the sample codes files (File, New, Reverse Engineer from Codes Files), runs the script and closes the window.
+        /// </summary>
+        internal static EditorSession Run(Action<EditorSession> script)
+        {
+            var session = new EditorSession();
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            var ticks = 0;
+            timer.Tick += (sender, e) =>
+            {
+                ticks++;
+                session.AnswerDialogs();
+                if (session._started || ticks > 600) return;
+                if (((Array)session.Get("_baseUnitDefinitions")).Length == 0 || !session.Form.Visible) return;
+                session._started = true;
+                session.Form.BeginInvoke((Action)(() =>
+                {
+                    try
+                    {
+                        session.Answer("ReverseEngineerFilesSelectionForm", dialog =>
+                        {
+                            SetField(dialog, "BaseUnitCodesFileTextBox", "Text", Path.Combine(DataFolder, "Sample.BuCodes"));
+                            SetField(dialog, "WallUnitCodesFileTextBox", "Text", Path.Combine(DataFolder, "Sample.WuCodes"));
+                            dialog.DialogResult = DialogResult.OK;
+                        });
+                        session.Answer("InfoBoxForm", dialog => dialog.DialogResult = DialogResult.OK);
+                        session.Click("ReverseEngineerFromCodesFilesToolStripMenuItem");
+                        session.Wait(300);
+                        script(session);
+                    }
+                    catch (Exception ex)
+                    {
+                        session._failure = ex;
+                    }
+                    // the window's background timers must not post to it once it has gone
+                    foreach (var poller in new[] { "_updateContolsScheduler", "_articadBlackBoxLaunchFailurePoller" })
+                        ((System.Threading.Timer)session.Get(poller)).Change(Timeout.Infinite, Timeout.Infinite);
+                    session.Wait(200);
+                    session.Set("_dataIsDirty", false);
+                    timer.Stop();
+                    session.Form.Close();
+                }));
+            };
+            timer.Start();
+            Application.Run(session.Form);
+            timer.Dispose();
+            foreach (var poller in new[] { "_updateContolsScheduler", "_articadBlackBoxLaunchFailurePoller" })
+                ((System.Threading.Timer)session.Get(poller)).Dispose();
+            if (session._failure != null)
+                throw new Exception(session._failure + Environment.NewLine + string.Join(Environment.NewLine, session.Messages), session._failure);
+            Assert.True(session._started, "the window did not start: " + string.Join(Environment.NewLine, session.Messages));
+            return session;
+        }
+
+        /// <summary>
+        /// The next dialog of this type (by class name) is answered by the action; message boxes not expected are answered No/Cancel and noted.
+        /// </summary>
+        internal void Answer(string dialogTypeName, Action<Form> action) => _answers.Add(new KeyValuePair<string, Action<Form>>(dialogTypeName, action));
+
+        private void AnswerDialogs()
+        {
+            foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f != Form && f.Modal && f.Visible && !_answered.Contains(f)).ToArray())
+            {
+                var typeName = dialog.GetType().Name;
+                var answer = _answers.FirstOrDefault(a => a.Key == typeName);
+                _answered.Add(dialog);
+                if (answer.Value != null)
+                {
+                    _answers.Remove(answer);
+                    // answered from the message loop, not from this timer, so that the answer may open dialogs of its own
+                    dialog.BeginInvoke((Action)(() =>
+                    {
+                        try { answer.Value(dialog); }
+                        catch (Exception ex) { _failure = _failure ?? ex; dialog.DialogResult = DialogResult.Cancel; }
+                    }));
+                }
+                else if (typeName == "SingleListSelectItemForm" && !_started)
+                    dialog.DialogResult = DialogResult.OK; // the room system: the stand-in's Kitchen is preselected
+                else
+                {
+                    var text = dialog.GetType().GetField("msgbox_text", Members)?.GetValue(dialog) ?? "";
+                    Messages.Add($"[{typeName}] {dialog.Text}: {text}");
+                    dialog.DialogResult = typeName == "MessageBoxForm" ? DialogResult.No : DialogResult.Cancel;
+                }
+            }
+        }
+
+        /// <summary>Lets the window work (timers, posted updates) for a while.</summary>
+        internal void Wait(int milliseconds)
+        {
+            var end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        internal object Get(string name) => Get(Form, name);
+        internal void Set(string name, object value) => Form.GetType().GetField(name, Members).SetValue(Form, value);
+        internal T Control<T>(string name) => (T)Get(name);
+        internal object Call(string method, params object[] args) => Form.GetType().GetMethod(method, Members).Invoke(Form, args);
+
+        internal static object Get(object target, string name)
+        {
+            var type = target.GetType();
+            while (type != null)
+            {
+                var field = type.GetField(name, Members);
+                if (field != null) return field.GetValue(target);
+                var property = type.GetProperty(name, Members);
+                if (property != null) return property.GetValue(target);
+                type = type.BaseType;
+            }
+            throw new MissingMemberException(target.GetType().Name, name);
+        }
+
+        internal static void SetField(object target, string control, string property, object value)
+        {
+            var item = Get(target, control);
+            item.GetType().GetProperty(property).SetValue(item, value);
+        }
+
+        /// <summary>Clicks a menu item or button of the window.</summary>
+        internal void Click(string name)
+        {
+            var item = Get(name);
+            if (item is ToolStripItem menuItem) menuItem.PerformClick();
+            else ((Button)item).PerformClick();
+            Wait(200);
+        }
+
+        internal object[] Records => ((Array)Call_("GetAllRecords")).Cast<object>().ToArray();
+        private object Call_(string method) => Get("_codesDatabase").GetType().GetMethod(method, Type.EmptyTypes).Invoke(Get("_codesDatabase"), null);
+
+        internal object Record(string code) => Records.Single(r => (string)Get(r, "Code") == code && (string)Get(r, "Silo").ToString() != "");
+
+        internal static string Field(object record, string name) => Get(record, name)?.ToString();
+
+        /// <summary>Clicks a button of a dialog, found by its field name or its text.</summary>
+        internal static void ClickButton(Form dialog, string nameOrText)
+        {
+            var button = dialog.GetType().GetField(nameOrText, Members)?.GetValue(dialog) as Button
+                         ?? dialog.Controls.Find(nameOrText, true).OfType<Button>().FirstOrDefault()
+                         ?? AllControls(dialog).OfType<Button>().First(b => b.Text == nameOrText);
+            button.PerformClick();
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
+
+        /// <summary>Answers an open or save file dialog with this file, as if typed and confirmed.</summary>
+        internal static void AnswerFileDialog(Form dialog, string filePath)
+        {
+            var fileDialog = Get(dialog, "owner");
+            ((ComboBox)Get(fileDialog, "fileNameComboBox")).Text = filePath;
+            fileDialog.GetType().BaseType.GetMethod("OnClickOpenSaveButton", Members).Invoke(fileDialog, new object[] { null, EventArgs.Empty });
+        }
+
+        internal DataGridView Grid => (DataGridView)Get(Get("_gridControl"), "TelmerixDataGridView");
+
+        /// <summary>Selects the grid rows of these codes, as a user does, and waits for the edit panel to follow.</summary>
+        internal void Select(params string[] codes)
+        {
+            Grid.ClearSelection();
+            foreach (DataGridViewRow row in Grid.Rows)
+                if (codes.Contains((string)Get(row.Tag, "Code"))) row.Selected = true;
+            Wait(500);
+        }
+    }
+
+    public class EditingJobsTests
+    {
+        private static string Code(object record) => EditorSession.Field(record, "Code");
+        private static string Def(EditorSession s, string code, string field) => EditorSession.Field(s.Record(code), field);
+
+        [Fact]
+        public void SelectedRowsFillTheEditPanelAndUpdateSelectedWritesThem()
+        {
+            EditorSession.Run(s =>
+            {
+                s.Select("B500");
+                Assert.Equal("500", s.Control<ComboBox>("WidthComboBox").Text);
+                Assert.StartsWith("B500,1000,title=\"Base Unit 500 One Door\"", s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text);
+                Assert.Same(s.Record("B500"), s.Get("_lastPreviewedRecord"));
+
+                s.Select("B500", "B600");
+                Assert.Equal("[No Change]", s.Control<ComboBox>("WidthComboBox").Text);
+                Assert.StartsWith("1000 ", s.Control<ComboBox>("TtypeComboBox").Text);
+                Assert.False(s.Control<Button>("UpdateSelectedButton").Enabled);
+                s.Control<ComboBox>("DepthComboBox").Text = "580";
+                Assert.Contains("=> B500,1000,title=\"Base Unit 500 One Door\", wid=500, dep=580", s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text);
+                s.Click("UpdateSelectedButton");
+                Assert.Equal(new[] { "580", "580" }, new[] { Def(s, "B500", "DepthDefinition"), Def(s, "B600", "DepthDefinition") });
+                Assert.Equal(new[] { "500", "600" }, new[] { Def(s, "B500", "WidthDefinition"), Def(s, "B600", "WidthDefinition") });
+                Assert.Equal("D1", ((System.Collections.IList)EditorSession.Get(s.Record("B600"), "DoorArrangementPropertyDefinitions")).Cast<object>().Select(d => EditorSession.Field(d, "DoorArrangementId")).Single());
+                Assert.EndsWith("[Edited]", s.Form.Text);
+            });
+        }
+
+        [Fact]
+        public void UndoAndRedoTheLastEdit()
+        {
+            EditorSession.Run(s =>
+            {
+                s.Select("W500");
+                s.Control<ComboBox>("TitleComboBox").Text = "Wall Unit Renamed";
+                s.Click("UpdateSelectedButton");
+                Assert.Equal("Wall Unit Renamed", Def(s, "W500", "Title"));
+                s.Click("MenuUndo");
+                Assert.Equal("Wall Unit 500 One Door", Def(s, "W500", "Title"));
+                Assert.True(s.Control<ToolStripMenuItem>("MenuRedo").Enabled);
+                s.Click("MenuRedo");
+                Assert.Equal("Wall Unit Renamed", Def(s, "W500", "Title"));
+            });
+        }
+
+        [Fact]
+        public void CopyPasteAndSelectAll()
+        {
+            EditorSession.Run(s =>
+            {
+                s.Select("W500");
+                Assert.Equal("&Copy Selected Unit: W500", s.Control<ToolStripMenuItem>("MenuCopySelectedUnits").Text);
+                s.Click("MenuCopySelectedUnits");
+                Assert.Equal("&Paste Unit Settings: W500", s.Control<ToolStripMenuItem>("MenuPasteSettings").Text);
+                s.Select("W1000");
+                s.Click("MenuPasteSettings");
+                Assert.Equal("500", Def(s, "W1000", "WidthDefinition"));
+                Assert.Equal("Wall Unit 500 One Door", Def(s, "W1000", "Title"));
+                s.Click("MenuSelectAllUnits");
+                s.Wait(300);
+                Assert.Equal(s.Records.Length, ((Array)s.Get("CurrentlySelectedRecords")).Length);
+            });
+        }
+
+        [Fact]
+        public void AutoFillGivesTheBlankTtypeTheBestMatchingUnit()
+        {
+            EditorSession.Run(s =>
+            {
+                Assert.Equal("", Def(s, "XB450", "Ttype"));
+                s.Click("MenuAutoFillAllBlankSilosAndTtypes");
+                Assert.Equal("1001", Def(s, "XB450", "Ttype"));
+                Assert.Equal("500", Def(s, "B500", "WidthDefinition"));
+            });
+        }
+
+        [Fact]
+        public void ConfigureAutoFillExportsAndImportsItsSettingsAndAnalysesTheDefinitions()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "WelsaRixTest.TELMERIXAutoFill");
+            File.Delete(file);
+            EditorSession.Run(s =>
+            {
+                Form analysis = null;
+                s.Answer("ConfigureAutoFillDataForm", dialog =>
+                {
+                    s.Answer("DialogForm", fileDialog => EditorSession.AnswerFileDialog(fileDialog, file));
+                    EditorSession.ClickButton(dialog, "SaveSettingsButton");
+                    Assert.True(File.Exists(file));
+                    s.Answer("DialogForm", fileDialog => EditorSession.AnswerFileDialog(fileDialog, file));
+                    EditorSession.ClickButton(dialog, "LoadSettingsButton");
+                    EditorSession.ClickButton(dialog, "AnalyseDefinitionsButton");
+                    analysis = Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == "DefinitionsAnalysisForm");
+                    dialog.DialogResult = DialogResult.OK;
+                });
+                s.Click("MenuConfigureAutofillData");
+                Assert.NotNull(analysis);
+            });
+            Assert.Contains("door", File.ReadAllText(file));
+        }
+
+        [Fact]
+        public void GenericPropertyOverrideIsSetThenAbsorbed()
+        {
+            EditorSession.Run(s =>
+            {
+                s.Select("B500");
+                s.Answer("GenericPropertyOveridesConfigForm", dialog =>
+                {
+                    ((ComboBox)EditorSession.Get(dialog, "CustomPropertyFilterComboBox")).SelectedIndex = 2;
+                    ((ComboBox)EditorSession.Get(dialog, "PropertyComboBox")).SelectedItem = "door";
+                    dialog.Controls.Find("OverrideComboBox0", true).Cast<ComboBox>().Single().Text = "door +Door D2";
+                    dialog.DialogResult = DialogResult.OK;
+                });
+                ((Button)EditorSession.Get(s.Get("GenericPropertyOverridesControl"), "Button")).PerformClick();
+                s.Wait(200);
+                s.Click("UpdateSelectedButton");
+                var overrides = EditorSession.Get(s.Record("B500"), "GenericPropertyOverrides");
+                Assert.Equal("door +Door D2", overrides.GetType().GetMethod("GetPropertyIndexOverride").Invoke(overrides, new object[] { "door", 0 }));
+
+                s.Answer("InfoQuestionBoxForm", dialog => dialog.DialogResult = DialogResult.OK);
+                s.Click("MenuAbsorbGenericProperties");
+                overrides = EditorSession.Get(s.Record("B500"), "GenericPropertyOverrides");
+                Assert.Empty((int[])overrides.GetType().GetMethod("GetPropertyIndexes").Invoke(overrides, new object[] { "door" }));
+                Assert.Contains("door +Door D2", s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text);
+            });
+        }
+
+        [Fact]
+        public void DuplicateLeftAndRightAndRestoreOriginal()
+        {
+            EditorSession.Run(s =>
+            {
+                s.Select("B500");
+                s.Answer("SingleLineTextInputForm", dialog =>
+                {
+                    ((TextBox)EditorSession.Get(dialog, "_inputTextBox")).Text = "B500X";
+                    dialog.DialogResult = DialogResult.OK;
+                });
+                s.Click("DuplicateButton");
+                Assert.Equal("500", Def(s, "B500X", "WidthDefinition"));
+
+                s.Select("B1000");
+                s.Answer("UnitLeftRightDuplicatorForm", dialog =>
+                {
+                    ((TextBox)EditorSession.Get(dialog, "_leftCodeSuffix")).Text = "L";
+                    ((TextBox)EditorSession.Get(dialog, "_rightCodeSuffix")).Text = "R";
+                    ((ComboBox)EditorSession.Get(dialog, "_alternativeDefinition")).SelectedIndex = 0;
+                    dialog.DialogResult = DialogResult.OK;
+                });
+                s.Click("MakeLeftAndRightButton");
+                Assert.DoesNotContain(s.Records, r => Code(r) == "B1000");
+                Assert.Contains("door +Doors L D2", s.Record("B1000L").GetType().GetMethod("GetManufacturersCodeString").Invoke(s.Record("B1000L"), new[] { s.Get("_baseUnitDefinitions"), s.Get("_wallUnitDefinitions"), (object)false }) as string);
+                Assert.Contains("door +Doors R D2", s.Record("B1000R").GetType().GetMethod("GetManufacturersCodeString").Invoke(s.Record("B1000R"), new[] { s.Get("_baseUnitDefinitions"), s.Get("_wallUnitDefinitions"), (object)false }) as string);
+
+                s.Select("B600");
+                s.Control<ComboBox>("WidthComboBox").Text = "650";
+                s.Click("UpdateSelectedButton");
+                Assert.Equal("650", Def(s, "B600", "WidthDefinition"));
+                s.Click("RestoreOriginalButton");
+                Assert.Equal("600", Def(s, "B600", "WidthDefinition"));
+            });
+        }
+
+        [Fact]
+        public void SearchTtypeAndCategoriesAndChooseAPriceRecord()
+        {
+            EditorSession.Run(s =>
+            {
+                s.Select("B500");
+                s.Answer("ListSearchForm", dialog =>
+                {
+                    var items = (Array)s.Get("_baseUnitDefinitions");
+                    dialog.GetType().GetProperty("SelectedItem").SetValue(dialog, items.Cast<object>().Single(d => EditorSession.Field(d, "Ttype") == "1001"));
+                    dialog.DialogResult = DialogResult.OK;
+                });
+                s.Click("TtypeSearchButton");
+                Assert.StartsWith("1001 ", s.Control<ComboBox>("TtypeComboBox").Text);
+
+                s.Answer("CategoriesSelectionForm", dialog =>
+                {
+                    ((TextBox)EditorSession.Get(dialog, "_newCategoryTextBox")).Text = "Doors";
+                    EditorSession.ClickButton(dialog, "Add");
+                    ((TextBox)EditorSession.Get(dialog, "_newCategoryTextBox")).Text = "Cupboards";
+                    EditorSession.ClickButton(dialog, "Add");
+                    dialog.DialogResult = DialogResult.OK;
+                });
+                s.Click("CategorySearchAddButton");
+                s.Click("UpdateSelectedButton");
+                Assert.Equal("1001", Def(s, "B500", "Ttype"));
+                Assert.Equal("Doors,Cupboards", Def(s, "B500", "CategoriesText"));
+
+                s.Answer("ItemCategoriesSorterForm", dialog =>
+                {
+                    var list = (ListBox)EditorSession.Get(dialog, "_baseUnitListBox");
+                    list.SelectedItem = "Doors";
+                    EditorSession.ClickButton(dialog, "Move Down");
+                    dialog.DialogResult = DialogResult.OK;
+                });
+                s.Click("CategorySortButton");
+                var database = s.Get("_codesDatabase");
+                Assert.Equal(new[] { "Cupboards", "Doors" }, database.GetType().GetMethod("GetCategories").Invoke(database, new object[] { Enum.Parse(EditorSession.WelsaRix.GetType("WelsaRix.Units.UnitSilo+SiloType"), "BaseUnits") }));
+
+                s.Answer("SelectItemsFromListForm", dialog =>
+                {
+                    var list = (CheckedListBox)dialog.Controls.Find("", true).OfType<CheckedListBox>().FirstOrDefault() ?? dialog.Controls.OfType<CheckedListBox>().First();
+                    dialog.DialogResult = DialogResult.OK;
+                });
+                s.Click("MenuCreatePricingRecordsForUnpricedUnits");
+                s.Select("B600");
+                object chosen = null;
+                s.Answer("ListSearchForm", dialog =>
+                {
+                    var records = ((System.Collections.IEnumerable)EditorSession.Get(EditorSession.Get(database, "PricingDataSource"), "AllRecords")).Cast<object>().ToArray();
+                    chosen = records.First(r => r.ToString().Contains("B500"));
+                    dialog.GetType().GetProperty("SelectedItem").SetValue(dialog, chosen);
+                    dialog.DialogResult = DialogResult.OK;
+                });
+                s.Click("PriceButton");
+                Assert.NotNull(chosen);
+                Assert.Same(chosen, EditorSession.Get(s.Record("B600"), "PriceRecord"));
+            });
+        }
+
+        [Fact]
+        public void DoorArrangementsAreSearchedAndSelectedThroughArtiCad()
+        {
+            EditorSession.Run(s =>
+            {
+                s.Select("W500");
+                s.Answer("DoorArrangmentListSearchForm", dialog =>
+                {
+                    var items = s.Control<ComboBox>("DoorArrangementsComboBox").Items.Cast<object>();
+                    dialog.GetType().GetProperty("SelectedItem").SetValue(dialog, items.Single(i => i.ToString().StartsWith("D2 ")));
+                    dialog.DialogResult = DialogResult.OK;
+                });
+                s.Click("DoorArrangementSearchButton");
+                s.Click("UpdateSelectedButton");
+                Assert.Contains("door +Door D2", s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text);
+                // ArtiCAD's own chooser (the stand-in chooses nothing): the arrangement stays as it is
+                s.Click("SelectDoorArrangmentButton");
+                Assert.StartsWith("D2 ", s.Control<ComboBox>("DoorArrangementsComboBox").Text);
+            });
+        }
+
+        [Fact]
+        public void AppliancesAreConfiguredAndSelected()
+        {
+            EditorSession.Run(s =>
+            {
+                s.Select("SK1000");
+                var appliances = s.Control<ComboBox>("AppliancesComboBox");
+                Assert.Contains("Inset Sink Single Bowl", appliances.Text);
+                appliances.SelectedItem = appliances.Items.Cast<object>().Single(a => a.ToString().Contains("One And Half"));
+                s.Answer("AppliancePropertyConfigurationForm", dialog => dialog.DialogResult = DialogResult.OK);
+                s.Click("AppliancesConfigureButton");
+                s.Click("UpdateSelectedButton");
+                Assert.Contains("appl +Sink", s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text);
+                Assert.Contains("One And Half", s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text);
+            });
+        }
+
+        [Fact]
+        public void GridColumnsFiltersLayoutFontAndPreviewWindow()
+        {
+            var settings = EditorSession.WelsaRix.GetType("WelsaRix.Properties.Settings").GetProperty("Default").GetValue(null);
+            EditorSession.Run(s =>
+            {
+                s.Answer("GridColumnChooserForm", dialog => dialog.DialogResult = DialogResult.OK);
+                s.Click("MenuSelectGridColumns");
+                Assert.True(s.Grid.Columns.Count > 0);
+
+                var mode = (DataGridViewAutoSizeColumnMode)EditorSession.Get(settings, "GridColumnAutoSizeMode") == DataGridViewAutoSizeColumnMode.DisplayedCells
+                    ? DataGridViewAutoSizeColumnMode.AllCells : DataGridViewAutoSizeColumnMode.DisplayedCells;
+                s.Answer("SingleListSelectItemForm", dialog =>
+                {
+                    dialog.GetType().GetProperty("SelectedItem").SetValue(dialog, mode);
+                    dialog.DialogResult = DialogResult.OK;
+                });
+                s.Click("MenuSelectGridColumnAutoSizeMode");
+                Assert.Equal(mode, EditorSession.Get(settings, "GridColumnAutoSizeMode"));
+                Assert.Contains(s.Grid.Columns.Cast<DataGridViewColumn>(), c => c.Visible && c.AutoSizeMode == mode);
+
+                var horizontal = (bool)EditorSession.Get(settings, "UseHorizontalConfiguration");
+                s.Click("MenuFlipOrientation");
+                Assert.Equal(!horizontal, EditorSession.Get(settings, "UseHorizontalConfiguration"));
+                Assert.Equal(horizontal ? Orientation.Vertical : Orientation.Horizontal, s.Control<SplitContainer>("TopFromBottomSplitContainer").Orientation);
+                s.Click("MenuFlipOrientation");
+                s.Click("MenuResetLayout");
+
+                var size = ((System.Drawing.Font)EditorSession.Get(settings, "DefaultFont")).Size == 10f ? 9f : 10f;
+                s.Answer("DialogForm", dialog =>
+                {
+                    var fontDialog = (FontDialog)EditorSession.Get(dialog, "owner");
+                    fontDialog.Font = new System.Drawing.Font(fontDialog.Font.FontFamily, size);
+                    dialog.DialogResult = DialogResult.OK;
+                });
+                s.Click("MenuDefaultFont");
+                Assert.Equal(size, s.Form.Font.Size);
+
+                s.Click("MenuDetachPreviewWindow");
+                var external = (Form)s.Get("_externalPreviewForm");
+                Assert.True(external.Visible);
+                Assert.Same(external, s.Control<Control>("UnitPreviewsControl").FindForm());
+                s.Click("MenuDetachPreviewWindow");
+                Assert.Same(s.Form, s.Control<Control>("UnitPreviewsControl").FindForm());
+            });
+        }
+    }
+}
