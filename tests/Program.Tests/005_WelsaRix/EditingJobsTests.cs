@@ -289,19 +289,23 @@ namespace Program.Tests.WelsaRix
                 Form analysis = null;
                 s.Answer("ConfigureAutoFillDataForm", dialog =>
                 {
+                    var keyWords = (TextBox)EditorSession.Get(dialog, "TtypeKeyWordsTextBox");
+                    keyWords.Text = "door" + Environment.NewLine + "drawer";
                     s.Answer("DialogForm", fileDialog => EditorSession.AnswerFileDialog(fileDialog, file));
                     EditorSession.ClickButton(dialog, "SaveSettingsButton");
-                    Assert.True(File.Exists(file));
+                    Assert.Contains("<TtypeKeyWords><Text>door</Text><Text>drawer</Text></TtypeKeyWords>", File.ReadAllText(file));
+                    keyWords.Text = "";
                     s.Answer("DialogForm", fileDialog => EditorSession.AnswerFileDialog(fileDialog, file));
                     EditorSession.ClickButton(dialog, "LoadSettingsButton");
+                    Assert.Equal("door" + Environment.NewLine + "drawer", keyWords.Text);
                     EditorSession.ClickButton(dialog, "AnalyseDefinitionsButton");
                     analysis = Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == "DefinitionsAnalysisForm");
                     dialog.DialogResult = DialogResult.OK;
                 });
                 s.Click("MenuConfigureAutofillData");
                 Assert.NotNull(analysis);
+                Assert.Equal(new[] { "door", "drawer" }, EditorSession.Get(s.Get("_autoFillConfigurationData"), "TtypeKeyWords"));
             });
-            Assert.Contains("door", File.ReadAllText(file));
         }
 
         [Fact]
@@ -408,7 +412,8 @@ namespace Program.Tests.WelsaRix
 
                 s.Answer("SelectItemsFromListForm", dialog =>
                 {
-                    var list = (CheckedListBox)dialog.Controls.Find("", true).OfType<CheckedListBox>().FirstOrDefault() ?? dialog.Controls.OfType<CheckedListBox>().First();
+                    var list = (CheckedListBox)EditorSession.Get(dialog, "_checkedListBox");
+                    for (var i = 0; i < list.Items.Count; i++) list.SetItemChecked(i, true);
                     dialog.DialogResult = DialogResult.OK;
                 });
                 s.Click("MenuCreatePricingRecordsForUnpricedUnits");
@@ -441,7 +446,7 @@ namespace Program.Tests.WelsaRix
                 });
                 s.Click("DoorArrangementSearchButton");
                 s.Click("UpdateSelectedButton");
-                Assert.Contains("door +Door D2", s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text);
+                Assert.True(s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text.Contains("door +Door D2"), s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text);
                 // ArtiCAD's own chooser (the stand-in chooses nothing): the arrangement stays as it is
                 s.Click("SelectDoorArrangmentButton");
                 Assert.StartsWith("D2 ", s.Control<ComboBox>("DoorArrangementsComboBox").Text);
@@ -460,8 +465,8 @@ namespace Program.Tests.WelsaRix
                 s.Answer("AppliancePropertyConfigurationForm", dialog => dialog.DialogResult = DialogResult.OK);
                 s.Click("AppliancesConfigureButton");
                 s.Click("UpdateSelectedButton");
-                Assert.Contains("appl +Sink", s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text);
-                Assert.Contains("One And Half", s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text);
+                var text = s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text;
+                Assert.True(text.Contains("appl +Sink") && text.Contains("One And Half"), text);
             });
         }
 
