@@ -336,6 +336,7 @@ namespace WelsaRix.UserInterface.ControlHelpers
                 _appliancesComboBox.SelectedItem = applianceDefinitionForm.SelectedAppliance;
                 _applianceGroupsComboBox.SelectedIndex = -1;
                 _applianceGroupsComboBox.Text = string.Join(" ", applianceDefinitionForm.SelectedGroups.Cast<ApplianceGroupDefinition>().Select(def => def.GroupId));
+                _welsaRixForm.ApplianceControlChangedNeedingUpdatePreview(_applianceGroupsComboBox, EventArgs.Empty); // Mono's combo box raises no TextChanged when the text names one of its items
             }
         }
 

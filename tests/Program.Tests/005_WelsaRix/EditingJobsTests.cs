@@ -259,8 +259,8 @@ namespace Program.Tests.WelsaRix
                 Assert.Equal("&Paste Unit Settings: W500", s.Control<ToolStripMenuItem>("MenuPasteSettings").Text);
                 s.Select("W1000");
                 s.Click("MenuPasteSettings");
-                Assert.Equal("500", Def(s, "W1000", "WidthDefinition"));
-                Assert.Equal("Wall Unit 500 One Door", Def(s, "W1000", "Title"));
+                // the settings, not the code, title and sizes
+                Assert.Equal(new[] { "W1000", "2000", "1000", "Wall Unit 1000 Two Doors" }, new[] { "Code", "Ttype", "WidthDefinition", "Title" }.Select(f => Def(s, "W1000", f)));
                 s.Click("MenuSelectAllUnits");
                 s.Wait(300);
                 Assert.Equal(s.Records.Length, ((Array)s.Get("CurrentlySelectedRecords")).Length);
@@ -354,13 +354,14 @@ namespace Program.Tests.WelsaRix
                 {
                     ((TextBox)EditorSession.Get(dialog, "_leftCodeSuffix")).Text = "L";
                     ((TextBox)EditorSession.Get(dialog, "_rightCodeSuffix")).Text = "R";
-                    ((ComboBox)EditorSession.Get(dialog, "_alternativeDefinition")).SelectedIndex = 0;
                     dialog.DialogResult = DialogResult.OK;
                 });
                 s.Click("MakeLeftAndRightButton");
                 Assert.DoesNotContain(s.Records, r => Code(r) == "B1000");
-                Assert.Contains("door +Doors L D2", s.Record("B1000L").GetType().GetMethod("GetManufacturersCodeString").Invoke(s.Record("B1000L"), new[] { s.Get("_baseUnitDefinitions"), s.Get("_wallUnitDefinitions"), (object)false }) as string);
-                Assert.Contains("door +Doors R D2", s.Record("B1000R").GetType().GetMethod("GetManufacturersCodeString").Invoke(s.Record("B1000R"), new[] { s.Get("_baseUnitDefinitions"), s.Get("_wallUnitDefinitions"), (object)false }) as string);
+                s.Select("B1000L");
+                Assert.Contains("door +Doors L D2", s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text);
+                s.Select("B1000R");
+                Assert.Contains("door +Doors R D2", s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text);
 
                 s.Select("B600");
                 s.Control<ComboBox>("WidthComboBox").Text = "650";
@@ -440,8 +441,11 @@ namespace Program.Tests.WelsaRix
                 s.Select("W500");
                 s.Answer("DoorArrangmentListSearchForm", dialog =>
                 {
-                    var items = s.Control<ComboBox>("DoorArrangementsComboBox").Items.Cast<object>();
-                    dialog.GetType().GetProperty("SelectedItem").SetValue(dialog, items.Single(i => i.ToString().StartsWith("D2 ")));
+                    ((RadioButton)EditorSession.Get(dialog, "AnywhereRadioButton")).Checked = true;
+                    ((TextBox)EditorSession.Get(dialog, "SearchForTextBox")).Text = "pair";
+                    var hits = (ListBox)EditorSession.Get(dialog, "SearchHitsListBox");
+                    Assert.Single(hits.Items);
+                    hits.SelectedIndex = 0;
                     dialog.DialogResult = DialogResult.OK;
                 });
                 s.Click("DoorArrangementSearchButton");
@@ -461,12 +465,16 @@ namespace Program.Tests.WelsaRix
                 s.Select("SK1000");
                 var appliances = s.Control<ComboBox>("AppliancesComboBox");
                 Assert.Contains("Inset Sink Single Bowl", appliances.Text);
+                Assert.Equal("2", s.Control<ComboBox>("ApplianceGroupsComboBox").Text);
                 appliances.SelectedItem = appliances.Items.Cast<object>().Single(a => a.ToString().Contains("One And Half"));
-                s.Answer("AppliancePropertyConfigurationForm", dialog => dialog.DialogResult = DialogResult.OK);
+                s.Answer("AppliancePropertyConfigurationForm", dialog =>
+                {
+                    dialog.DialogResult = DialogResult.OK;
+                });
                 s.Click("AppliancesConfigureButton");
                 s.Click("UpdateSelectedButton");
                 var text = s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text;
-                Assert.True(text.Contains("appl +Sink") && text.Contains("One And Half"), text);
+                Assert.True(text.Contains("appl +Sink 3 G2"), text + " groups: " + s.Control<ComboBox>("ApplianceGroupsComboBox").Text);
             });
         }
 
@@ -484,7 +492,7 @@ namespace Program.Tests.WelsaRix
                     ? DataGridViewAutoSizeColumnMode.AllCells : DataGridViewAutoSizeColumnMode.DisplayedCells;
                 s.Answer("SingleListSelectItemForm", dialog =>
                 {
-                    dialog.GetType().GetProperty("SelectedItem").SetValue(dialog, mode);
+                    ((ListBox)EditorSession.Get(dialog, "_listBox")).SelectedItem = mode;
                     dialog.DialogResult = DialogResult.OK;
                 });
                 s.Click("MenuSelectGridColumnAutoSizeMode");

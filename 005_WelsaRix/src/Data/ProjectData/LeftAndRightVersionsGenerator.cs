@@ -89,9 +89,8 @@ namespace WelsaRix.ProjectData
       LeftHandRecords = _originalRecords.ToDictionary(r => new ProjectDatabaseRecord(r), r => r);
       RightHandRecords = _originalRecords.ToDictionary(r => new ProjectDatabaseRecord(r), r => r);
 
-      if (AlternativeDefinition == null) return;
-
-      var alternativeHandRecords = AlternativeHand == Hand.Left ? LeftHandRecords : RightHandRecords;
+      // without an alternative ttype both hands keep the original's ttype
+      var alternativeHandRecords = AlternativeDefinition == null ? new Dictionary<ProjectDatabaseRecord, ProjectDatabaseRecord>() : AlternativeHand == Hand.Left ? LeftHandRecords : RightHandRecords;
       foreach (var record in alternativeHandRecords.Keys)
       {
         record.Ttype = AlternativeDefinition.Ttype;
