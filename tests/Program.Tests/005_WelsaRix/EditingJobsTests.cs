@@ -172,11 +172,14 @@ namespace Program.Tests.WelsaRix
         internal static string Field(object record, string name) => Get(record, name)?.ToString();
 
         /// <summary>Clicks a button of a dialog, found by its field name or its text.</summary>
-        internal static void ClickButton(Form dialog, string nameOrText)
+        internal static void ClickButton(Form dialog, string nameOrText) => ClickButton(dialog, dialog, nameOrText);
+
+        internal static void ClickButton(Form dialog, Control dialogOrControl, string nameOrText)
         {
-            var button = dialog.GetType().GetField(nameOrText, Members)?.GetValue(dialog) as Button
-                         ?? dialog.Controls.Find(nameOrText, true).OfType<Button>().FirstOrDefault()
-                         ?? AllControls(dialog).OfType<Button>().First(b => b.Text == nameOrText);
+            dialogOrControl = dialogOrControl ?? dialog;
+            var button = dialogOrControl.GetType().GetField(nameOrText, Members)?.GetValue(dialogOrControl) as Button
+                         ?? dialogOrControl.Controls.Find(nameOrText, true).OfType<Button>().FirstOrDefault()
+                         ?? AllControls(dialogOrControl).OfType<Button>().First(b => b.Text == nameOrText);
             button.PerformClick();
         }
 
@@ -524,5 +527,192 @@ namespace Program.Tests.WelsaRix
                 Assert.Same(s.Form, s.Control<Control>("UnitPreviewsControl").FindForm());
             });
         }
+
+        [Fact]
+        public void FiltersAreAppliedAndSavedInTheProject()
+        {
+            var project = Path.Combine(Path.GetTempPath(), "WelsaRixFilters.acp");
+            File.Delete(project);
+            EditorSession.Run(s =>
+            {
+                var filter = (Control)EditorSession.Get(s.Get("_gridControl"), "_filter");
+                EditorSession.ClickButton((Form)null, filter, "AddButton");
+                var row = ((DataGridView)EditorSession.Get(filter, "FiltersGridView")).Rows.Cast<DataGridViewRow>().Last();
+                row.Cells["FieldColumn"].Value = "Code";
+                row.Cells["CriteriaColumn"].Value = "starts with";
+                row.Cells["DataColumn"].Value = "W";
+                EditorSession.ClickButton((Form)null, filter, "ActivateAllButton");
+                Assert.Equal(new[] { "W1000", "W500" }, s.Grid.Rows.Cast<DataGridViewRow>().Select(r => Code(r.Tag)).OrderBy(c => c));
+
+                if (!s.Control<ToolStripMenuItem>("MenuSaveFiltersWithProject").Checked) s.Click("MenuSaveFiltersWithProject");
+                s.Answer("DialogForm", dialog => EditorSession.AnswerFileDialog(dialog, project));
+                s.Click("MenuSaveProjectAs");
+
+                // the filters are kept for the next run too: remove them
+                var filters = (DataGridView)EditorSession.Get(filter, "FiltersGridView");
+                filters.SelectAll();
+                s.Answer("MessageBoxForm", dialog => dialog.DialogResult = DialogResult.Yes);
+                EditorSession.ClickButton((Form)null, filter, "RemoveButton");
+                s.Wait(300);
+                Assert.Equal(0, filters.Rows.Count);
+                Assert.Equal(s.Records.Length, s.Grid.Rows.Count);
+            });
+            var saved = File.ReadAllText(project);
+            Assert.Contains("<Field>Code</Field>", saved);
+            Assert.Contains("<Data>W</Data>", saved);
+        }
+    }
+
+    /// <summary>The rules the editing jobs rest on.</summary>
+    public class EditingRulesTests
+    {
+        private static readonly Assembly WelsaRix = EditorSession.WelsaRix;
+        private static object New(string type) => Activator.CreateInstance(WelsaRix.GetType(type, true), true);
+        private static void Set(object target, string name, object value)
+        {
+            var field = target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (field != null) field.SetValue(target, value);
+            else target.GetType().GetProperty(name).SetValue(target, value);
+        }
+        private static object Call(object target, string method, params object[] args) => target.GetType().GetMethod(method).Invoke(target, args);
+        private static object Silo(string name) => Enum.Parse(WelsaRix.GetType("WelsaRix.Units.UnitSilo+SiloType"), name);
+        private static object NoChange => WelsaRix.GetType("WelsaRix.UserInterface.ControlHelpers.GenericOptions").GetField("NoChangeOption").GetValue(null);
+        private static object NullOption => WelsaRix.GetType("WelsaRix.UserInterface.ControlHelpers.GenericOptions").GetField("NullOption").GetValue(null);
+
+        private static object Record(string code, string ttype, string title)
+        {
+            var record = New("WelsaRix.ProjectData.ProjectDatabaseRecord");
+            Set(record, "Code", code);
+            Set(record, "Ttype", ttype);
+            Set(record, "Title", title);
+            Set(record, "Silo", Silo("BaseUnits"));
+            return record;
+        }
+
+        private static object Definition(string ttype, string description)
+        {
+            var definition = New("WelsaRix.Units.UnitDefinition");
+            Set(definition, "Ttype", ttype);
+            Set(definition, "DescriptionWithoutSet", description);
+            return definition;
+        }
+
+        private static string Update(string method, string field, Control control)
+        {
+            var args = new object[] { field, control };
+            WelsaRix.GetType("WelsaRix.UserInterface.Forms.WelsaRixForm").GetMethod(method, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, args);
+            return (string)args[0];
+        }
+
+        [Fact]
+        public void MixedValueControlsLeaveEachRecordsOwnValue()
+        {
+            var comboBox = new ComboBox();
+            comboBox.Items.AddRange(new[] { NoChange, NullOption, "600" });
+            comboBox.SelectedItem = NoChange;
+            Assert.Equal("500", Update("UpdateFieldAsPerVariableListComboBox", "500", comboBox));
+            Assert.Equal("500", Update("UpdateFieldAsPerFixedListComboBox", "500", comboBox));
+            comboBox.SelectedItem = NullOption;
+            Assert.Equal("", Update("UpdateFieldAsPerFixedListComboBox", "Yes", comboBox));
+            comboBox.SelectedItem = "600";
+            Assert.Equal("600", Update("UpdateFieldAsPerVariableListComboBox", "500", comboBox));
+
+            var checkBox = new CheckBox { ThreeState = true, CheckState = CheckState.Indeterminate };
+            Assert.Equal("No", Update("UpdateFieldAsPerTristateCheckbox", "No", checkBox));
+            checkBox.CheckState = CheckState.Checked;
+            Assert.Equal("Yes", Update("UpdateFieldAsPerTristateCheckbox", "No", checkBox));
+        }
+
+        [Fact]
+        public void UndoRecordSwapsTheRecordsBackAndForth()
+        {
+            var record = Record("B500", "1000", "Before");
+            var undo = Activator.CreateInstance(WelsaRix.GetType("WelsaRix.ProjectData.UndoRecord"), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { Array.CreateInstance(record.GetType(), 1).Also(a => a.SetValue(record, 0)) }, null);
+            Set(record, "Title", "After");
+            Call(undo, "PerformUndoOnChangedRecords");
+            Assert.Equal("Before", EditorSession.Field(record, "Title"));
+            Call(undo, "PerformUndoOnChangedRecords");
+            Assert.Equal("After", EditorSession.Field(record, "Title"));
+            Assert.True((bool)Call(undo, "ContainsNoNewOrDeletedRecords"));
+        }
+
+        [Fact]
+        public void AutoFillScoresTheUnitWhoseDescriptionMatchesBestAndCopesWithARepeatedKeyPhrase()
+        {
+            var configuration = New("WelsaRix.ProjectData.AutoFillConfigurationData");
+            Set(configuration, "TtypeKeyPhrases", new[] { "pull out" });
+            Set(configuration, "TtypeKeyWords", new[] { "door", "doors", "larder" });
+            Set(configuration, "InsignificantWords", new[] { "unit", "with" });
+            Set(configuration, "InsignificantWordsPreceededByNumbers", new[] { "mm" });
+            Set(configuration, "RogueWords", new string[0]);
+            Set(configuration, "AbbreviationExpansionsPersistData", "");
+            foreach (var field in configuration.GetType().GetFields().Where(f => f.Name.StartsWith("SignificanceOf")))
+                field.SetValue(configuration, 0.5);
+
+            var words = (string[])Call(configuration, "PrepareDefinitionForAutoFillComparison", "Pull Out Larder with pull out baskets");
+            var keyPhrases = (Dictionary<string, int>)Call(configuration, "FindKeyPhrases", new object[] { words });
+            Assert.Equal(0, keyPhrases["pull out"]);
+
+            var definitions = Array.CreateInstance(WelsaRix.GetType("WelsaRix.Units.UnitDefinition"), 3);
+            definitions.SetValue(Definition("1000", "Base Unit One Door"), 0);
+            definitions.SetValue(Definition("1001", "Base Unit Two Doors"), 1);
+            definitions.SetValue(Definition("1040", "Pull Out Larder Unit"), 2);
+            foreach (var definition in definitions) Call(definition, "ParseDescription", configuration);
+            var best = Call(Record("PL600", "", "600mm Pull Out Larder with pull out baskets"), "GetBestTtype", configuration, definitions);
+            Assert.Equal("1040", EditorSession.Field(EditorSession.Get(best, "Item1"), "Ttype"));
+            best = Call(Record("B1000", "", "Base Unit 1000 Two Doors"), "GetBestTtype", configuration, definitions);
+            Assert.Equal("1001", EditorSession.Field(EditorSession.Get(best, "Item1"), "Ttype"));
+        }
+
+        [Fact]
+        public void LeftAndRightVersionsGetTheirOwnCodesHingesAndAlternativeTtype()
+        {
+            var original = Record("B1000", "1001", "Two Doors");
+            var door = New("WelsaRix.Doors.DoorArrangementPropertyDefinition");
+            Set(door, "DoorArrangementId", "D2");
+            ((System.Collections.IList)EditorSession.Get(original, "DoorArrangementPropertyDefinitions")).Add(door);
+            var definitions = Array.CreateInstance(WelsaRix.GetType("WelsaRix.Units.UnitDefinition"), 2);
+            definitions.SetValue(Definition("1001", "Base Unit Two Doors"), 0);
+            definitions.SetValue(Definition("1002", "Base Unit Two Doors Mirrored"), 1);
+            var records = Array.CreateInstance(original.GetType(), 1);
+            records.SetValue(original, 0);
+
+            foreach (var alternative in new[] { null, definitions.GetValue(1) })
+            {
+                var generator = Activator.CreateInstance(WelsaRix.GetType("WelsaRix.ProjectData.LeftAndRightVersionsGenerator"), records, definitions);
+                Set(generator, "LeftCodeSuffix", "L");
+                Set(generator, "RightCodeSuffix", "R");
+                Set(generator, "RightTitlePrefix", "Right ");
+                Set(generator, "AlternativeDefinition", alternative);
+                Call(generator, "ProcessLeftAndRightVersions");
+                var left = ((System.Collections.IDictionary)EditorSession.Get(generator, "LeftHandRecords")).Keys.Cast<object>().Single();
+                var right = ((System.Collections.IDictionary)EditorSession.Get(generator, "RightHandRecords")).Keys.Cast<object>().Single();
+                Assert.Equal(new[] { "B1000L", "B1000R", "Right Two Doors" }, new[] { EditorSession.Field(left, "Code"), EditorSession.Field(right, "Code"), EditorSession.Field(right, "Title") });
+                Assert.Equal(new[] { "Left", "Right" }, new[] { left, right }.Select(r => EditorSession.Field(((System.Collections.IList)EditorSession.Get(r, "DoorArrangementPropertyDefinitions"))[0], "DoorHingingType")));
+                Assert.Equal(new[] { "1001", alternative == null ? "1001" : "1002" }, new[] { EditorSession.Field(left, "Ttype"), EditorSession.Field(right, "Ttype") });
+            }
+            Assert.Equal("B1000", EditorSession.Field(original, "Code"));
+        }
+
+        [Fact]
+        public void CategoriesKeepTheirSortedOrderAndNewOnesFollow()
+        {
+            var database = New("WelsaRix.ProjectData.ProjectDatabase");
+            foreach (var (code, categories) in new[] { ("B1", "Doors,Drawers"), ("B2", "Corner"), ("W1", "Glazed") })
+            {
+                var record = Record(code, "1000", code);
+                Set(record, "CategoriesText", categories);
+                if (code.StartsWith("W")) Set(record, "Silo", Silo("WallUnits"));
+                Call(database, "AddRecord", record, null);
+            }
+            Call(database, "SetCategoriesSortOrder", Silo("BaseUnits"), new[] { "Drawers", "Unused", "Doors" });
+            Assert.Equal(new[] { "Drawers", "Doors", "Corner" }, Call(database, "GetCategories", Silo("BaseUnits")));
+            Assert.Equal(new[] { "Glazed" }, Call(database, "GetCategories", Silo("WallUnits")));
+        }
+    }
+
+    internal static class ObjectExtensions
+    {
+        internal static T Also<T>(this T value, Action<T> action) { action(value); return value; }
     }
 }

@@ -331,7 +331,7 @@ namespace WelsaRix.ProjectData
             {
                 string word = words[i];
 
-                if (TtypeKeyPhrasesLowerCase.Contains(word))
+                if (TtypeKeyPhrasesLowerCase.Contains(word) && !horrors.ContainsKey(word)) // a phrase met again keeps its first place
                     horrors.Add(word, i);
             }
             return horrors;
