@@ -34,6 +34,9 @@ namespace Program.Tests.WelsaRix
             };
             timer.Start();
             Application.Run(form);
+            // the window's background timers must not post to it once it has gone
+            foreach (var poller in new[] { "_updateContolsScheduler", "_articadBlackBoxLaunchFailurePoller" })
+                ((System.Threading.Timer)formType.GetField(poller, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).Dispose();
 
             var ttypes = ((Array)baseUnits).Cast<object>().Select(definition => definition.GetType().GetField("Ttype").GetValue(definition)).ToArray();
             Assert.Equal(new object[] { "1000", "1001", "1010", "1020", "1030" }, ttypes);
