@@ -219,6 +219,10 @@ namespace Program.Tests.WelsaRix
                 Assert.Equal("500", s.Control<ComboBox>("WidthComboBox").Text);
                 Assert.StartsWith("B500,1000,title=\"Base Unit 500 One Door\"", s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text);
                 Assert.Same(s.Record("B500"), s.Get("_lastPreviewedRecord"));
+                s.Control<ComboBox>("DepthComboBox").Text = "570";
+                s.Click("PreviewProposedChangeButton");
+                Assert.Equal("570", EditorSession.Field(s.Get("_lastPreviewedRecord"), "DepthDefinition"));
+                Assert.Equal("560", Def(s, "B500", "DepthDefinition"));
 
                 s.Select("B500", "B600");
                 Assert.Equal("[No Change]", s.Control<ComboBox>("WidthComboBox").Text);
@@ -455,6 +459,7 @@ namespace Program.Tests.WelsaRix
                 s.Click("UpdateSelectedButton");
                 Assert.True(s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text.Contains("door +Door D2"), s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text);
                 // ArtiCAD's own chooser (the stand-in chooses nothing): the arrangement stays as it is
+                Assert.True(s.Control<Button>("SelectDoorArrangmentButton").Enabled);
                 s.Click("SelectDoorArrangmentButton");
                 Assert.StartsWith("D2 ", s.Control<ComboBox>("DoorArrangementsComboBox").Text);
             });
