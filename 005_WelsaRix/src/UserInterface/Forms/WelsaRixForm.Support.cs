@@ -43,6 +43,7 @@ namespace WelsaRix.UserInterface.Forms
                 records = _updateControlsRequests.Pop();
                 _updateControlsRequests.Clear();
             }
+            if (!IsHandleCreated) return; // the window has closed
             FormUtilities.ThreadSafe(this, () =>
             {
                 CurrentlySelectedRecords = records;
