@@ -183,7 +183,7 @@ namespace Program.Tests.WelsaRix
             button.PerformClick();
         }
 
-        private static IEnumerable<Control> AllControls(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
+        internal static IEnumerable<Control> AllControls(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
 
         /// <summary>Answers an open or save file dialog with this file, as if typed and confirmed.</summary>
         internal static void AnswerFileDialog(Form dialog, string filePath)
@@ -275,13 +275,26 @@ namespace Program.Tests.WelsaRix
         }
 
         [Fact]
-        public void AutoFillGivesTheBlankTtypeTheBestMatchingUnit()
+        public void AutoFillGivesBlankSilosAndTtypesTheirBestMatch()
         {
             EditorSession.Run(s =>
             {
                 Assert.Equal("", Def(s, "XB450", "Ttype"));
+                s.Select("W500");
+                s.Control<ComboBox>("SiloComboBox").SelectedItem = s.Get("UndefinedSiloOptionType");
+                s.Click("UpdateSelectedButton");
+                Assert.Equal("Undefined", Def(s, "W500", "Silo"));
+                s.Answer("ConfigureAutoFillDataForm", dialog =>
+                {
+                    ((TextBox)EditorSession.Get(dialog, "BaseUnitKeyWordsTextBox")).Text = "base";
+                    ((TextBox)EditorSession.Get(dialog, "WallUnitKeyWordsTextBox")).Text = "wall";
+                    dialog.DialogResult = DialogResult.OK;
+                });
+                s.Click("MenuConfigureAutofillData");
+
                 s.Click("MenuAutoFillAllBlankSilosAndTtypes");
                 Assert.Equal("1001", Def(s, "XB450", "Ttype"));
+                Assert.Equal("WallUnits", Def(s, "W500", "Silo"));
                 Assert.Equal("500", Def(s, "B500", "WidthDefinition"));
             });
         }
@@ -311,6 +324,7 @@ namespace Program.Tests.WelsaRix
                 });
                 s.Click("MenuConfigureAutofillData");
                 Assert.NotNull(analysis);
+                Assert.Contains(EditorSession.AllControls(analysis).OfType<DataGridView>(), grid => grid.Rows.Count > 0);
                 Assert.Equal(new[] { "door", "drawer" }, EditorSession.Get(s.Get("_autoFillConfigurationData"), "TtypeKeyWords"));
             });
         }
