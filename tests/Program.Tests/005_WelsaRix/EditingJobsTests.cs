@@ -217,6 +217,7 @@ namespace Program.Tests.WelsaRix
             {
                 s.Select("B500");
                 Assert.Equal("500", s.Control<ComboBox>("WidthComboBox").Text);
+                Assert.Equal(new[] { "Yes", "Yes" }, new[] { "PlinthComboBox", "WorktopComboBox" }.Select(c => s.Control<ComboBox>(c).Text));
                 Assert.StartsWith("B500,1000,title=\"Base Unit 500 One Door\"", s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text);
                 Assert.Same(s.Record("B500"), s.Get("_lastPreviewedRecord"));
                 s.Control<ComboBox>("DepthComboBox").Text = "570";

@@ -353,7 +353,7 @@ namespace WelsaRix.ProjectData {
 						case "bool":
 							// e.g. bool yes "PLINTH", bool yes off "PELMET"
 							var isBool = definition.AttachmentPropertyBoolIndexes.SingleOrDefault(record => record.Value == definitionIndex);
-							if(isBool.Equals(default(KeyValuePair<UnitDefinition.AttachmentPropertyType, int>))) {
+							if(!definition.AttachmentPropertyBoolIndexes.ContainsValue(definitionIndex)) { // the plinth, at index 0, is the default pair too
 								var boolOverride = new GenericPropertyOverride(tokenKey, definitionIndex, rawProperty);
 								GenericPropertyOverrides.AddOverride(boolOverride);
 							}
