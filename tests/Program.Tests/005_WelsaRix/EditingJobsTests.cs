@@ -507,9 +507,19 @@ namespace Program.Tests.WelsaRix
             var settings = EditorSession.WelsaRix.GetType("WelsaRix.Properties.Settings").GetProperty("Default").GetValue(null);
             EditorSession.Run(s =>
             {
-                s.Answer("GridColumnChooserForm", dialog => dialog.DialogResult = DialogResult.OK);
+                s.Answer("GridColumnChooserForm", dialog =>
+                {
+                    var chooser = (Control)EditorSession.Get(dialog, "MultipleOptionChooserControl");
+                    var list = (ListBox)EditorSession.Get(chooser, "_selectedListBox");
+                    list.SelectedItem = list.Items.Cast<object>().Single(c => c.ToString() == "Comments");
+                    EditorSession.ClickButton(null, chooser, "< Remove");
+                    dialog.DialogResult = DialogResult.OK; // and not kept in the profile (the question is answered No)
+                });
                 s.Click("MenuSelectGridColumns");
-                Assert.True(s.Grid.Columns.Count > 0);
+                Assert.DoesNotContain(s.Grid.Columns.Cast<DataGridViewColumn>(), c => c.Visible && c.HeaderText == "Comments");
+                s.Answer("GridColumnChooserForm", dialog => dialog.DialogResult = DialogResult.OK); // the profile's columns again
+                s.Click("MenuSelectGridColumns");
+                Assert.Contains(s.Grid.Columns.Cast<DataGridViewColumn>(), c => c.Visible && c.HeaderText == "Comments");
 
                 var mode = (DataGridViewAutoSizeColumnMode)EditorSession.Get(settings, "GridColumnAutoSizeMode") == DataGridViewAutoSizeColumnMode.DisplayedCells
                     ? DataGridViewAutoSizeColumnMode.AllCells : DataGridViewAutoSizeColumnMode.DisplayedCells;
