@@ -384,6 +384,8 @@ namespace Program.Tests.WelsaRix
                 Assert.Contains("door +Doors L D2", s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text);
                 s.Select("B1000R");
                 Assert.Contains("door +Doors R D2", s.Control<TextBox>("SelectedItemsDefinitionsTextBox").Text);
+                s.Click("MenuUndo"); // the original comes back, the two versions go
+                Assert.Equal(new[] { "B1000" }, s.Records.Select(Code).Where(c => c.StartsWith("B1000")));
 
                 s.Select("B600");
                 s.Control<ComboBox>("WidthComboBox").Text = "650";
