@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Program.Tests.WelsaRix
 {
@@ -133,7 +132,6 @@ namespace Program.Tests.WelsaRix
         internal object Get(string name) => Get(Form, name);
         internal void Set(string name, object value) => Form.GetType().GetField(name, Members).SetValue(Form, value);
         internal T Control<T>(string name) => (T)Get(name);
-        internal object Call(string method, params object[] args) => Form.GetType().GetMethod(method, Members).Invoke(Form, args);
 
         internal static object Get(object target, string name)
         {
@@ -164,10 +162,9 @@ namespace Program.Tests.WelsaRix
             Wait(200);
         }
 
-        internal object[] Records => ((Array)Call_("GetAllRecords")).Cast<object>().ToArray();
-        private object Call_(string method) => Get("_codesDatabase").GetType().GetMethod(method, Type.EmptyTypes).Invoke(Get("_codesDatabase"), null);
+        internal object[] Records => ((Array)Get("_codesDatabase").GetType().GetMethod("GetAllRecords").Invoke(Get("_codesDatabase"), null)).Cast<object>().ToArray();
 
-        internal object Record(string code) => Records.Single(r => (string)Get(r, "Code") == code && (string)Get(r, "Silo").ToString() != "");
+        internal object Record(string code) => Records.Single(r => (string)Get(r, "Code") == code);
 
         internal static string Field(object record, string name) => Get(record, name)?.ToString();
 
