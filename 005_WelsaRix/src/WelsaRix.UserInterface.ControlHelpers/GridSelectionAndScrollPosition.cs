@@ -70,9 +70,9 @@ internal class GridSelectionAndScrollPosition
         if (visibleColumnCount == 0)
             return;
 
-        var firstDisplayedScrollingRowIndex = _dataGridView.FirstDisplayedCell.RowIndex;
+        var firstDisplayedScrollingRowIndex = _dataGridView.FirstDisplayedScrollingRowIndex;
 
-        var lastScrollingRowIndex = firstDisplayedScrollingRowIndex + visibleColumnCount - 1;
+        var lastScrollingRowIndex = Math.Min(firstDisplayedScrollingRowIndex + visibleColumnCount, _dataGridView.RowCount) - 1;
 
         for (var r = firstDisplayedScrollingRowIndex; r <= lastScrollingRowIndex; r++)
         {

@@ -31,10 +31,11 @@ namespace Program.Tests.WelsaRix
         /// <summary>
         /// Starts the window, runs the job once the room system's files are loaded, then closes the window without saving.
         /// </summary>
-        public static WelsaRixWindow Run(Action<WelsaRixWindow> job)
+        public static WelsaRixWindow Run(Action<WelsaRixWindow> job, Action<WelsaRixWindow> startUpAnswers = null)
         {
             var form = (Form)Activator.CreateInstance(Assembly.GetType("WelsaRix.UserInterface.Forms.WelsaRixForm", true), true);
             var window = new WelsaRixWindow(form);
+            startUpAnswers?.Invoke(window);
             Exception failure = null;
             var answerer = new Timer { Interval = 200 };
             answerer.Tick += (sender, e) => window.AnswerDialogs();
@@ -56,16 +57,33 @@ namespace Program.Tests.WelsaRix
                     // Let the edit panel's pending update (it follows a selection change) run before the window goes.
                     Wait(400);
                     window.Set("_dataIsDirty", false);
+                    // The window's timers (the edit panel's update after closing empties the grid, the ArtiCAD start-up poller
+                    // of the first seconds) must not come after the window has gone.
+                    form.FormClosed += (s, a) =>
+                    {
+                        ((System.Threading.Timer)window.Get("_updateContolsScheduler")).Dispose();
+                        ((System.Threading.Timer)window.Get("_articadBlackBoxLaunchFailurePoller")).Dispose();
+                    };
                     form.Close();
                 }
             };
             answerer.Start();
-            driver.Start();
-            Application.Run(form);
+            form.Shown += (sender, e) => driver.Start();
+            try
+            {
+                Application.Run(form);
+            }
+            catch (Exception exception)
+            {
+                failure = exception;
+            }
             answerer.Stop();
             if (failure != null) throw new Exception("The job failed: " + failure.Message + Environment.NewLine + string.Join(Environment.NewLine, window.Dialogs), failure);
             return window;
         }
+
+        /// <summary>The program's user settings (WelsaRix.Properties.Settings.Default).</summary>
+        public static object Settings => Assembly.GetType("WelsaRix.Properties.Settings", true).GetProperty("Default").GetValue(null);
 
         public object Get(string name) => Get(Form, name);
         public void Set(string name, object value) => Set(Form, name, value);
@@ -91,6 +109,12 @@ namespace Program.Tests.WelsaRix
                 if (field != null)
                 {
                     field.SetValue(target, value);
+                    return;
+                }
+                var property = type.GetProperty(name, Any);
+                if (property != null)
+                {
+                    property.SetValue(target, value);
                     return;
                 }
             }
