@@ -18,7 +18,9 @@ namespace Program.Tests.WelsaRix
         public static readonly string DataDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "005_WelsaRix");
 
         public readonly Form Form;
-        private readonly Queue<Func<Form, bool>> _answers = new Queue<Func<Form, bool>>();
+        private int _shown;
+        private readonly Dictionary<Form, int> _waiting = new Dictionary<Form, int>();
+        private readonly Queue<Tuple<Func<Form, bool>, Action<Form>>> _answers = new Queue<Tuple<Func<Form, bool>, Action<Form>>>();
 
         /// <summary>The title and text of each dialog that came up, in order.</summary>
         public readonly List<string> Dialogs = new List<string>();
@@ -78,6 +80,7 @@ namespace Program.Tests.WelsaRix
                 failure = exception;
             }
             answerer.Stop();
+            if (failure == null && window._answers.Count > 0) failure = new Exception(window._answers.Count + " answers were not asked for");
             if (failure != null) throw new Exception("The job failed: " + failure.Message + Environment.NewLine + string.Join(Environment.NewLine, window.Dialogs), failure);
             return window;
         }
@@ -134,67 +137,69 @@ namespace Program.Tests.WelsaRix
 
         // --- answers, taken in order: each handles the next dialog that comes up ---
 
-        public WelsaRixWindow Answer(Func<Form, bool> answer)
+        /// <summary>Queues an answer: the next dialog that matches gets the action.</summary>
+        public WelsaRixWindow Answer(Func<Form, bool> matches, Action<Form> action)
         {
-            _answers.Enqueue(answer);
+            _answers.Enqueue(Tuple.Create(matches, action));
             return this;
         }
 
         /// <summary>Answers a file dialog with the path (the file name box filled in, then Open or Save).</summary>
-        public WelsaRixWindow File(string path) => Answer(form =>
+        public WelsaRixWindow File(string path) => Answer(form => form.GetType().Name == "DialogForm", form =>
         {
-            var dialog = form.GetType().GetField("owner", Any)?.GetValue(form) as FileDialog;
-            if (dialog == null) return false;
+            var dialog = (FileDialog)form.GetType().GetField("owner", Any).GetValue(form);
             ((ComboBox)Get(dialog, "fileNameComboBox")).Text = path;
             ((Button)Get(dialog, "openSaveButton")).PerformClick();
-            return true;
         });
 
         /// <summary>Answers a dialog of the given type (by class name) after filling it in, closing it with OK.</summary>
-        public WelsaRixWindow Dialog(string typeName, Action<Form> fill = null, DialogResult result = DialogResult.OK) => Answer(form =>
+        public WelsaRixWindow Dialog(string typeName, Action<Form> fill = null, DialogResult result = DialogResult.OK) => Answer(form => form.GetType().Name == typeName, form =>
         {
-            if (form.GetType().Name != typeName) return false;
             fill?.Invoke(form);
             form.DialogResult = result;
-            return true;
         });
 
         /// <summary>Answers a message box by its button.</summary>
-        public WelsaRixWindow Message(DialogResult result) => Answer(form =>
-        {
-            if (form.GetType().Name != "MessageBoxForm") return false;
-            form.DialogResult = result;
-            return true;
-        });
+        public WelsaRixWindow Message(DialogResult result) => Dialog("MessageBoxForm", null, result);
 
         private void AnswerDialogs()
         {
+            if (Environment.GetEnvironmentVariable("WELSARIX_TEST_DIALOGS") != null && Dialogs.Count > _shown) Console.Error.WriteLine(string.Join(Environment.NewLine, Dialogs.Skip(_shown)));
+            _shown = Dialogs.Count;
             foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f != Form && f.Visible && (f.Modal || f.GetType().Name == "DialogForm")).ToArray())
             {
-                if (dialog.Tag as string == "answered") continue;
+                // A dialog that stays up after its answer (it refused it) is closed after a while, so that the job goes on.
+                if (dialog.Tag as string == "answered" && (!_waiting.ContainsKey(dialog) || ++_waiting[dialog] < 15)) continue;
+                if (dialog.Tag as string == "answered")
+                {
+                    Dialogs.Add(dialog.GetType().Name + ": " + dialog.Text + ": refused its answer and was cancelled");
+                    dialog.DialogResult = DialogResult.Cancel;
+                    _waiting.Remove(dialog);
+                    continue;
+                }
                 var text = dialog.GetType().Name + ": " + dialog.Text;
                 if (dialog.GetType().Name == "MessageBoxForm") text += ": " + Get(dialog, "msgbox_text");
                 foreach (var box in Controls(dialog).OfType<TextBoxBase>().Where(t => t.ReadOnly)) text += ": " + box.Text;
-                if (dialog.GetType().Name == "SingleListSelectItemForm" && dialog.Text == "Room System Selection")
-                {
-                    Dialogs.Add(text);
-                    dialog.DialogResult = DialogResult.OK;
-                    continue;
-                }
-                if (_answers.Count > 0 && _answers.Peek()(dialog))
-                {
-                    Dialogs.Add(text);
-                    _answers.Dequeue();
-                    dialog.Tag = "answered";
-                    continue;
-                }
-                // Unasked-for dialogs (notices and reports) are read and closed.
                 Dialogs.Add(text);
                 dialog.Tag = "answered";
-                if (dialog.GetType().Name == "DialogForm") ((Button)Get(dialog.GetType().GetField("owner", Any).GetValue(dialog), "cancelButton")).PerformClick();
-                else dialog.DialogResult = DialogResult.Cancel;
+                _waiting[dialog] = 0;
+                Action<Form> action;
+                if (dialog.GetType().Name == "SingleListSelectItemForm" && dialog.Text == "Room System Selection")
+                    action = f => f.DialogResult = DialogResult.OK;
+                else if (_answers.Count > 0 && _answers.Peek().Item1(dialog))
+                    action = _answers.Dequeue().Item2;
+                // Unasked-for dialogs (notices and reports) are read and closed.
+                else if (dialog.GetType().Name == "DialogForm")
+                    action = f => ((Button)Get(f.GetType().GetField("owner", Any).GetValue(f), "cancelButton")).PerformClick();
+                else
+                    action = f => f.DialogResult = DialogResult.Cancel;
+                // Answered after this tick, so that a dialog the answer opens is answered in its turn.
+                dialog.BeginInvoke(new Action(() => action(dialog)));
             }
         }
+
+        /// <summary>The first control of the given type (by class name) inside the parent.</summary>
+        public static Control Find(Control parent, string typeName) => Controls(parent).First(c => c.GetType().Name == typeName);
 
         private static IEnumerable<Control> Controls(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));

@@ -226,6 +226,7 @@ namespace WelsaRix.UserInterface.Forms
         {
             ProjectDatabase projectDatabase = new ProjectDatabase();
             projectDatabase.ReplaceRecords(_gridControl.GetFilteredRecords());
+            projectDatabase.OverwritePricing(_codesDatabase.PricingDataSource);
             ProduceCatalogueFiles(projectDatabase);
         }
 
