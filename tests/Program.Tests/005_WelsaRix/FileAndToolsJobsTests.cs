@@ -380,3 +380,37 @@ namespace Program.Tests.WelsaRix
         }
     }
 }
+
+namespace Program.Tests.WelsaRix
+{
+    /// <summary>
+    /// File, New, From Smart Server: a supplier's catalogue from SmartFB's catalogue queries on this machine's Firebird.
+    /// </summary>
+    [Collection("SmartDatabase")]
+    public class SmartServerProjectTests
+    {
+        [Fact]
+        public void NewProjectFromTheSmartServer()
+        {
+            object[] records = null;
+            object pricing = null;
+            Run(w =>
+            {
+                w.Answer(f => f.Text == "Smart Server Catalogues", f =>
+                {
+                    var list = (ListBox)f.Controls.OfType<ListBox>().Single();
+                    list.SelectedItem = list.Items.Cast<object>().Single(i => i.ToString() == "Kitchen Carcases (Demo Kitchens)");
+                    f.DialogResult = DialogResult.OK;
+                });
+                w.Click("FromSmartServerToolStripMenuItem");
+                records = w.Records;
+                pricing = Get(w.Get("_codesDatabase"), "PricingDataSource");
+            });
+            Assert.Equal("Kitchen Carcases", Text(pricing, "Title"));
+            Assert.Equal(new[] { "B600", "B800", "LEG", "W600" }, records.Select(r => Text(r, "Code")).OrderBy(c => c).ToArray());
+            var b600 = Get(records.Single(r => Text(r, "Code") == "B600"), "PriceRecord");
+            Assert.Equal(11250L, Get(b600, "PriceInCents"));
+            Assert.Equal(new[] { "Premium", "Standard" }, ((System.Collections.IDictionary)Get(b600, "RangePrices")).Keys.Cast<string>().OrderBy(k => k).ToArray());
+        }
+    }
+}
