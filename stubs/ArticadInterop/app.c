@@ -49,6 +49,7 @@ int SelectOrCreateDoorArrangement(int unitTtype, int roomLayer, const char *prop
 
 int LoadApplianceManufacturer(const char *title, const char *filePath)
 {
+    if (filePath == NULL || *filePath == 0) return 1; /* no manufacturer's appliances to load */
     FILE *file = filePath == NULL ? NULL : fopen(filePath, "r");
     if (file == NULL) return 0;
     fclose(file);

@@ -414,3 +414,196 @@ namespace Program.Tests.WelsaRix
         }
     }
 }
+
+namespace Program.Tests.WelsaRix
+{
+    /// <summary>
+    /// The rules the File and Tools jobs rest on: code lines read and written, price records linked, the codes files' sort
+    /// orders, the project file's XML both ways and a damaged project file.
+    /// </summary>
+    public class FileAndToolsRulesTests
+    {
+        private static readonly Type Database = WelsaRixWindow.Assembly.GetType("WelsaRix.ProjectData.ProjectDatabase", true);
+        private static readonly Type Silo = WelsaRixWindow.Assembly.GetType("WelsaRix.Units.UnitSilo+SiloType", true);
+
+        private static object Pricing() => CatalogueBasedPricing.PublicAccess.NonJalnetixPriceDataCreator.CreateUntitledFromPricingFile(
+            Path.Combine(DataDir, "Kitchen.csv"), "", "Kitchens Ltd", "KL", true, true, new System.Collections.Generic.List<string>());
+
+        /// <summary>A project of the base units made from the code lines, in their order, with the window's room system definitions
+        /// and the Kitchen.csv pricing; a line that makes no unit is left out.</summary>
+        private static object FromBaseUnitLines(WelsaRixWindow w, string[] lines, System.Collections.Generic.List<string> report)
+        {
+            var database = Activator.CreateInstance(Database, true);
+            Call(database, "OverwritePricing", Pricing());
+            var records = lines.Select(line => Call(database, "CreateRecordFromCode", Enum.Parse(Silo, "BaseUnits"), line, "test", w.Get("_baseUnitDefinitions"),
+                Get(w.Get("_applianceUiHelper"), "ApplianceDefinitions"), Get(w.Get("_doorArrangmentUiHelper"), "AllDoorArrangementDefinitions"), report)).Where(r => r != null).ToArray();
+            var typed = Array.CreateInstance(WelsaRixWindow.Assembly.GetType("WelsaRix.ProjectData.ProjectDatabaseRecord", true), records.Length);
+            Array.Copy(records, typed, records.Length);
+            Call(database, "ReplaceRecords", typed);
+            return database;
+        }
+
+        private static string CodeLine(WelsaRixWindow w, object record) =>
+            (string)Call(record, "GetManufacturersCodeString", w.Get("_baseUnitDefinitions"), w.Get("_wallUnitDefinitions"), false);
+
+        [Fact]
+        public void CodeLinesAreReadAndWrittenBack()
+        {
+            var report = new System.Collections.Generic.List<string>();
+            Run(w =>
+            {
+                var records = ((Array)Call(FromBaseUnitLines(w, new[]
+                {
+                    "B500,1000,title=\"Base unit 500\", wid=500, dep=560",
+                    "B1000,-1001,title=\"Base unit 1000\", wid=1000",
+                    "//DR500,1010,title=\"Drawer unit 500\"",
+                    "// a comment line",
+                    "Q1,1000,title=\"Odd \"quote\", wid=500",
+                    "T1,title=\"A title line\""
+                }, report), "GetAllRecords")).Cast<object>().ToArray();
+                // The comment line and the line with an odd number of quotation marks make no unit.
+                Assert.Equal(new[] { "B500", "B1000", "DR500", "T1" }, records.Select(r => Text(r, "Code")).ToArray());
+                var b500 = Record(records, "B500");
+                Assert.Equal("Yes", Text(b500, "AllowChoiceFromSet"));
+                Assert.Equal("560", Text(b500, "DepthDefinition"));
+                Assert.StartsWith("B500,1000,title=\"Base unit 500\", wid=500, dep=560", CodeLine(w, b500));
+                // A ttype after "-" allows no choice from the set, and is written back so.
+                Assert.StartsWith("B1000,-1001,title=\"Base unit 1000\", wid=1000", CodeLine(w, Record(records, "B1000")));
+                Assert.Equal("Discontinued", Text(Record(records, "DR500"), "Status"));
+                Assert.Equal("Pending", Text(Record(records, "T1"), "Status"));
+            });
+            Assert.Contains(report, line => line.StartsWith("ERROR: Unit \"Q1\"") && line.Contains("odd number of quotation marks"));
+        }
+
+        private static object Record(object[] records, string code) => records.Single(r => Text(r, "Code") == code);
+
+        [Fact]
+        public void PriceRecordsAreLinkedByCodeOrByANearbyIndex()
+        {
+            var linker = WelsaRixWindow.Assembly.GetType("WelsaRix.ProjectData.ProjectRecordPricingLinkManager", true);
+            var pricing = (CatalogueBasedPricing.PublicAccess.INonJalnetixPricingDataSource)Pricing();
+            object Unit(string code, int index)
+            {
+                var record = Activator.CreateInstance(WelsaRixWindow.Assembly.GetType("WelsaRix.ProjectData.ProjectDatabaseRecord", true), true);
+                Set(record, "Code", code);
+                Set(record, "PriceRecordIndex", index);
+                return record;
+            }
+            bool Link(object unit, bool tryExistingIndex, System.Collections.Generic.List<string> report) =>
+                (bool)linker.GetMethod("GetPriceRecordForDesignRecord").Invoke(null, new[] { unit, pricing, tryExistingIndex, 2, null, report });
+            var issues = new System.Collections.Generic.List<string>();
+
+            // By code, whatever its case and its old index.
+            var exact = Unit("dr500", 0);
+            Assert.True(Link(exact, false, issues));
+            Assert.Equal(2, Get(exact, "PriceRecordIndex"));
+            Assert.Equal("Matched exactly", Text(exact, "PriceRecordMatchingInformation"));
+
+            // A code that is not there: a near code at a neighbouring index, only when the old index may be tried.
+            var renamed = Unit("B1000X", 0);
+            Assert.True(Link(renamed, true, issues));
+            Assert.Equal("B1000", Text(Get(renamed, "PriceRecord"), "Code"));
+            Assert.Contains(issues, line => line.Contains("adjusted from 1") && line.Contains("to 2"));
+            Assert.False(Link(Unit("B1000X", 0), false, issues));
+            Assert.False(Link(Unit("ZZ", 4), true, issues));
+
+            // Two records of one code: the first is taken, and the duplicate reported.
+            pricing.AddPlaceHolderRecord("W500", "Second W500");
+            var duplicate = Unit("W500", -1);
+            Assert.True(Link(duplicate, false, issues));
+            Assert.Equal(3, Get(duplicate, "PriceRecordIndex"));
+            Assert.Contains(issues, line => line.Contains("2 records with the same code \"W500\""));
+        }
+
+        [Fact]
+        public void CodesFilesAreWrittenInEachSortOrder()
+        {
+            var orders = new System.Collections.Generic.Dictionary<string, string[]>();
+            Run(w =>
+            {
+                var database = FromBaseUnitLines(w, new[]
+                {
+                    "B1000,1001,title=\"Base unit 1000\"",
+                    "B500,1010,title=\"Base unit 500\"",
+                    "//W500,1000,title=\"Discontinued, not written\"",
+                    "DR500,1000,title=\"Drawer unit 500\""
+                }, new System.Collections.Generic.List<string>());
+                var sortOrder = WelsaRixWindow.Assembly.GetType("WelsaRix.Units.UnitSortOrder+UnitSortOrderOption", true);
+                foreach (var order in Enum.GetNames(sortOrder))
+                {
+                    var memory = new MemoryStream();
+                    var writer = new StreamWriter(memory);
+                    Call(database, "WriteBuCodesAndWuCodes", writer, null, w.Get("_baseUnitDefinitions"), w.Get("_wallUnitDefinitions"), false, Enum.Parse(sortOrder, order));
+                    writer.Flush();
+                    orders[order] = System.Text.Encoding.UTF8.GetString(memory.ToArray()).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(l => l.Split(',')[0]).ToArray();
+                }
+            });
+            Assert.Equal(new[] { "B1000", "B500", "DR500" }, orders["Unsorted"]);
+            Assert.Equal(new[] { "B500", "B1000", "DR500" }, orders["ByPriceRecordIndex"]);
+            Assert.Equal(new[] { "DR500", "B1000", "B500" }, orders["ByTtype"]);
+            // By group: the unit definitions' set numbers (1000 and 1001 are set 1, 1010 set 2).
+            Assert.Equal("B500", orders["ByGroup"].Last());
+        }
+
+        [Fact]
+        public void TheProjectFileKeepsUnitsCategoriesAndPricingLinks()
+        {
+            var path = Path.Combine(TempFolder(), "Kitchen.acp");
+            string[] before = null, after = null;
+            Run(w =>
+            {
+                w.Dialog("ReverseEngineerFilesSelectionForm", f =>
+                {
+                    ((TextBox)Get(f, "BaseUnitCodesFileTextBox")).Text = Path.Combine(DataDir, "Kitchen.BuCode");
+                    ((TextBox)Get(f, "PricingFileTextBox")).Text = Path.Combine(DataDir, "Kitchen.csv");
+                    ((TextBox)Get(f, "ManufacturerNameTextBox")).Text = "Kitchens Ltd";
+                    ((TextBox)Get(f, "ManufacturerIdTextBox")).Text = "KL";
+                    ((CheckBox)Get(f, "PricesAreDecimalsCheckBox")).Checked = true;
+                    ((TextBox)Get(f, "LayeredItemcategoriesFileTextBox")).Text = Path.Combine(DataDir, "Categories.txt");
+                });
+                w.Click("ReverseEngineerFromCodesFilesToolStripMenuItem");
+                string Describe(object r) => string.Join("|", CodeLine(w, r), Text(r, "Status"), Text(r, "CategoriesText"), (Get(r, "PriceRecord") is object p ? Text(p, "Code") : ""), Text(r, "PriceRecordIndex"));
+                before = w.Records.Select(Describe).ToArray();
+                w.File(path);
+                w.Click("MenuSaveProjectAs");
+                w.Call("EmptyData");
+                w.File(path);
+                w.Click("MenuOpenProject");
+                after = w.Records.Select(Describe).ToArray();
+            });
+            Assert.Equal(6, before.Length);
+            Assert.Equal(before, after);
+        }
+
+        [Fact]
+        public void ADamagedProjectFileIsReportedAndNotLoaded()
+        {
+            var folder = TempFolder();
+            var path = Path.Combine(folder, "Kitchen.acp");
+            var truncated = Path.Combine(folder, "Truncated.acp");
+            var badIndex = Path.Combine(folder, "BadIndex.acp");
+            object[] afterTruncated = null, afterBadIndex = null;
+            var window = Run(w =>
+            {
+                w.File(Path.Combine(DataDir, "Kitchen.csv")).Dialog("PricingFileDetailsForm");
+                w.Click("FromLocalPricesFileToolStripMenuItem");
+                w.File(path);
+                w.Click("MenuSaveProjectAs");
+                var text = File.ReadAllText(path);
+                File.WriteAllText(truncated, text.Substring(0, text.Length / 2));
+                File.WriteAllText(badIndex, text.Replace("<PriceRecordIndex>4</PriceRecordIndex>", "<PriceRecordIndex>99</PriceRecordIndex>"));
+                w.File(truncated);
+                w.Click("MenuOpenProject");
+                afterTruncated = w.Records;
+                w.File(badIndex);
+                w.Click("MenuOpenProject");
+                afterBadIndex = w.Records;
+            });
+            // The truncated file leaves the project as it was; the out-of-range pricing index leaves that unit unpriced.
+            Assert.Contains(window.Dialogs, d => d.Contains("ERROR: Could not load file " + truncated));
+            Assert.Equal(5, afterTruncated.Length);
+            Assert.Contains(window.Dialogs, d => d.Contains("ERROR: Price Index [99]") && d.Contains("is out of range"));
+            Assert.Single(afterBadIndex.Where(r => Get(r, "PriceRecord") == null));
+        }
+    }
+}
