@@ -70,7 +70,7 @@ internal class GridSelectionAndScrollPosition
         if (visibleColumnCount == 0)
             return;
 
-        var firstDisplayedScrollingRowIndex = _dataGridView.FirstDisplayedScrollingRowIndex;
+        var firstDisplayedScrollingRowIndex = _dataGridView.FirstDisplayedScrollingRowIndex; // FirstDisplayedCell is not kept by Mono's grid
 
         var lastScrollingRowIndex = Math.Min(firstDisplayedScrollingRowIndex + visibleColumnCount, _dataGridView.RowCount) - 1;
 
