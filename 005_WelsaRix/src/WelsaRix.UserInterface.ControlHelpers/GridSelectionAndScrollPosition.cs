@@ -72,7 +72,7 @@ internal class GridSelectionAndScrollPosition
 
         var firstDisplayedScrollingRowIndex = _dataGridView.FirstDisplayedScrollingRowIndex; // FirstDisplayedCell is not kept by Mono's grid
 
-        var lastScrollingRowIndex = firstDisplayedScrollingRowIndex + visibleColumnCount - 1;
+        var lastScrollingRowIndex = Math.Min(firstDisplayedScrollingRowIndex + visibleColumnCount, _dataGridView.RowCount) - 1;
 
         for (var r = firstDisplayedScrollingRowIndex; r <= lastScrollingRowIndex; r++)
         {
