@@ -279,7 +279,7 @@ namespace WelsaRix.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Default")]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string LastColumnSelectionsProfile {
             get {
                 return ((string)(this["LastColumnSelectionsProfile"]));

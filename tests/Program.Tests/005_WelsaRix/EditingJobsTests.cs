@@ -247,6 +247,8 @@ namespace Program.Tests.WelsaRix
                 Assert.Equal("Wall Unit Renamed", Def(s, "W500", "Title"));
                 s.Click("MenuUndo");
                 Assert.Equal("Wall Unit 500 One Door", Def(s, "W500", "Title"));
+                s.Wait(500); // the undone row is selected again and the edit panel reloaded
+                Assert.Equal("Wall Unit 500 One Door", s.Control<ComboBox>("TitleComboBox").Text);
                 Assert.True(s.Control<ToolStripMenuItem>("MenuRedo").Enabled);
                 s.Click("MenuRedo");
                 Assert.Equal("Wall Unit Renamed", Def(s, "W500", "Title"));

@@ -181,7 +181,7 @@ namespace WelsaRix.UserInterface.Controls
                         var foundRecordIndexes = new List<int>();
                         foreach (var dataGridViewRow in TelmerixDataGridView.Rows.Cast<DataGridViewRow>().Where(r => records.Contains(r.Tag)))
                         {
-                            dataGridViewRow.Cells[0].Selected = true;
+                            dataGridViewRow.Selected = true;
                             var recordIndex = dataGridViewRow.Index;
                             
                             if (recordIndex >= TelmerixDataGridView.FirstDisplayedScrollingRowIndex 
