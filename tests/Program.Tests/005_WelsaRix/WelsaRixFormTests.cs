@@ -20,6 +20,12 @@ namespace Program.Tests.WelsaRix
                 Assert.Contains(s.Grid.Columns.Cast<DataGridViewColumn>(), column => column.HeaderText == "Code");
                 Assert.Equal(s.Records.Select(r => EditorSession.Field(r, "Code")).OrderBy(c => c),
                     s.Grid.Rows.Cast<DataGridViewRow>().Where(row => row.Tag != null).Select(row => EditorSession.Field(row.Tag, "Code")).OrderBy(c => c));
+
+                // ArtiCAD's start finds no licence here: its report shows in the preview panel
+                s.Wait(5000);
+                var report = (TextBox)EditorSession.Get(s.Get("UnitPreviewsControl"), "TextBox");
+                Assert.True(report.Visible);
+                Assert.Equal("There was a problem with launching ArtiCAD:" + Environment.NewLine + "JALNETIX Reader reports system unlicensed.", report.Text);
             });
         }
     }

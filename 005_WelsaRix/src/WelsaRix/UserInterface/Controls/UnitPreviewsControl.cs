@@ -109,6 +109,7 @@ namespace WelsaRix.UserInterface.Controls
 		{
 			//disable and display
 			OuterSplitContainer.Panel2Collapsed = true;
+			OuterSplitContainer.Panel1Collapsed = false; // Mono's split container does not show the other panel itself
 			TextBox.Text = text;
 		}
 
