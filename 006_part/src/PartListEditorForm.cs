@@ -968,7 +968,8 @@ namespace SyteNia
             int SeqNum = 1;
             foreach (DataGridViewRow item in dataGridView1.Rows)
             {
-                item.Cells["seqDataGridViewTextBoxColumn"].Value = SeqNum;
+                if (item.DataBoundItem != null) // Mono raises this while it adds a line, before the line has its data row
+                    item.Cells["seqDataGridViewTextBoxColumn"].Value = SeqNum;
                 SeqNum++;
             }
         }

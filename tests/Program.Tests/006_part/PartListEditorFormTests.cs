@@ -65,13 +65,14 @@ namespace Program.Tests.Part006
 
         void Click(string button) => Get<Button>(button).PerformClick();
 
+        // Types into the cell and presses Enter (the key reaches the grid as from its editing box)
         void EditCell(int row, string column, string text)
         {
             DataGridView grid = Get<DataGridView>("dataGridView1");
             grid.CurrentCell = grid.Rows[row].Cells[column];
             grid.BeginEdit(true);
             grid.EditingControl.Text = text;
-            grid.EndEdit();
+            typeof(DataGridView).GetMethod("ProcessDialogKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { Keys.Enter });
         }
 
         [Fact]
@@ -105,6 +106,30 @@ namespace Program.Tests.Part006
             Assert.Equal(3, entries.Count);
             Assert.Equal("Wall unit 500 glazed", entries[1].Attributes["partdescription"].Value);
             Assert.Equal("8", entries[1].Attributes["time"].Value);
+        }
+
+        [Fact]
+        public void EditTheLastLine()
+        {
+            Run(null,
+                () => EditCell(2, "partdescriptionDataGridViewTextBoxColumn", "Bar handle 160 mm"),
+                () => Click("SaveAndCloseButton"));
+
+            var doc = new XmlDocument();
+            doc.Load(OutXml);
+            XmlNodeList entries = doc.SelectNodes("/Data/Lines/Entry");
+            Assert.Equal("Bar handle 160 mm", entries[2].Attributes["partdescription"].Value);
+            Assert.Equal(new[] { "1", "2", "3" }, entries.Cast<XmlElement>().Take(3).Select(e => e.GetAttribute("seq")));
+        }
+
+        // Mono 6.8's own grid throws when a typed new line is ended (on a plain bound grid too); the form's code must not
+        [Fact]
+        public void AddingALineStopsOnlyInMonosGrid()
+        {
+            Exception e = Assert.Throws<Exception>(() => Run(null, () => EditCell(3, "partnumberDataGridViewTextBoxColumn", "TP3000")));
+            Exception thrown = e.InnerException.InnerException;
+            Assert.IsType<ArgumentOutOfRangeException>(thrown);
+            Assert.DoesNotContain("SyteNia", thrown.StackTrace);
         }
 
         [Fact]
