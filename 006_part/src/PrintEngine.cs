@@ -110,7 +110,7 @@ namespace SyteNia
                 for (int side = 0; side < 2; side++)
                 {
                     float x = bounds.Left + side * half;
-                    DrawCell(graphics, fields[line, side * 2], HeadingFont, x, y, 130, lineHeight);
+                    DrawCell(graphics, fields[line, side * 2], HeadingFont, x, y, 126, lineHeight);
                     DrawCell(graphics, fields[line, side * 2 + 1], TextFont, x + 130, y, half - 140, lineHeight);
                 }
                 y += lineHeight;
@@ -154,17 +154,16 @@ namespace SyteNia
             return Math.Max(right - column.LeftPos - 4, 1);
         }
 
-        // The text is drawn as a path, clipped to its cell: libgdiplus draws plain text on a
+        // The text is drawn as a path, narrowed to its cell where it is wider: libgdiplus draws plain text on a
         // printer's page at another scale than the lines, a path it draws at the page's scale.
         private void DrawCell(Graphics graphics, string text, Font font, float x, float y, float width, float height)
         {
             using (GraphicsPath path = new GraphicsPath())
             {
                 path.AddString(text ?? "", font.FontFamily, (int)font.Style, font.SizeInPoints * 100 / 72, new PointF(x, y), StringFormat.GenericDefault);
-                GraphicsState state = graphics.Save();
-                graphics.SetClip(new RectangleF(x, y, width, height * 1.5f));
+                float scale = width / Math.Max(path.GetBounds().Right - x, width);
+                path.Transform(new Matrix(scale, 0, 0, 1, x - x * scale, 0));
                 graphics.FillPath(Brushes.Black, path);
-                graphics.Restore(state);
             }
         }
     }
