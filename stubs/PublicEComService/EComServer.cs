@@ -156,7 +156,7 @@ namespace PublicEComServiceStandIn
 
             // The order confirmation (ORDRSP) the supplier answers with, kept as the order's first message.
             string ordrsp = "UNH+" + order.ConfNo + "+ORDRSP:D:96A:UN:EAN005'BGM+231+" + order.ConfNo + "+9'" +
-                "DTM+137:" + now.ToString("yyyyMMdd") + ":102'RFF+ON:" + order.CustomerOrderNo + "'UNT+4+" + order.ConfNo + "'";
+                "DTM+137:" + now.ToString("yyyyMMdd") + ":102'RFF+ON:" + order.CustomerOrderNo + "'UNT+5+" + order.ConfNo + "'";
             var message = new StoredMessage { Id = "M" + (_nextMsgId++).ToString("000000"), DocumentType = "ORDRSP", Created = now, Data = Encoding.UTF8.GetBytes(ordrsp) };
             order.Messages.Add(message);
             _orders.Add(order);

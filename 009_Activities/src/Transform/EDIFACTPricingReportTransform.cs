@@ -329,6 +329,7 @@ namespace EDIGraphImportExport.Transforms
                             orderBuilder.Append(
                                 "PIA+5+" + idNode.InnerText + ":SA::91'" +
                                 "PIA+5+" + idNode.InnerText + ":MF::91'");
+                            segmentCounter += 2;
                         }
 
 
@@ -358,7 +359,7 @@ namespace EDIGraphImportExport.Transforms
 
                         itemNo++;
                         ref150++;
-                        segmentCounter += 6;
+                        segmentCounter += 4;
                         itemCounter++;
                     }
                 }

@@ -285,7 +285,7 @@ namespace Smart
             kHshUpdate["ADDRESS5"] = CutString(kAddress5, 50);
             kHshUpdate["STEL"] = CutString(kHomePhone, 50);
             kHshUpdate["SCONTACT"] = CutString(kClientEmail, 50);
-            kHshUpdate["SMOBILE"] = CutString(kClientCompanyName, 50);
+            kHshUpdate["SMOBILE"] = CutString(kMobilePhone, 50);
             string kSQLUpdate = GenerateUpdateByIDStr("ORDERS", "ORDERNO", kHshUpdate, kOrderno);
             QueryOpen(1, kBID, kToken, kUserID, kSQLUpdate);
 

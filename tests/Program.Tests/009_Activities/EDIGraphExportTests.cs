@@ -79,7 +79,7 @@ namespace Program.Tests.Part009
         [Fact]
         public void TransformReportGivesOrdersMessage()
         {
-            string edi = new EDIFACTPricingReportTransform().TransformReport(string.Empty, Report);
+            string edi = new EDIFACTPricingReportTransform().TransformReport(string.Empty, Report.Replace("<EDIOrderCode>OS50<", "<EDIOrderCode><"));
 
             List<string> segments = MessageSegments(edi);
             Assert.Equal("UNH+K-2041+ORDERS:D:96A:UN:EAN008", segments.First());

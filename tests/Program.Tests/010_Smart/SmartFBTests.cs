@@ -160,6 +160,7 @@ namespace Program.Tests.Smart
             Assert.Equal(2, blocks.Rows.Count);
             Assert.Equal("Oak", blocks.Rows[0]["SPICTURENAME"]);
             Assert.Equal("White", Order(order)["CUSTREFERENCE"]);
+            Assert.Equal("07999 111", Order(order)["SMOBILE"]);
         }
 
         [Fact]
