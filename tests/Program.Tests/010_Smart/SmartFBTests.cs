@@ -212,9 +212,14 @@ namespace Program.Tests.Smart
             Assert.Equal(150.0, b["QUOTE"]);
             Assert.Equal(30.0, b["VATP"]);
             Assert.Equal("Y", b["LEFT"]);
+            Assert.Equal("Oak Shaker", b["PGNAME"]);
             DataRow legs = Line(lines, "LEG");
             Assert.Equal("Y", legs["ISCHILD"]);
             Assert.Equal(1, legs["POS"]);
+            DataRow door = Line(lines, "DR715");
+            Assert.Equal(10, door["TYPEI"]);
+            Assert.Equal("715x497 door", door["NAME1"]);
+            Assert.Empty(lines.Select("NAME='Site survey'"));
             Assert.Equal("Oak Shaker", Blocks(order).Rows.Cast<DataRow>().Single()["SWIDENAME"]);
         }
 

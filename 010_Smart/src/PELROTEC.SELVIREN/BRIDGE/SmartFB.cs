@@ -222,6 +222,11 @@ namespace Smart
 				hsSB["BLOCKID"] = 0;
 				QueryOpen(1, kBID, kToken, kUserID, GenerateInsertStr("STYLEBLOCKS", "ID", hsSB));
 			}
+			// The range (style 1) names the lines' price group and the order's range
+			DataRow[] rowsRange = dtStyles.Select("ITEMID=-1 AND SSHORTPROPERTYNAME='1'");
+			string sRange = rowsRange.Length > 0 ? GetFieldAsString(rowsRange[0], "SWIDENAME") : "";
+			if (rowsRange.Length > 0) QueryOpen1(1, kBID, "UPDATE ORDERS SET PRDRANGE='" + sRange.Replace("'", "''") + "' WHERE ORDERNO=" + kOrderno.ToString());
+			Func<double, double> fCoef = p => sSOLA != "1" || kBID != "6938" ? p : nCoef == 1 ? Math.Round(p / 7.1, 2) : sOp == "*" ? p * nCoef : sOp == "/" ? p / nCoef : p;
 			// Lines: an item without a parent takes the next position, a child item its parent's
 			Hashtable hsPos = new Hashtable();
 			foreach (DataRow rowI in dtItemsA.Rows)
@@ -243,7 +248,8 @@ namespace Smart
 					h1["CODE"] = GetFieldAsString(rowI, "CODE").Replace(" ", "").Trim().ToUpper();
 					h1["CODE1"] = h1["CODE"];
 				}
-				h1["NAME"] = sName;
+				string sNameW = GetFieldAsString(rowI, "WIDTH") + " " + sName;
+				h1["NAME"] = sSOLA == "1" ? sName : sNameW.Substring(0, Math.Min(sNameW.Length, 200));
 				h1["NAME1"] = sName1;
 				h1["SUPP"] = kSupp;
 				h1["QTY"] = GetFieldAsString(rowI, "QTY");
@@ -254,10 +260,10 @@ namespace Smart
 				h1["VATP"] = 0d;
 				if (sPrices == "1")
 				{
-					h1["COST"] = GetFieldAsDouble(rowI, "COST");
-					h1["QUOTE"] = GetFieldAsDouble(rowI, "QUOTE");
-					h1["DISCOUNT"] = GetFieldAsDouble(rowI, "DISCOUNT");
-					h1["VATP"] = Math.Round((GetFieldAsDouble(rowI, "QUOTE") - GetFieldAsDouble(rowI, "DISCOUNT")) * nVatPerc, 4);
+					h1["COST"] = fCoef(GetFieldAsDouble(rowI, "COST"));
+					h1["QUOTE"] = fCoef(GetFieldAsDouble(rowI, "QUOTE"));
+					h1["DISCOUNT"] = fCoef(GetFieldAsDouble(rowI, "DISCOUNT"));
+					h1["VATP"] = Math.Round(((double)h1["QUOTE"] - (double)h1["DISCOUNT"]) * nVatPerc, 4);
 				}
 				h1["ORDERNO"] = kOrderno;
 				h1["WHAT"] = kWhat;
@@ -265,6 +271,7 @@ namespace Smart
 				h1["HEIGHT"] = GetFieldAsString(rowI, "HEIGHT");
 				h1["DEPTH"] = GetFieldAsString(rowI, "DEPTH");
 				h1["TAXCODE"] = GetFieldAsString(rowI, "VATRATE") == "0" ? "T0" : sVatCode;
+				h1["PGNAME"] = sRange;
 				h1["TYPEI"] = 0;
 				h1["LEFT"] = "N";
 				h1["RIGHT"] = "N";
@@ -280,6 +287,17 @@ namespace Smart
 					h1["RIGHT"] = "Y";
 				}
 				h1["MANNOTES"] = GetFieldAsString(rowI, "MANNOTES");
+				// A child door or drawer is made by the door supplier
+				if (nMakeInSupp != -1 && nParent != 0 && kWhat == 1 && (sName.ToLower().Contains("door") || sName.ToLower().Contains("drawer")) && GetFieldAsString(rowI, "WIDTH") != "" && GetFieldAsString(rowI, "HEIGHT") != "")
+				{
+					int nDoorW = Convert.ToInt32(GetFieldAsDouble(rowI, "WIDTH"));
+					int nDoorH = Convert.ToInt32(GetFieldAsDouble(rowI, "HEIGHT"));
+					DataTable dtDoor = QueryOpen(2, sDefVAtCode, kToken, kUserID, "SELECT * FROM PGOODS WHERE SUPP=" + nPostToItemId.ToString() + " and WIDTH>=" + (nDoorW - 5).ToString() + " and WIDTH<=" + (nDoorW + 5).ToString() + " and HEIGHT>=" + (nDoorH - 5).ToString() + " and HEIGHT<=" + (nDoorH + 5).ToString());
+					string sDoor = dtDoor.Rows.Count > 0 ? GetFieldAsString(dtDoor.Rows[0], "NAME1") : nDoorH.ToString() + "x" + nDoorW.ToString() + " door";
+					h1["NAME1"] = (sName.Contains("Glass") || sName.Contains("Frame")) && !sDoor.EndsWith("g") ? sDoor + "g" : sDoor;
+					h1["SUPP"] = nMakeInSupp;
+					h1["TYPEI"] = 10;
+				}
 				h1["SREF3"] = GetFieldAsString(rowI, "ID");
 				bool bAdd = true;
 				if (dtItems.Rows.Count > 0)
@@ -287,8 +305,15 @@ namespace Smart
 					h1 = kCheckIfAlreadyThere(kBID, kToken, kUserID, h1, dtItems, sName1, GetFieldAsString(rowI, "ID"), kWhat);
 					if (h1 == null) bAdd = false;
 				}
-				if (bAdd)
+				if (bAdd && GetFieldAsString(rowI, "CODE").Trim() != "")
 					QueryOpen(1, kBID, kToken, kUserID, GenerateInsertStr("OGOODS", "ID", h1));
+			}
+			if (sSOLA == "1") // panels and fillers go to the end of the list
+			{
+				DataTable dtMax = QueryOpen(1, kBID, kToken, kUserID, "SELECT MAX(COALESCE(POS,0)) as MP FROM OGOODS WHERE ORDERNO=" + kOrderno.ToString() + " AND WHAT=1");
+				int nMaxPos = (dtMax.Rows.Count > 0 ? GetFieldAsInt(dtMax.Rows[0], "MP") : 0) + 1;
+				foreach (DataRow rowP in QueryOpen(1, kBID, kToken, kUserID, "SELECT * FROM OGOODS WHERE ORDERNO=" + kOrderno.ToString() + " AND (NAME containing 'Panel' or NAME containing 'Filler')").Rows)
+					QueryOpen(1, kBID, kToken, kUserID, "UPDATE OGOODS SET WHAT=1,POS=" + nMaxPos.ToString() + " WHERE ID=" + GetFieldAsString(rowP, "ID"));
 			}
 			if (dtItems.Rows.Count > 0)
 				QueryOpen(1, kBID, kToken, kUserID, "DELETE FROM OGOODS WHERE ORDERNO=" + kOrderno.ToString() + " and OFTI5 is null and SREF3 is not null");
