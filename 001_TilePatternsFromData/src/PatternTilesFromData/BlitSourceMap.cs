@@ -52,7 +52,7 @@ namespace TilePatternsFromData
 
                 foreach (KeyValuePair<string,BlitSource> blitSource in BlitSources)
                 {
-                    if (nRandom <= blitSource.Value.Weighting)
+                    if (nRandom < blitSource.Value.Weighting)
                     {
                         bFoundBlitSource = false;
                         RetBlitSource = blitSource.Value;

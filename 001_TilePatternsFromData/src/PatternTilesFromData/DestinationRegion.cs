@@ -178,6 +178,14 @@ namespace TilePatternsFromData
                             DestRectRight.X = 0;
                             DestRectRight.Width += localLeft;
                         }
+                        else
+                        {
+                            drawLeftOfWrap = true;
+                            SourceRectLeftOfWrap.Width = -localLeft;
+
+                            DestRectLeftOfWrap.X = userParameters.m_nDestinationImagePixelsSizeX + localLeft;
+                            DestRectLeftOfWrap.Width = -localLeft;
+                        }
  
                     }
                     else if (localLeft < 0 && localRight < 0)

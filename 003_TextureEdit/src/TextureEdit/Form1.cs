@@ -463,7 +463,7 @@ namespace TextureEdit
 		private void button1_Click(object sender, System.EventArgs e)
 		{
 			#region Texture Flipping/Rotation Code
-			texturePreview.RotateFlip(RotateFlipType.RotateNoneFlipX);
+			(texturePreview = (Bitmap)texturePreview.Clone()).RotateFlip(RotateFlipType.RotateNoneFlipX);
 			// Tells program that it was modified (so revert button acts appropriately)
 			m_Modified = true;
 			this.Invalidate();
@@ -474,7 +474,7 @@ namespace TextureEdit
 		private void button3_Click(object sender, System.EventArgs e)
 		{
 			#region Texture Flipping/Rotation Code
-			texturePreview.RotateFlip(RotateFlipType.Rotate180FlipX);
+			(texturePreview = (Bitmap)texturePreview.Clone()).RotateFlip(RotateFlipType.Rotate180FlipX);
 			m_Modified = true;
 			this.Invalidate();
 			#endregion
@@ -483,7 +483,7 @@ namespace TextureEdit
 		private void button2_Click(object sender, System.EventArgs e)
 		{
 			#region Texture Flipping/Rotation Code
-			texturePreview.RotateFlip(RotateFlipType.Rotate90FlipNone);
+			(texturePreview = (Bitmap)texturePreview.Clone()).RotateFlip(RotateFlipType.Rotate90FlipNone);
 			m_Modified = true;
 			this.Invalidate();
 			#endregion
@@ -788,7 +788,8 @@ namespace TextureEdit
 
 
 				Bitmap bm = new Bitmap(texturePreview.Width, texturePreview.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
-				bm.SetResolution(texturePreview.HorizontalResolution, texturePreview.VerticalResolution);
+				if (texturePreview.HorizontalResolution > 0 && texturePreview.VerticalResolution > 0)
+					bm.SetResolution(texturePreview.HorizontalResolution, texturePreview.VerticalResolution);
 				Graphics g = Graphics.FromImage(bm);
 				Rectangle r = new Rectangle(0, 0, texturePreview.Width, texturePreview.Height);
 

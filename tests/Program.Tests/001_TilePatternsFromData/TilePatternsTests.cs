@@ -117,6 +117,43 @@ namespace Program.Tests.TilePatterns
         }
 
         [Fact]
+        public void StaggeredRowThatStartsLeftOfTheImageWrapsToItsRightEdge()
+        {
+            using (var image = Generate(new StaggeredTileArrangement(Parameters())))
+            {
+                // row 2 starts at x = -50: its left part is drawn at the right edge, after a grout line
+                AssertColour(Color.FromArgb(200, 200, 200), image.GetPixel(55, 80));
+                AssertColour(Texture, image.GetPixel(60, 80));
+                AssertColour(Texture, image.GetPixel(105, 80));
+            }
+        }
+
+        [Fact]
+        public void TexturesAreChosenByTheirWeighting()
+        {
+            using (var bitmap = new Bitmap(160, 80))
+            {
+                using (var g = Graphics.FromImage(bitmap))
+                    g.Clear(Color.Blue);
+                bitmap.Save(Path.Combine(folder, "blue.png"));
+            }
+            File.WriteAllText(Path.Combine(folder, "blits.xml"), Blits.Replace("</blitsourceimage>",
+                "</blitsourceimage><blitsourceimage name='blue' weighting='3'><path>blue.png</path>" +
+                "<src_rect><top>0</top><left>0</left><width>100</width><height>50</height></src_rect></blitsourceimage>"));
+            int red = 0, blue = 0;
+            using (var image = Generate(new StaggeredCutTileArrangement(Parameters())))
+                for (int x = 0; x < image.Width; x += 7)
+                    for (int y = 0; y < image.Height; y += 7)
+                    {
+                        int colour = image.GetPixel(x, y).ToArgb();
+                        red += colour == Texture.ToArgb() ? 1 : 0;
+                        blue += colour == Color.Blue.ToArgb() ? 1 : 0;
+                    }
+            // weights 1 : 3
+            Assert.InRange(blue * 100 / (red + blue), 65, 85);
+        }
+
+        [Fact]
         public void SolidColourArrangementFillsBricksWithTheTileColour()
         {
             using (var image = Generate(new StaggeredSolidColourArrangement(Parameters())))

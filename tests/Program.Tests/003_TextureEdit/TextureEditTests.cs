@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -17,8 +18,14 @@ namespace Program.Tests.TextureEditing
         public TextureEditTests()
         {
             Directory.CreateDirectory(folder);
-            original = Path.Combine(folder, "original.png");
-            using (var bitmap = new Bitmap(40, 20))
+            original = Original(PixelFormat.Format32bppArgb, ImageFormat.Png);
+        }
+
+        // The test image in a pixel and file format (a JPEG written by Mono carries no resolution).
+        string Original(PixelFormat format, ImageFormat type)
+        {
+            string path = Path.Combine(folder, format + "." + type);
+            using (var bitmap = new Bitmap(40, 20, format))
             {
                 using (var g = Graphics.FromImage(bitmap))
                 {
@@ -26,8 +33,9 @@ namespace Program.Tests.TextureEditing
                     using (var red = new SolidBrush(Color.FromArgb(250, 0, 0)))
                         g.FillRectangle(red, 0, 0, 5, 5);
                 }
-                bitmap.Save(original);
+                bitmap.Save(path, type);
             }
+            return path;
         }
 
         public void Dispose()
@@ -45,8 +53,8 @@ namespace Program.Tests.TextureEditing
             typeof(Form1).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
         }
 
-        // Opens the dialog through LaunchTool and plays the user's part once it is shown.
-        bool Launch(string saveAs, Action<Form> user)
+        // Opens the dialog through LaunchTool and plays the user's part once the preview is drawn; closes message boxes.
+        bool Launch(string saveAs, Action<Form> user, string image = null)
         {
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
@@ -55,34 +63,66 @@ namespace Program.Tests.TextureEditing
                 if (form == null)
                     return;
                 timer.Stop();
+                form.Refresh();
                 user(form);
             };
+            var boxes = new Timer { Interval = 100, Enabled = true };
+            boxes.Tick += (s, e) => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")?.Close();
             timer.Start();
             try
             {
-                return new LaunchTextureEdit(original, saveAs, "").LaunchTool();
+                return new LaunchTextureEdit(image ?? original, saveAs, "").LaunchTool();
             }
             finally
             {
                 timer.Dispose();
+                boxes.Dispose();
             }
         }
 
-        [Fact]
-        public void RotateThenOkSavesTheImageTurned()
+        [Theory]
+        [InlineData(PixelFormat.Format32bppArgb)]
+        [InlineData(PixelFormat.Format24bppRgb)]
+        public void RotateThenOkSavesTheImageTurned(PixelFormat format)
         {
             string saveAs = Path.Combine(folder, "out", "rotated.png");
             Assert.True(Launch(saveAs, form =>
             {
                 Field<Button>(form, "Rotate90Button").PerformClick();
                 Field<Button>(form, "button1").PerformClick();
-            }));
+            }, Original(format, ImageFormat.Png)));
             using (var saved = Image.FromFile(saveAs))
             {
                 Assert.Equal(new Size(20, 40), saved.Size);
                 Assert.Equal(System.Drawing.Imaging.ImageFormat.Png, saved.RawFormat);
                 Assert.Equal(250, ((Bitmap)saved).GetPixel(17, 2).R);
             }
+        }
+
+        [Fact]
+        public void FlipsThenOkSaveTheImageMirrored()
+        {
+            string saveAs = Path.Combine(folder, "flipped.png");
+            Assert.True(Launch(saveAs, form =>
+            {
+                Field<Button>(form, "XFlipButton").PerformClick();
+                Field<Button>(form, "YFlipButton").PerformClick();
+                Field<Button>(form, "button1").PerformClick();
+            }));
+            using (var saved = new Bitmap(saveAs))
+                Assert.Equal(250, saved.GetPixel(37, 17).R);
+        }
+
+        [Fact]
+        public void AJpegWithoutResolutionIsSaved()
+        {
+            string saveAs = Path.Combine(folder, "edited.jpg");
+            Assert.True(Launch(saveAs, form =>
+            {
+                Field<Button>(form, "XFlipButton").PerformClick();
+                Field<Button>(form, "button1").PerformClick();
+            }, Original(PixelFormat.Format24bppRgb, ImageFormat.Jpeg)));
+            Assert.True(File.Exists(saveAs));
         }
 
         [Fact]
