@@ -31,7 +31,7 @@ namespace WelsaRix.ProjectData
                     continue;
                 }
 
-                _pricingRecordIndexes.Add(record, i);
+                _pricingRecordIndexes.Add(record, record.PriceRecordIndex);
             }
 
             _codesFilePath = codesFilePath;

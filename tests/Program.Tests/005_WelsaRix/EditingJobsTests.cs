@@ -368,6 +368,11 @@ namespace Program.Tests.WelsaRix
                 s.Click("DuplicateButton");
                 Assert.Equal("500", Def(s, "B500X", "WidthDefinition"));
 
+                // B1000 as the project's first unit (reverse engineering puts the units in no set order)
+                var units = (System.Collections.IList)EditorSession.Get(s.Get("_codesDatabase"), "_records");
+                var b1000 = s.Record("B1000");
+                units.Remove(b1000);
+                units.Insert(0, b1000);
                 s.Select("B1000");
                 s.Answer("UnitLeftRightDuplicatorForm", dialog =>
                 {
@@ -570,6 +575,10 @@ namespace Program.Tests.WelsaRix
                 row.Cells["FieldColumn"].Value = "Code";
                 row.Cells["CriteriaColumn"].Value = "starts with";
                 row.Cells["DataColumn"].Value = "W";
+                EditorSession.ClickButton((Form)null, filter, "AddButton"); // a row whose field was clicked but not chosen
+                row = ((DataGridView)EditorSession.Get(filter, "FiltersGridView")).Rows.Cast<DataGridViewRow>().Last();
+                row.Cells["FieldColumn"].Value = "";
+                row.Cells["CriteriaColumn"].Value = "starts with";
                 EditorSession.ClickButton((Form)null, filter, "ActivateAllButton");
                 Assert.Equal(new[] { "W1000", "W500" }, s.Grid.Rows.Cast<DataGridViewRow>().Select(r => Code(r.Tag)).OrderBy(c => c));
 

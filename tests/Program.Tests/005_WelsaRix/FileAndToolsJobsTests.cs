@@ -277,18 +277,23 @@ namespace Program.Tests.WelsaRix
         [Fact]
         public void RetroFitThePricePropertyToACodesFile()
         {
-            var codes = Path.Combine(TempFolder(), "Kitchen.WuCode");
-            File.Copy(Data("Kitchen.WuCode"), codes);
-            object[] records = null;
+            var codes = Path.Combine(TempFolder(), "Kitchen.BuCode");
+            File.Copy(Data("Kitchen.BuCode"), codes);
+            object[] records = null, priceRecords = null;
             Run(w =>
             {
-                NewFromPrices(w);
+                NewFromCodes(w);
                 records = w.Records;
+                priceRecords = (object[])Get(Get(w.Get("_codesDatabase"), "PricingDataSource"), "AllRecords");
                 w.Dialog("RetroFitPricePropertyForm", f => ((TextBox)Get(f, "_codesFileTextBox")).Text = codes);
                 w.Click("MenuRetroFitPricePropertiesToCodesFile");
             });
-            var index = Array.IndexOf(records, Record(records, "W1000")) + 1;
-            Assert.Equal("W1000,2001,title=\"Wall unit 1000\", wid=1000, dep=300,price :1 " + index, File.ReadAllLines(codes)[1]);
+            // each unit's price property is its price record's place in the pricing; the unpriced SK1000 gets none
+            string Property(string code) => ",price :1 " + (Array.IndexOf(priceRecords, Get(Record(records, code), "PriceRecord")) + 1);
+            var lines = File.ReadAllLines(codes);
+            Assert.Equal("B500,1000,title=\"Base unit 500\", wid=500, dep=560, hgt=720" + Property("B500"), lines[0]);
+            Assert.Equal("B1000,1001,title=\"Base unit 1000\", wid=1000, dep=560, hgt=720" + Property("B1000"), lines[1]);
+            Assert.Equal("SK1000,1030,title=\"Sink unit 1000\", wid=1000", lines[3]);
         }
 
         [Fact]
@@ -309,6 +314,7 @@ namespace Program.Tests.WelsaRix
         [Fact]
         public void EditPricingInTheCatalogueChooserAndTheEditComesBack()
         {
+            var source = File.ReadAllText(Prices);
             object[] records = null;
             Run(w =>
             {
@@ -326,6 +332,7 @@ namespace Program.Tests.WelsaRix
             var edited = records.Where(r => Text(Get(r, "PriceRecord"), "Description1").StartsWith("Edited ")).ToArray();
             Assert.Single(edited);
             Assert.Equal("Matched exactly", Text(edited[0], "PriceRecordMatchingInformation"));
+            Assert.Equal(source, File.ReadAllText(Prices)); // the prices file the project was made from is left as it was
         }
 
         [Fact]

@@ -37,7 +37,7 @@ namespace WelsaRix.UserInterface.Forms
 
         public void Init(ProjectDatabaseRecord[] records)
         {
-            _records = records;
+            _records = records.Where(r => r.PriceRecord != null).ToArray();
         }
 
         private void OnFormClosing(object sender, FormClosingEventArgs e)

@@ -261,6 +261,8 @@ namespace WelsaRix.UserInterface.Forms
             if (!EnsurePricingTypesFilePathExists())
                 return;
 
+            // the project keeps its own pricing: the chooser's edits must not be saved to the file it was made from
+            if (_codesDatabase.PricingDataSource is CatalogueBasedPricing.NonJalnetixDataSources.NonJalnetixPricingDataSource pricing) pricing.FilePath = null;
             var launcher = new CatalogueBasedPricing.PublicAccess.NonJalnetixCatalogueEditorLauncher();
             launcher.Init(_codesDatabase.PricingDataSource, _pricingTypesFilePath);
             if (!launcher.LaunchCatalogueBrowser(true))

@@ -34,7 +34,7 @@ namespace WelsaRix.ProjectData
 
         public void DeleteRecord(ProjectDatabaseRecord record)
         {
-            var targetIndex = _records.IndexOf(record) - 1;
+            var targetIndex = _records.IndexOf(record);
             if (targetIndex < 0 || targetIndex > _records.Count - 1)
             {
                 return;

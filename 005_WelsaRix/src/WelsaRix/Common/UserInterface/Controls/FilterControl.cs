@@ -36,7 +36,7 @@ namespace WelsaRix.UserInterface.Controls
                 from DataGridViewRow row in this.FiltersGridView.Rows 
                 where 
                     row.Cells["ActiveColumn"].Value != null && 
-                    row.Cells["FieldColumn"].Value != null && 
+                    !string.IsNullOrEmpty(row.Cells["FieldColumn"].Value?.ToString()) && 
                     row.Cells["CriteriaColumn"].Value != null && 
                     row.Cells["CaseSensitiveColumn"].Value != null
                 select new Filter
