@@ -41,7 +41,7 @@ namespace TilePatternsFromData
             bool bFoundBlitSource = true;
 
             //zero check
-            if (BlitSources.Count == 0)
+            if (BlitSources.Count == 0 || nTotalWeighting <= 0)
             {
                 return null;
             }
@@ -98,6 +98,10 @@ namespace TilePatternsFromData
 
         public void DoBlit(System.Drawing.Graphics graphics, System.Drawing.Rectangle destRect, UserParameterSet userParameterSet)
         {
+            if (DeterminedBlitSource == null)
+            {
+                return;
+            }
             DeterminedBlitSource.DoBlit(graphics, destRect, userParameterSet);
         }
 
