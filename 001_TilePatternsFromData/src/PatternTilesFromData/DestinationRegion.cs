@@ -297,6 +297,14 @@ namespace TilePatternsFromData
 
                             DestRectRight.Y = 0;
                         }
+                        else
+                        {
+                            drawLeftOfWrap = true;
+                            SourceRectLeftOfWrap.Height = -localTop;
+
+                            DestRectLeftOfWrap.Y = userParameters.m_nDestinationImagePixelsSizeY + localTop;
+                            DestRectLeftOfWrap.Height = -localTop;
+                        }
                     }
                     else if (localTop < 0 && localBottom < 0)
                     {
