@@ -117,7 +117,7 @@ namespace TilePatternsFromData.Tile_Arrangements
 				            nTextureTranslateY);
 
 			int normalisedOffsetY =
-				(int)( (float)( nDistanceAcrossY + nTextureTranslateY) /
+				(int)System.Math.Floor( (float)( nDistanceAcrossY + nTextureTranslateY) /
 				      (float)(mUserParameters.m_nWorldBrickSizeY + mUserParameters.m_nGroutThickness));
 
 			int nAdditionalOffset = 0;
