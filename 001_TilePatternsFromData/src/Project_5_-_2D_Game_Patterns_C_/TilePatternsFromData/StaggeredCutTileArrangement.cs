@@ -47,7 +47,7 @@ namespace TilePatternsFromData.Tile_Arrangements
 				            nTextureTranslateY);
 
 			int normalisedOffsetY =
-				(int)( (float)(nDistanceAcrossY + nTextureTranslateY) /
+				(int)Math.Floor( (float)(nDistanceAcrossY + nTextureTranslateY) /
 				      (float)(mUserParameters.m_nVisibleWorldBrickSizeY + mUserParameters.m_nGroutThickness));
 
 			int nAdditionalOffset = 0;
