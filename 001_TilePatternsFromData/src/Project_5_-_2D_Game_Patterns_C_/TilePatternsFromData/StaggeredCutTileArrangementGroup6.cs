@@ -47,7 +47,7 @@ namespace TilePatternsFromData.Tile_Arrangements
 				            nTextureTranslateY);
 
 			int normalisedOffsetY =
-				(int)( (float)(nDistanceAcrossY + nTextureTranslateY) /
+				(int)Math.Floor( (float)(nDistanceAcrossY + nTextureTranslateY) /
 				      (float)(mUserParameters.m_nWorldBrickSizeY + mUserParameters.m_nGroutThickness));
 
 			int nAdditionalOffset = 0;
@@ -196,7 +196,7 @@ namespace TilePatternsFromData.Tile_Arrangements
 				for (int nXIndex = 0; nXIndex < nCountX; nXIndex++)
 				{
 					int nRand = rand.Next(0, 1000);
-					if (1.0f / ((float) nRand) < 0.2f &&
+					if (1.0f / ((float) nRand) > 0.2f &&
 					    nYIndex * nCountX + (nXIndex + 2) < DestinationRegions.Count)
 					{
 						DestinationRegions[nYIndex * nCountX + (nXIndex)].AddBlit
