@@ -152,7 +152,7 @@ namespace TilePatternsFromData.ImageMaps
 						  bitmap.RotateFlip(RotateFlipType.Rotate90FlipNone);
 					  }
 
-					  graphics.DrawImage(bitmap, new Rectangle(0, 0, destinationRect.Width, destinationRect.Height));
+					  graphics.DrawImage(bitmap, destinationRect);
 				  }
 			   }
 			   break;
@@ -168,7 +168,7 @@ namespace TilePatternsFromData.ImageMaps
 							graphics2.DrawImageUnscaled(ImageResource, sourceRect);
 							bitmap.RotateFlip(RotateFlipType.Rotate180FlipNone);
 						}
-						graphics.DrawImage(bitmap, new Rectangle(0, 0, destinationRect.Width, destinationRect.Height));
+						graphics.DrawImage(bitmap, destinationRect);
 					}
 			   }
 			   break;
@@ -179,12 +179,12 @@ namespace TilePatternsFromData.ImageMaps
 					{
 						bitmap.SetResolution(ImageResource.HorizontalResolution, ImageResource.VerticalResolution);
 
-						using (Graphics graphics2 = Graphics.FromImage(ImageResource))
+						using (Graphics graphics2 = Graphics.FromImage(bitmap))
 						{
 							graphics2.DrawImageUnscaled(ImageResource, new Rectangle(0, 0, sourceRect.Height, sourceRect.Width));
 							bitmap.RotateFlip(RotateFlipType.Rotate270FlipNone);
 						}
-						graphics.DrawImage(bitmap, new Rectangle(0, 0, destinationRect.Height, destinationRect.Width));
+						graphics.DrawImage(bitmap, destinationRect);
 					}
 			   }
 			   break;
