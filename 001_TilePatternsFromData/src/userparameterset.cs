@@ -372,7 +372,7 @@ namespace TilePatternsFromData
             SetUpArguments(e);
             object obj = e.Evaluate();
             if (obj == null)
-                return (int)obj;
+                return 0;
 
             string s = e.Evaluate() as string;
             if (s == null)
