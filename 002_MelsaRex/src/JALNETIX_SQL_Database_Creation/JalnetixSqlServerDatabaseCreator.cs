@@ -152,6 +152,8 @@ namespace MelsaRex
                 }
                 );
             }
+            if (builder == null)
+                return;
             builder.ReadCsvSchema(progressHandler);
             progressHandler.NextSubTask(0);
 
