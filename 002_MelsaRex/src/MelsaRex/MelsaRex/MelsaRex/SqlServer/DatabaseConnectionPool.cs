@@ -133,6 +133,7 @@ namespace MelsaRex.SqlServer {
 
             while (databaseConnection == null)
             {
+                AutoResetEvent waitingRequest = null;
                 // Try to get a connection which isn't currently in use.
                 lock (_availableDatabaseConnections)
                 {
@@ -140,15 +141,18 @@ namespace MelsaRex.SqlServer {
                     {
                         databaseConnection = _availableDatabaseConnections.Pop();
                     }
+                    else
+                    {
+                        // If none is available, wait until one becomes available.
+                        waitingRequest = new AutoResetEvent(false);
+                        lock(_waitingConnectionRequests)
+                        {
+                            _waitingConnectionRequests.Enqueue(waitingRequest);
+                        }
+                    }
                 }
 
-                if (databaseConnection == null) {
-                    // If none is available, wait until one becomes available.
-                    var waitingRequest = new AutoResetEvent(false);
-                    lock(_waitingConnectionRequests)
-                    {
-                        _waitingConnectionRequests.Enqueue(waitingRequest);
-                    }
+                if (waitingRequest != null) {
                     waitingRequest.WaitOne();
                 }
             }
