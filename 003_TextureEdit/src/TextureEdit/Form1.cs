@@ -408,7 +408,9 @@ namespace TextureEdit
 					{
 						if (System.IO.File.Exists(originalTexturePath))
 						{
-							texturePreview = new Bitmap(originalTexturePath);
+							MessageBox.Show("Texture could not be loaded!", originalTexturePath);
+							Close();
+							return;
 						}
 						else
 						{
@@ -759,6 +761,7 @@ namespace TextureEdit
 		{
 			if(m_Modified)
 			{
+				texturePreview = new Bitmap(originalTexturePath);
 				SetNeutral();
 				m_Modified = false;
 			}
