@@ -141,7 +141,7 @@ namespace WelsaRix.Units
                         result.Add(pelmetStatus);
                     else if (hasCornice && corniceBoolIndex == index)
                         result.Add(corniceStatus);
-                    else
+                    else if (index < boolPropertyCount)
                         result.Add(unitDefinition.AllProperties["bool"][index]);
                 }
 
@@ -280,7 +280,10 @@ namespace WelsaRix.Units
                 for (var index = 0; index <= indexOfLastDefinition; index++)
                 {
                     var overrideValue = record.GenericPropertyOverrides.GetPropertyIndexOverride(property, index);
-                    var definitionToAdd = overrideValue ?? unitDefinition?.AllProperties[property][index];
+                    var definitionToAdd = overrideValue ??
+                        (unitDefinition != null && unitDefinition.AllProperties.TryGetValue(property, out var unitPropertyDefinitions) && index < unitPropertyDefinitions.Count
+                            ? unitPropertyDefinitions[index]
+                            : null);
                     if (definitionToAdd != null)
                         result.Add(definitionToAdd);
                 }
