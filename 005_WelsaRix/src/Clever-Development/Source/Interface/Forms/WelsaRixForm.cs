@@ -144,6 +144,7 @@ namespace WelsaRix.UserInterface.Forms
 		{
 			if (OptionallySaveDirtyData() == false)
 				return;
+			string previousProjectPath = _currentProjectPath;
 
 			using (var dialog = new OpenFileDialog
 			               {
@@ -168,7 +169,11 @@ namespace WelsaRix.UserInterface.Forms
 				Settings.Default.LastManufacturersCodesProjectFile = dialog.FileName;
 				Settings.Default.Save();
 			}
-			LoadProject(_currentProjectPath);
+			if (LoadProject(_currentProjectPath) == false)
+			{
+				_currentProjectPath = previousProjectPath;
+				UpdateFormTitle();
+			}
 		}
 
 		private bool LoadProject(string filePath)
@@ -234,7 +239,7 @@ namespace WelsaRix.UserInterface.Forms
 			if (File.Exists(_currentProjectPath) == false)
 				return SaveProjectAs();
 			SaveProject(_currentProjectPath);
-			return true;
+			return _dataIsDirty == false;
 		}
 
 		private bool SaveProjectAs()
@@ -261,6 +266,8 @@ namespace WelsaRix.UserInterface.Forms
 				Settings.Default.LastManufacturersCodesProjectFile = dialog.FileName;
 				Settings.Default.Save();
 				SaveProject(dialog.FileName);
+				if (_dataIsDirty)
+					return false;
 				_currentProjectPath = dialog.FileName;
 				UpdateFormTitle();
 				return true;
