@@ -8,6 +8,7 @@ namespace WelsaRix.ProjectData
     class RetroFitPricePropertyManager
     {
         readonly string _codesFilePath;
+        readonly bool _ignoreSpacesInCodes;
 
         readonly Dictionary<string, ProjectDatabaseRecord> _pricingRecords = new Dictionary<string, ProjectDatabaseRecord>();
         readonly Dictionary<ProjectDatabaseRecord, int> _pricingRecordIndexes = new Dictionary<ProjectDatabaseRecord, int>();
@@ -35,6 +36,7 @@ namespace WelsaRix.ProjectData
             }
 
             _codesFilePath = codesFilePath;
+            _ignoreSpacesInCodes = ignoreSpacesInCodes;
         }
 
         public bool Process(List<string> report)
@@ -63,6 +65,8 @@ namespace WelsaRix.ProjectData
                 if (components.Length < 1)
                     continue;
                 string code = components[0];
+                if (_ignoreSpacesInCodes)
+                    code = code.Replace(" ", "");
 
                 if (string.IsNullOrEmpty(code))
                     continue;
