@@ -680,7 +680,7 @@ namespace WelsaRix.UserInterface.Forms
             // 
             this.MenuIncludePriceProperty.Checked = global::WelsaRix.Properties.Settings.Default.IncludePriceProperty;
             this.MenuIncludePriceProperty.CheckOnClick = true;
-            this.MenuIncludePriceProperty.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.MenuIncludePriceProperty.CheckState = global::WelsaRix.Properties.Settings.Default.IncludePriceProperty ? System.Windows.Forms.CheckState.Checked : System.Windows.Forms.CheckState.Unchecked;
             this.MenuIncludePriceProperty.Name = "MenuIncludePriceProperty";
             this.MenuIncludePriceProperty.Size = new System.Drawing.Size(321, 26);
             this.MenuIncludePriceProperty.Text = "Include Price Property";
