@@ -159,9 +159,9 @@ namespace WelsaRix.ProjectData
       foreach (var definition in definitions)
       {
         var definitionLength = definition.Length;
-        for (var skip = 0; skip < definitionLength - 2; skip++)
+        for (var skip = 0; skip < definitionLength - 1; skip++)
         {
-          for (var phraseEnd = skip + 2; phraseEnd < definitionLength; phraseEnd++)
+          for (var phraseEnd = skip + 2; phraseEnd <= definitionLength; phraseEnd++)
           {
             var length = phraseEnd - skip;
             var fragment = definition.Skip(skip).Take(length);
