@@ -231,7 +231,7 @@ namespace WelsaRix.SpreadsheetProduction
 
 			string[] pairs = propertyOverridesDefinition.Split(',');
 
-			string propValueDefinition = pairs.FirstOrDefault(def => def.Trim().StartsWith(field))?.Trim();
+			string propValueDefinition = pairs.Where(def => def.Trim().Split(new[] { ' ', '\t', '=' })[0] == propertyName).Skip(desiredIndex).FirstOrDefault()?.Trim();
 			if (propValueDefinition == null)
 			{
 				UnitDefinition[] unitDefinitions = ((int)telmerixRecord.Silo == 0) ? baseUnitDefinitions : (telmerixRecord.Silo == UnitSilo.SiloType.WallUnits) ? wallUnitDefinitions : null;
