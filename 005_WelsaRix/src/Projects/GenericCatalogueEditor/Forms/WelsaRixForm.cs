@@ -256,6 +256,12 @@ namespace WelsaRix.UserInterface.Forms
 
         private void MenuRetroFitLayeredItemCategories_Click(object sender, EventArgs e)
         {
+            if (_codesDatabase == null)
+            {
+                MessageBox.Show("Load in a pricing database first!", "No Pricing Data", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return;
+            }
+
             string newLayeredItemsFilename;
             using (OpenFileDialog openFileDialog = new OpenFileDialog
             {
