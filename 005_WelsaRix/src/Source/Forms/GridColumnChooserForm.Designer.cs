@@ -156,6 +156,7 @@ namespace WelsaRix.UserInterface.Forms
             if (response != DialogResult.Yes)
                 return;
 
+            this._currentProfileIsDirty = false;
             this._gridColumnManager.RemoveProfile(selectedProfile);
             this.ProfileComboBox.Items.RemoveAt(selectedIndex);
             this.ProfileComboBox.SelectedIndex = System.Math.Max(0, selectedIndex - 1);
