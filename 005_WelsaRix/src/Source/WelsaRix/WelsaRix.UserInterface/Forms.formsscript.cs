@@ -413,7 +413,7 @@ namespace WelsaRix.UserInterface.Forms
                 List<string> bundleIssues = new List<string>();
                 if (!string.IsNullOrEmpty(dialog.DoorsFilePath))
                 {
-                    bool rangesOk = CatalogueRangeChecker.CheckRanges(dialog.DoorsFilePath, _codesDatabase.PricingDataSource, bundleIssues);
+                    bool rangesOk = CatalogueRangeChecker.CheckRanges(dialog.DoorsFilePath, codesDatabase.PricingDataSource, bundleIssues);
                     if (!rangesOk)
                         InfoBoxForm.DisplayText("Although the catalogue will still be generated, there were extra ranges detected in the price list and/or door codes file.", bundleIssues, "Ranges Error", true, 1000, 400, false);
                 }
