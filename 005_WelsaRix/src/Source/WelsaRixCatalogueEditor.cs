@@ -309,7 +309,7 @@ namespace WelsaRix.UserInterface.Forms
 			_dataIsDirty = false; // We only get dirty through the user hitting the UpdateControls button - until then, we're clean by definition!
 
 			// Create a timer that will request a UI update once it reaches its timeout
-			_updateContolsScheduler = new System.Threading.Timer(UpdateContols, this, TimeSpan.MaxValue.Milliseconds, Timeout.Infinite);
+			_updateContolsScheduler = new System.Threading.Timer(UpdateContols, this, Timeout.Infinite, Timeout.Infinite);
 			var articadLaunchReport = _articadBlackBox.GetLaunchReport();
 			if (articadLaunchReport.Any())
 			{
