@@ -15,7 +15,7 @@ namespace WelsaRix.UnitProperties
 
         public PropertyOverrideInstructions(PropertyOverrideInstructions other)
         {
-            _instructions = other._instructions.ToDictionary(i => i.Key, i => i.Value);
+            _instructions = other._instructions.ToDictionary(i => i.Key, i => new Dictionary<int, PropertyOverrideInstruction>(i.Value));
         }
 
         public void InitInstruction(string property, int index)
