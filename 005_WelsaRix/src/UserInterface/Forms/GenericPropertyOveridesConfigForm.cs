@@ -59,6 +59,7 @@ namespace WelsaRix.UserInterface.Forms
             if (allowedProperties == null || !allowedProperties.Any())
             {
                 PropertyComboBox.Items.Clear();
+                FlowLayoutPanel.Controls.Clear();
                 return;
             }
 
