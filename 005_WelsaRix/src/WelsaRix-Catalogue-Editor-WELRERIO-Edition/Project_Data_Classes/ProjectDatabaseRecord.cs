@@ -415,7 +415,7 @@ namespace WelsaRix.ProjectData {
 									var priceDefinition = elements[1];
 									var priceRecordArray = priceDefinition.Split(new[] { '/' });
 									if(priceRecordArray.Length > 1) report.Add(string.Format("WARNING: Unit \"{0}\" [{1}] contains {2} pricing record indexes [{3}]; only the first will be used.", Code, UnitSilo.GetSiloString(Silo), priceRecordArray.Length, priceDefinition));
-									if(int.TryParse(priceRecordArray.First(), out var priceRecordIndex)) PriceRecordIndex = priceRecordIndex;
+									if(int.TryParse(priceRecordArray.First(), out var priceRecordIndex)) PriceRecordIndex = priceRecordIndex - 1;
 									else report.Add(string.Format("ERROR: Unit \"{0}\" [{1}] refers to invalid pricing record index {2}.", Code, UnitSilo.GetSiloString(Silo), priceRecordArray.First()));
 								}
 							} else {
@@ -843,6 +843,7 @@ namespace WelsaRix.ProjectData {
 						break;
 					}
 				}
+				if(lastPosition != -2) positions.Add(sequenceLength);
 				var sequenceCount = positions.Count;
 				var maxSequenceLength = sequenceCount == 0 ? 0 : positions.Max();
 				var seqOverOne = positions.Count(length => length > 2);
@@ -952,7 +953,7 @@ namespace WelsaRix.ProjectData {
 
 			var generic3DOverride = GenericPropertyOverrides.GetPropertyIndexOverride("3d", 0);
 			if(generic3DOverride != null) sb.Append(", " + generic3DOverride);
-			else if(!string.IsNullOrEmpty(ThreeDDefinition)) sb.Append(", 3d" + ThreeDDefinition);
+			else if(!string.IsNullOrEmpty(ThreeDDefinition)) sb.Append(", 3d " + ThreeDDefinition);
 
 			var genericAttachmentsOverride = GenericPropertyOverrides.GetPropertyIndexOverride("attach", 0);
 			if(genericAttachmentsOverride != null) sb.Append(", " + genericAttachmentsOverride);
