@@ -53,7 +53,7 @@ internal class GridSelectionAndScrollPosition
         var visibleColumnCount = _dataGridView.DisplayedRowCount(true);
         if (_fromTopRelativeRowIndexFirstSelectedRecord >= visibleColumnCount)
             _fromTopRelativeRowIndexFirstSelectedRecord = visibleColumnCount - 1;
-        var firstDisplayedScrollingRowIndex = firstSelectedIndex - _fromTopRelativeRowIndexFirstSelectedRecord;
+        var firstDisplayedScrollingRowIndex = firstSelectedIndex - Math.Max(_fromTopRelativeRowIndexFirstSelectedRecord, 0);
         if (firstDisplayedScrollingRowIndex < 0)
             firstDisplayedScrollingRowIndex = 0;
         if (firstDisplayedScrollingRowIndex >= 0 && firstDisplayedScrollingRowIndex < _dataGridView.RowCount)
