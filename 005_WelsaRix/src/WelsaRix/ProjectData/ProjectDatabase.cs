@@ -65,7 +65,7 @@ namespace WelsaRix.ProjectData
             xmlWriter.WriteElementString("WallUnits", wuCategories);
             xmlWriter.WriteEndElement(); // categories
 
-            PricingDataSource.WriteOutXml(xmlWriter);
+            PricingDataSource?.WriteOutXml(xmlWriter);
             xmlWriter.WriteElementString("PricingLinked", ""); // Flag.
         }
         
