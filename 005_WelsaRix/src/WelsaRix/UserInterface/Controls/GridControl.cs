@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -163,6 +164,8 @@ namespace WelsaRix.UserInterface.Controls
             Task.Run(() =>
             {
                 ApplicationWait.Cursor.Begin();
+                try
+                {
                 ThreadSafe(()=>{if(this.TopLevelControl != null)this.TopLevelControl.Enabled=false;});
                 
                 var newValues = new ConcurrentDictionary<DataGridViewCell, string>();
@@ -190,7 +193,7 @@ namespace WelsaRix.UserInterface.Controls
                             foundRecordIndexes.Add(recordIndex);
                         }
 
-                        if (!alreadyVisible)
+                        if (!alreadyVisible && foundRecordIndexes.Count > 0)
                         {
                             foundRecordIndexes.Sort();
                             TelmerixDataGridView.FirstDisplayedScrollingRowIndex = foundRecordIndexes.FirstOrDefault();
@@ -204,7 +207,16 @@ namespace WelsaRix.UserInterface.Controls
                     if(this.TopLevelControl != null)this.TopLevelControl.Enabled=true;
                 });
 
-                ApplicationWait.Cursor.End();
+                }
+                catch (Exception ex)
+                {
+                    Trace.TraceError(ex.ToString());
+                }
+                finally
+                {
+                    ApplicationWait.Cursor.End();
+                    ThreadSafe(()=>{if(this.TopLevelControl != null)this.TopLevelControl.Enabled=true;});
+                }
             });
         }
 
