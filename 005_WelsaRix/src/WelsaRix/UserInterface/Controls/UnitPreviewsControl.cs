@@ -117,6 +117,7 @@ namespace WelsaRix.UserInterface.Controls
 		{
 			//disable and display
 			OuterSplitContainer.Panel2Collapsed = true;
+			OuterSplitContainer.Panel1Collapsed = false; // Mono's split container does not show the other panel itself
 			TextBox.Text = text;
 
 			//put timer into box to make it flash bright red to get attention
