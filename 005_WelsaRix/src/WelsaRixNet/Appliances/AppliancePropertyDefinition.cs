@@ -47,6 +47,7 @@ namespace WelsaRix.Appliances {
 
         public void Clear() {
             ApplianceFile = null;
+            WidthAsPerUnit = DepthAsPerUnit = HeightAsPerUnit = false;
 
             ApplianceId = null;
             ApplianceDescription = "";
@@ -63,15 +64,16 @@ namespace WelsaRix.Appliances {
 
             int i = 0;
 
-            if (UnparsedTokens[i].StartsWith("#")) ApplianceFile = UnparsedTokens[i++].Substring(1);
+            if (i < UnparsedTokens.Length && UnparsedTokens[i].StartsWith("#")) ApplianceFile = UnparsedTokens[i++].Substring(1);
 
-            while (UnparsedTokens[i].StartsWith("<")) {
+            while (i < UnparsedTokens.Length && UnparsedTokens[i].StartsWith("<")) {
                 string orientation = UnparsedTokens[i++].ToLowerInvariant();
                 if (orientation.StartsWith("<w")) WidthAsPerUnit = true;
                 if (orientation.StartsWith("<d")) DepthAsPerUnit = true;
                 if (orientation.StartsWith("<h")) HeightAsPerUnit = true;
             }
 
+            if (i >= UnparsedTokens.Length) return false;
             ApplianceId = UnparsedTokens[i++];
 
             var settings = applianceDefinitions.GetApplianceDefinitions(ApplianceFile);
