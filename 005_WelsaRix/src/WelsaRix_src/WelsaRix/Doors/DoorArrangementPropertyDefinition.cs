@@ -75,6 +75,8 @@ namespace WelsaRix.Doors
 
             var tokensIndex = 0;
             var definitionIsCustom = (tokensIndex < UnparsedTokens.Length && UnparsedTokens[tokensIndex].StartsWith("#"));
+            if (definitionIsCustom && UnparsedTokens[tokensIndex++].StartsWith("#\""))
+                while (tokensIndex < UnparsedTokens.Length && !UnparsedTokens[tokensIndex - 1].EndsWith("\"")) tokensIndex++;
 
             if (tokensIndex < UnparsedTokens.Length)
             {
