@@ -47,7 +47,7 @@ namespace WelsaRix.UnitProperties
 
         public CombinedGenericPropertyOverrides(CombinedGenericPropertyOverrides other)
         {
-            _overrideMap = other._overrideMap.ToDictionary(o => o.Key, o => o.Value);
+            _overrideMap = other._overrideMap.ToDictionary(o => new CombinedGenericPropertyOverride(o.Key), o => o.Value);
         }
         internal void Init(UnitDefinition unitDefinition)
         {
