@@ -117,6 +117,7 @@ namespace WelsaRix.UnitProperties
                 {
                     var labelBuilder = new StringBuilder(nextToken.Substring(2));
                     var labelEnded = labelBuilder.ToString().EndsWith("\"");
+                    if (labelEnded) labelBuilder.Length--;
                     while (labelEnded == false && tokens.Length > tokenidx)
                     {
                         var token = tokens[tokenidx++];
