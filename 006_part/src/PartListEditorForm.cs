@@ -855,7 +855,8 @@ namespace SyteNia
                 outXmlAttribute.Value = dataRow["price"].ToString();
                 outLineEntryNode.Attributes.Append(outXmlAttribute);
                 outXmlAttribute = OutXmlDocument.CreateAttribute("chargedqty");
-                outXmlAttribute.Value = dataRow["chargedqty"].ToString();
+                string chargedqtyString = dataRow["chargedqty"].ToString().Trim();
+                outXmlAttribute.Value = chargedqtyString.Length == 0 ? chargedqtyDataColumn.DefaultValue.ToString() : chargedqtyString;
                 outLineEntryNode.Attributes.Append(outXmlAttribute);
                 outXmlAttribute = OutXmlDocument.CreateAttribute("comments");
                 outXmlAttribute.Value = dataRow["comments"].ToString();
@@ -1032,7 +1033,9 @@ namespace SyteNia
             {
                 Dictionary<string, string> dictionary = new Dictionary<string, string>();
                 dictionary.Add("time", "0");
-                extraLineEntryData.Add(e.RowIndex.ToString(), dictionary);
+                string lineKey = e.RowIndex.ToString();
+                if (!extraLineEntryData.ContainsKey(lineKey))
+                    extraLineEntryData.Add(lineKey, dictionary);
             }
         }
 
