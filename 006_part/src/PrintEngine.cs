@@ -120,6 +120,9 @@ namespace SyteNia
 
         private float PrintTable(Graphics graphics, TableInfo table, RectangleF bounds, float y, float lineHeight)
         {
+            // Below the page's top, a table starts on the next page unless its headings and one row fit here
+            if (y > bounds.Top && RowIndex < table.RowCount && y + 2 * lineHeight + 2 > bounds.Bottom)
+                return y;
             foreach (StringTableColumnEntry column in table.Columns)
                 DrawCell(graphics, column.Heading, HeadingFont, bounds.Left + column.LeftPos, y, ColumnWidth(table, column, bounds), lineHeight);
             y += lineHeight;
