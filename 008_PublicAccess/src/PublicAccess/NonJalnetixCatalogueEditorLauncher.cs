@@ -46,6 +46,8 @@ namespace CatalogueBasedPricing.PublicAccess
 
             if (!modal)
             {
+                ok.Click += (sender, e) => form.Close();
+                cancel.Click += (sender, e) => form.Close();
                 form.Show();
                 return true;
             }
