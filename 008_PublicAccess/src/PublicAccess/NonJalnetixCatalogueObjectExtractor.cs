@@ -85,7 +85,7 @@ namespace CatalogueBasedPricing.NonJalnetixDataSources
             // Remove any trailing double pointed characters
             char[] distractors = {',', ':', ' '};
             resultingUsage = resultingUsage.TrimEnd(distractors);
-            resultingUsage = resultingUsage.Substring(nextCharacterIndex).Trim();
+            resultingUsage = resultingUsage.Substring(Math.Min(nextCharacterIndex, resultingUsage.Length)).Trim();
             UsageDescriptionWithoutDimensions = resultingUsage;
 
             if (Width == 0 && Depth == 0 && Height == 0)
