@@ -111,6 +111,7 @@ namespace CatalogueBasedPricing.UserInterfaceHelperClasses.UnitSelectionFilter
             if (PriceFilteringDesignData.WidthComparisonMode !=
                 PriceFilteringDesignData.VComparisonMode.Equal)
             {
+                var originalWidthComparisonMode = PriceFilteringDesignData.WidthComparisonMode;
                 PriceFilteringDesignData.WidthComparisonMode =
                     PriceFilteringDesignData.VComparisonMode.Equal;
                 foreach (var useHeightWithPlinth in new[] {false, true})
@@ -129,6 +130,8 @@ namespace CatalogueBasedPricing.UserInterfaceHelperClasses.UnitSelectionFilter
                     candidatePriceRecords = equalWidthMatches;
                     break;
                 }
+
+                PriceFilteringDesignData.WidthComparisonMode = originalWidthComparisonMode;
             }
 
             if (candidatePriceRecords.Count == 1)
@@ -139,6 +142,7 @@ namespace CatalogueBasedPricing.UserInterfaceHelperClasses.UnitSelectionFilter
             if (PriceFilteringDesignData.DepthComparisonMode !=
                 PriceFilteringDesignData.VComparisonMode.Equal)
             {
+                var originalDepthComparisonMode = PriceFilteringDesignData.DepthComparisonMode;
                 PriceFilteringDesignData.DepthComparisonMode =
                     PriceFilteringDesignData.VComparisonMode.Equal;
                 foreach (var useHeightWithPlinth in new[] {false, true})
@@ -157,6 +161,8 @@ namespace CatalogueBasedPricing.UserInterfaceHelperClasses.UnitSelectionFilter
                     candidatePriceRecords = equalDepthMatches;
                     break;
                 }
+
+                PriceFilteringDesignData.DepthComparisonMode = originalDepthComparisonMode;
             }
 
             if (candidatePriceRecords.Count == 1)
@@ -170,6 +176,7 @@ namespace CatalogueBasedPricing.UserInterfaceHelperClasses.UnitSelectionFilter
                 return candidatePriceRecords;
             }
 
+            var originalHeightComparisonMode = PriceFilteringDesignData.HeightComparisonMode;
             PriceFilteringDesignData.HeightComparisonMode =
                 PriceFilteringDesignData.VComparisonMode.Equal;
             foreach (var useHeightWithPlinth in new[] {false, true})
@@ -189,6 +196,8 @@ namespace CatalogueBasedPricing.UserInterfaceHelperClasses.UnitSelectionFilter
                 break;
             }
 
+            PriceFilteringDesignData.HeightComparisonMode = originalHeightComparisonMode;
+
             return candidatePriceRecords;
         }
 
@@ -198,7 +207,7 @@ namespace CatalogueBasedPricing.UserInterfaceHelperClasses.UnitSelectionFilter
                 return;
 
             var arrangedCatalogues =
-                new System.Collections.Generic.List<INonJalnetixPricingDataSource>(Catalogues.OfType<INonJalnetixPricingDataSource>());
+                new System.Collections.Generic.List<object>(Catalogues);
 
             arrangedCatalogues.Remove(selectedCatalogue);
             arrangedCatalogues.Insert(0, selectedCatalogue);
