@@ -36,6 +36,7 @@ namespace EDIGraphImportExport.WebServiceOrdering{
                 portTypeClient.sendOrder(requestMessage, data, out var responseData);
             }
             catch (Exception) {
+                throw;
             }
         }
 
