@@ -78,7 +78,7 @@ namespace EDIGraphImportExport.Helpers
             string value = xmlNode.GetNodeText(xPath);
 
             decimal outValue;
-            if (!decimal.TryParse(value, out outValue))
+            if (!decimal.TryParse(value, NumberStyles.Number, CultureInfo.InvariantCulture, out outValue))
             {
                 return defaultValue;
             }
@@ -91,7 +91,7 @@ namespace EDIGraphImportExport.Helpers
             string value = xmlNode.GetNodeText(xPath);
 
             double outValue;
-            if (!double.TryParse(value, out outValue))
+            if (!double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out outValue))
             {
                 return defaultValue;
             }
