@@ -215,16 +215,16 @@ namespace EDIGraphImportExport.Transforms
 
             //suppliier
             orderBuilder.Append(
-                        "NAD+SU+" + hadbestellnummer + "::91++" + hadErzeuger + "+" + hawStreet + "+" + hawCity + "++" + hawPLZ + "+DE'");
+                        "NAD+SU+" + hadbestellnummer + "::91++" + Release(hadErzeuger) + "+" + Release(hawStreet) + "+" + Release(hawCity) + "++" + Release(hawPLZ) + "+DE'");
 
             if (!string.IsNullOrEmpty(_customerId))
             {
                 orderBuilder.Append(
                         //buyer
-                        "NAD+BY+" + _customerId + "::91++" + bestellerName + "+" + bestellerStrasse + ":" + bestellerHausNummer + ":" + bestellerStadt + "+++" + bestellerPLZ + "+UK'" +
-                        "CTA+OC+:" + bestellerName + "'");
+                        "NAD+BY+" + _customerId + "::91++" + Release(bestellerName) + "+" + Release(bestellerStrasse) + ":" + Release(bestellerHausNummer) + ":" + Release(bestellerStadt) + "+++" + Release(bestellerPLZ) + "+UK'" +
+                        "CTA+OC+:" + Release(bestellerName) + "'");
 
-                orderBuilder.Append("COM+" + bestellerEmail + ":EM'");
+                orderBuilder.Append("COM+" + Release(bestellerEmail) + ":EM'");
                 segmentCounter += 3;
             }
 
@@ -372,6 +372,11 @@ namespace EDIGraphImportExport.Transforms
                 );
 
             return orderBuilder.ToString();
+        }
+
+        private static string Release(string value)
+        {
+            return value.Replace("?", "??").Replace("'", "?'").Replace("+", "?+").Replace(":", "?:");
         }
 
         public Dictionary<string, string> TransformReports(string templateDataPath, Dictionary<string, string> xmlData, PricingReportConfiguratorForm.IterationType iteration)
