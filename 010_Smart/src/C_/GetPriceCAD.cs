@@ -97,15 +97,15 @@ namespace Smart
                         depth = System.Convert.ToDouble(aPGS["DEPTH"]);
                         origdepth = depth;
                     }
-                    if ( kPars.ContainsKey("WIDTH") ) {
+                    if ( kPars != null && kPars.ContainsKey("WIDTH") ) {
                         width = System.Convert.ToInt32(kPars["WIDTH"]);
                         getdimsfrompghs =  true;
                     }
-                    if ( kPars.ContainsKey("HEIGHT") ) {
+                    if ( kPars != null && kPars.ContainsKey("HEIGHT") ) {
                         height = System.Convert.ToInt32(kPars["HEIGHT"]);
                         getdimsfrompghs =  true;
                     }
-                    if ( kPars.ContainsKey("DEPTH") ) {
+                    if ( kPars != null && kPars.ContainsKey("DEPTH") ) {
                         depth = System.Convert.ToInt32(kPars["DEPTH"]);
                         getdimsfrompghs =  true;
                     }
@@ -215,7 +215,7 @@ namespace Smart
                     }
                     if ( iPRICECLASS == 3 ) {
                         if ( kSB == null  &&  dtKSBPARS == null ) {
-                            aSB =  QueryOpen(1 , BID , kToken , kUserID , "SELECT * FROM STYLEBLOCKS WHERE ORDERNO=" + iORDERNO.ToString() + " and SWHAT=" + iWHAT.ToString() + " and SUPP=" + kSupp.ToString() + " and BLOCKID=" + iBLOCKID.ToString());
+                            aSB =  QueryOpen(1 , BID , kToken , kUserID , "SELECT * FROM STYLEBLOCKS WHERE ORDERNO=" + iORDERNO.ToString() + " and SWHAT=" + iWHAT.ToString() + " and SUPP=" + SUPP.ToString() + " and BLOCKID=" + iBLOCKID.ToString());
                         } else {
                             if ( dtKSBPARS !=  null ) aSB = dtKSBPARS; else {
                                 if ( kSB != null ) aSB = ArrayListToDataTable(kSB);
@@ -487,7 +487,7 @@ namespace Smart
                 foreach ( string col in aItem.Keys ) {
                     if ( aItem[col] != null  &&  !(aItem[col] is DBNull) ) {
                         drTemp[col] = aItem[col];
-                    } else if ( dtResult.Columns.IndexOf(col) != -1 ) drTemp[col] = "";
+                    } else if ( dtResult.Columns.IndexOf(col) != -1 ) drTemp[col] = dtResult.Columns[col].DataType == typeof(string) ? (object)"" : DBNull.Value;
                 }
                 dtResult.Rows.Add(drTemp);
             }
