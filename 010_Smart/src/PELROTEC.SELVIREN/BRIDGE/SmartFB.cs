@@ -292,7 +292,7 @@ namespace Smart
 				{
 					int nDoorW = Convert.ToInt32(GetFieldAsDouble(rowI, "WIDTH"));
 					int nDoorH = Convert.ToInt32(GetFieldAsDouble(rowI, "HEIGHT"));
-					DataTable dtDoor = QueryOpen(2, sDefVAtCode, kToken, kUserID, "SELECT * FROM PGOODS WHERE SUPP=" + nPostToItemId.ToString() + " and WIDTH>=" + (nDoorW - 5).ToString() + " and WIDTH<=" + (nDoorW + 5).ToString() + " and HEIGHT>=" + (nDoorH - 5).ToString() + " and HEIGHT<=" + (nDoorH + 5).ToString());
+					DataTable dtDoor = QueryOpen(2, kBID, kToken, kUserID, "SELECT * FROM PGOODS WHERE SUPP=" + nPostToItemId.ToString() + " and WIDTH>=" + (nDoorW - 5).ToString() + " and WIDTH<=" + (nDoorW + 5).ToString() + " and HEIGHT>=" + (nDoorH - 5).ToString() + " and HEIGHT<=" + (nDoorH + 5).ToString());
 					string sDoor = dtDoor.Rows.Count > 0 ? GetFieldAsString(dtDoor.Rows[0], "NAME1") : nDoorH.ToString() + "x" + nDoorW.ToString() + " door";
 					h1["NAME1"] = (sName.Contains("Glass") || sName.Contains("Frame")) && !sDoor.EndsWith("g") ? sDoor + "g" : sDoor;
 					h1["SUPP"] = nMakeInSupp;
