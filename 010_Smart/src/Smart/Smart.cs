@@ -732,8 +732,8 @@ namespace Smart
 
                 if (kSubTypeSupp != -1 && (kOTIMES["ISCHILD"] == "Y") && kUseWHAT == 1 && (kDesc.ToLower().Contains("door") || kDesc.ToLower().Contains("drawer") || qReportCat == "20") && qWidth != "" && qHeight != "")
                 {
-                    int kWidth = System.Convert.ToInt32(qWidth);
-                    int kHeight = System.Convert.ToInt32(qHeight);
+                    int kWidth = System.Convert.ToInt32(System.Convert.ToDouble(qWidth, System.Globalization.CultureInfo.InvariantCulture));
+                    int kHeight = System.Convert.ToInt32(System.Convert.ToDouble(qHeight, System.Globalization.CultureInfo.InvariantCulture));
                     string kPgoodSQL = "SELECT * FROM PGOODS WHERE SUPP=" + kSubTypeTO + " and WIDTH>=" + (kWidth - 5) + " and WIDTH<=" + (kWidth + 5) + " and HEIGHT>=" + (kHeight - 5) + " and HEIGHT<=" + (kHeight + 5);
 
                     DataTable kPgoodTable = QueryOpen(2, kSubTypeBID, kToken, kUserID, kPgoodSQL);
@@ -792,7 +792,7 @@ namespace Smart
                     {
                         if (kSetSLA == "1" && qIsCarriage)
                         {
-                            DataTable kTestSuccessful = QueryOpen(1, kBID, kToken, kUserID, "SELECT ID,QTY,CODE,COST,QUOTE FROM OGOODS WHERE ORDERNO=" + kOrderno + " AND WHAT=5 AND CODE='" + kCode.Replace("'", "''") + "' AND NAME='" + kOTIMES["NAME"].ToString().Replace("'", "''") + "' AND COST=" + qTradePrice);
+                            DataTable kTestSuccessful = QueryOpen(1, kBID, kToken, kUserID, "SELECT ID,QTY,CODE,COST,QUOTE FROM OGOODS WHERE ORDERNO=" + kOrderno + " AND WHAT=5 AND CODE='" + kCode.Replace("'", "''") + "' AND NAME='" + kOTIMES["NAME"].ToString().Replace("'", "''") + "' AND COST=" + qTradePrice.ToString(System.Globalization.CultureInfo.InvariantCulture));
                             if (kTestSuccessful.Rows.Count == 0)
                             {
                                 QueryOpen(1, kBID, kToken, kUserID, kOgoodsInsertStr);
@@ -801,7 +801,7 @@ namespace Smart
                             {
                                 double kFoundQty = GetFieldAsDouble(kTestSuccessful.Rows[0],"QTY");
                                 kFoundQty = kFoundQty + System.Convert.ToDouble(qQty);
-                                QueryOpen(1, kBID, kToken, kUserID, "UPDATE OGOODS SET QTY=" + kFoundQty + ",QTY1=" + kFoundQty + " WHERE ID=" + GetFieldAsInt(kTestSuccessful.Rows[0],"ID").ToString());
+                                QueryOpen(1, kBID, kToken, kUserID, "UPDATE OGOODS SET QTY=" + kFoundQty.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",QTY1=" + kFoundQty.ToString(System.Globalization.CultureInfo.InvariantCulture) + " WHERE ID=" + GetFieldAsInt(kTestSuccessful.Rows[0],"ID").ToString());
                             }
                         }
                         else
