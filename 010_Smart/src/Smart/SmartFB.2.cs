@@ -55,7 +55,7 @@ namespace Smart
                 {
                     kBID = vCheckRes["BID"].ToString();
                     kSUPP = Convert.ToInt32(vCheckRes["SID"].ToString());
-                    if (kPars.ContainsKey("SUPPID")) kPars["SUPPID"] = kSUPP;
+                    if ((kPars != null) && kPars.ContainsKey("SUPPID")) kPars["SUPPID"] = kSUPP;
                 }
                 Hashtable stbl = GetPricelistTypes(kBID, kToken, kUserID, kSUPP);
                 vPT = Convert.ToInt32(stbl["ISIDM"].ToString());
@@ -572,7 +572,7 @@ namespace Smart
                 }
                 else
                 {
-                    LocalPars = (Hashtable)kPars.Clone();
+                    LocalPars = (kPars != null) ? (Hashtable)kPars.Clone() : new Hashtable();
                     LocalPars["NOZEROPRICES"] = 1;
                 }
                 if (kPars != null)
@@ -658,6 +658,7 @@ namespace Smart
                             dR = DRS;
                         }
                     }
+                    if (kPars == null) kPars = new Hashtable();
                     kPars["BID"] = kBID;
                     Hashtable ttt = GetCostQuotePrices(dR, vPriceForCalc, vPriceForCalc, 0, 0, 0, kPars, vClientDiscounts, null);
 
