@@ -4,6 +4,7 @@ using System.Data;
 using System.Xml;
 using System.Collections;
 using System.Linq;
+using System.Globalization;
 
 namespace Smart {
     public partial class SmartFB {
@@ -688,8 +689,8 @@ namespace Smart {
             if (kKWhat == 1) {
               if (Descr.ToLower().Contains("door") || Descr.ToLower().Contains("drawer") || CatType == "20") {
                 if (Width != "" && Height != "") {
-                  int w = Convert.ToInt32(Width);
-                  int h = Convert.ToInt32(Height);
+                  int w = Convert.ToInt32(Convert.ToDouble(Width, CultureInfo.InvariantCulture));
+                  int h = Convert.ToInt32(Convert.ToDouble(Height, CultureInfo.InvariantCulture));
                   string Q2 = "SELECT * FROM PGOODS WHERE SUPP=" + kSplitSize.ToString() + " and WIDTH>=" + (w - 5).ToString() + " and WIDTH<=" + (w + 5).ToString() + " and HEIGHT>=" + (h - 5).ToString() + " and HEIGHT<=" + (h + 5).ToString();
                   DataTable dtC = QueryOpen(2, kBID1, kToken, kUserID, Q2);
                   if (dtC.Rows.Count > 0) {
@@ -734,12 +735,12 @@ namespace Smart {
           }
           if (doParOne) {
             if (kSoLa == "1" && isLast) {
-                DataTable dtQ = QueryOpen(1, kBID, kToken, kUserID, "SELECT ID,QTY,CODE,COST,QUOTE FROM OGOODS WHERE ORDERNO=" + kOrderno.ToString() + " AND WHAT=5 AND CODE='"+Code.Replace("'", "''")+"' AND NAME='"+htOgoods["NAME"].ToString().Replace("'", "''")+"' AND COST="+kCost.ToString());
+                DataTable dtQ = QueryOpen(1, kBID, kToken, kUserID, "SELECT ID,QTY,CODE,COST,QUOTE FROM OGOODS WHERE ORDERNO=" + kOrderno.ToString() + " AND WHAT=5 AND CODE='"+Code.Replace("'", "''")+"' AND NAME='"+htOgoods["NAME"].ToString().Replace("'", "''")+"' AND COST="+kCost.ToString(CultureInfo.InvariantCulture));
                 if(dtQ.Rows.Count==0) {
                     QueryOpen(1, kBID, kToken, kUserID, Q2);
                 } else {
                     double qquan2 = GetFieldAsDouble(dtQ.Rows[0], "QTY") + Convert.ToDouble(Quan);
-                    QueryOpen(1, kBID, kToken, kUserID, "UPDATE OGOODS SET QTY=" + qquan2.ToString() + ",QTY1="+qquan2.ToString()+" WHERE ID=" + GetFieldAsInt(dtQ.Rows[0], "ID").ToString());
+                    QueryOpen(1, kBID, kToken, kUserID, "UPDATE OGOODS SET QTY=" + qquan2.ToString(CultureInfo.InvariantCulture) + ",QTY1="+qquan2.ToString(CultureInfo.InvariantCulture)+" WHERE ID=" + GetFieldAsInt(dtQ.Rows[0], "ID").ToString());
                 }
             } else {
                 QueryOpen(1, kBID, kToken, kUserID, Q2);
