@@ -364,7 +364,7 @@ namespace Smart
 
             if (categ1 != "")
             {
-                System.Data.DataTable dtUp = QueryOpen(2, kBID, kToken, kUserID, "SELECT * FROM PGOODS WHERE SUPP=" + kSUPP.ToString() + " AND CATEG1='" + categ1.Replace("'", "''") + "' AND WIDTH>=" + kNewWidth.ToString() + " ORDER BY WIDTH");
+                System.Data.DataTable dtUp = QueryOpen(2, kBID, kToken, kUserID, "SELECT * FROM PGOODS WHERE SUPP=" + kSUPP.ToString() + " AND CATEG1='" + categ1.Replace("'", "''") + "' AND WIDTH>=" + kNewWidth.ToString(System.Globalization.CultureInfo.InvariantCulture) + " ORDER BY WIDTH");
                 foreach (System.Data.DataRow dr in dtUp.Rows)
                 {
                     if ((retval == null) || (TotalQuote == 0))
@@ -532,7 +532,7 @@ namespace Smart
                                 if (PGQ <= 0)
                                     PGQ = 1;
 
-                                System.Collections.Hashtable hsPars = (System.Collections.Hashtable)kPars.Clone();
+                                System.Collections.Hashtable hsPars = (kPars != null) ? (System.Collections.Hashtable)kPars.Clone() : new System.Collections.Hashtable();
                                 hsPars["ORIGSUPPID"] = PGSUPPQ;
                                 hsPars["SUPPID"] = PGSUPPQ;
                                 hsPars["RANGENAME"] = oldPriceListText;
@@ -660,7 +660,7 @@ namespace Smart
                                     }
                                     string sCode = hsTemp["CODE"].ToString();
                                     string sName = hsTemp["NAME"].ToString();
-                                    if (doorsGnE)
+                                    if (doorsGnE && quoteFound)
                                     {
                                         if (sCode != null)
                                         {
