@@ -391,7 +391,7 @@ namespace Smart
                             {
                                 asAdd = " AND ISCHILD='Y'";
                             }
-                            DataTable dtOG = QueryOpen(1, kBID, kToken, kUserID, "SELECT ID,CODE FROM OGOODS WHERE ORDERNO=" + kOrderno.ToString() + " AND WHAT=" + kWhat.ToString() + " AND POS=" + asPos + " AND CODE='" + asPC.Replace("'", "''") + "'" + asAdd);
+                            DataTable dtOG = QueryOpen(1, kBID, kToken, kUserID, "SELECT ID,CODE FROM OGOODS WHERE ORDERNO=" + kOrderno.ToString() + " AND WHAT=" + kWhat.ToString() + " AND POS=" + asPos + " AND CODE='" + hshFlds["CODE"].ToString().Replace("'", "''") + "'" + asAdd);
                             if (dtOG.Rows.Count > 0)
                             {
                                 string asDiffProp = "";
