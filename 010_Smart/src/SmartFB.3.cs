@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using System.Collections;
+using System.Globalization;
 using FirebirdSql.Data.FirebirdClient;
 
 namespace Smart
@@ -367,7 +368,7 @@ namespace Smart
             }
             string SQL = "";
             int mTHS = 5;
-            SQL = "SELECT FIRST 4 * FROM PGOODS WHERE SUPP=" + SID0.ToString() + " AND NAME1<>'' AND NAME1 is not null" + NAME1CONTAINS + " AND WIDTH>=" + W.ToString() + " AND HEIGHT>=" + H.ToString() + " ORDER BY (ABS("+ W.ToString() + "-WIDTH)+ABS(" + H.ToString() + "-HEIGHT))";
+            SQL = "SELECT FIRST 4 * FROM PGOODS WHERE SUPP=" + SID0.ToString() + " AND NAME1<>'' AND NAME1 is not null" + NAME1CONTAINS + " AND WIDTH>=" + W.ToString(CultureInfo.InvariantCulture) + " AND HEIGHT>=" + H.ToString(CultureInfo.InvariantCulture) + " ORDER BY (ABS("+ W.ToString(CultureInfo.InvariantCulture) + "-WIDTH)+ABS(" + H.ToString(CultureInfo.InvariantCulture) + "-HEIGHT))";
             DT = QueryOpen(2, kBID, kToken, kUserID, SQL);
             foreach (DataRow DR in DT.Rows)
             {
@@ -428,7 +429,7 @@ namespace Smart
             }
             string SQL = "";
             int mTHS = 5;
-            SQL = "SELECT FIRST 20 * FROM PGOODS WHERE SUPP=" + SID0.ToString() + " AND NAME1<>'' AND NAME1 is not null" + NAME1CONTAINS + " AND WIDTH>=" + W.ToString() + " AND HEIGHT>=" + H.ToString() + " ORDER BY (ABS(" + W.ToString() + "-WIDTH)+ABS(" + H.ToString() + "-HEIGHT))";
+            SQL = "SELECT FIRST 20 * FROM PGOODS WHERE SUPP=" + SID0.ToString() + " AND NAME1<>'' AND NAME1 is not null" + NAME1CONTAINS + " AND WIDTH>=" + W.ToString(CultureInfo.InvariantCulture) + " AND HEIGHT>=" + H.ToString(CultureInfo.InvariantCulture) + " ORDER BY (ABS(" + W.ToString(CultureInfo.InvariantCulture) + "-WIDTH)+ABS(" + H.ToString(CultureInfo.InvariantCulture) + "-HEIGHT))";
             DT = QueryOpen(2, kBID, kToken, kUserID, SQL);
             foreach (DataRow DR in DT.Rows)
             {
@@ -517,7 +518,7 @@ namespace Smart
                 SID = Convert.ToInt32(DT.Rows[0]["SUPP"]);
                 SUPP = GetSupplierRanges(kBID, kToken, kUserID,SID, kPars);
 
-                if (kPar1 == 0)
+                if (kPar1 == 0 && SUPP.Rows.Count > 0)
                 {
                     if (SUPP.Rows.Count < kPGROUP) kPGROUP = SUPP.Rows.Count;
                     GP = Convert.ToInt32(SUPP.Rows[kPGROUP - 1]["PGQUOTE"]);
@@ -526,7 +527,7 @@ namespace Smart
                     ISSELLCALC = SUPP.Rows[kPGROUP - 1]["ISSELLCALC"].ToString();
                 }
 
-                if (kPar1 == 1)
+                if (kPar1 == 1 && SUPP.Rows.Count > 0)
                 {
                     int kPGROUP1 = kPGROUP;
                     if (SUPP.Rows.Count < kPGROUP) kPGROUP = SUPP.Rows.Count;
@@ -587,6 +588,7 @@ namespace Smart
                             sDR = dfp;
                         }
                     }
+                    if (kPars == null) kPars = new Hashtable();
                     Hashtable myPars = kPars;
                     if (GetFieldAsInt(DT.Rows[0], "TYPEID") == 10)
                     {
