@@ -92,6 +92,7 @@ namespace Smart
                 quoteid = 0;
                 supp = 0;
                 mkSupp = 0;
+                dtThisTable = null;
 
                 smat = "";
                 cat = "";
