@@ -3,6 +3,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -549,8 +550,8 @@ namespace Smart
 
                     if (ExternalSupp != -1 && h1["ISCHILD"] == (object)"Y" && what == 1 && (longtext.ToLower().Contains("door") || longtext.ToLower().Contains("drawer") || jq=="20") && width != "" && height != "")
                     {
-                        int doorW = Convert.ToInt32(width);
-                        int doorH = Convert.ToInt32(height);
+                        int doorW = Convert.ToInt32(Convert.ToDouble(width, CultureInfo.InvariantCulture));
+                        int doorH = Convert.ToInt32(Convert.ToDouble(height, CultureInfo.InvariantCulture));
 
                         string sql = "SELECT * FROM PGOODS WHERE SUPP=" + SoftSupplier.ToString() + " and WIDTH>=" + (doorW - 5).ToString() + " and WIDTH<=" + (doorW + 5).ToString() + " and HEIGHT>=" + (doorH - 5).ToString() + " and HEIGHT<=" + (doorH + 5).ToString();
                         DataTable doorPG = QueryOpen(2, softBid, kToken, kUserID, sql);
@@ -602,7 +603,7 @@ namespace Smart
                         {
                             if ((SOLA == "1") && (L2432OrFilled))
                             {
-                                DataTable dl = QueryOpen(1, kBID, kToken, kUserID, "SELECT ID,QTY,CODE,COST,QUOTE FROM OGOODS WHERE ORDERNO=" + kOrderno.ToString() + " AND WHAT=5 AND CODE='" + CODE.Replace("'", "''") + "' AND NAME='" + h1["NAME"].ToString().Replace("'", "''") + "' AND COST=" + iinfo1.ToString());
+                                DataTable dl = QueryOpen(1, kBID, kToken, kUserID, "SELECT ID,QTY,CODE,COST,QUOTE FROM OGOODS WHERE ORDERNO=" + kOrderno.ToString() + " AND WHAT=5 AND CODE='" + CODE.Replace("'", "''") + "' AND NAME='" + h1["NAME"].ToString().Replace("'", "''") + "' AND COST=" + iinfo1.ToString(CultureInfo.InvariantCulture));
                                 if (dl.Rows.Count == 0)
                                 {
                                     QueryOpen(1, kBID, kToken, kUserID, str);
@@ -610,7 +611,7 @@ namespace Smart
                                 else
                                 {
                                     double nq = GetFieldAsDouble(dl.Rows[0], "QTY") + Convert.ToDouble(qty);
-                                    QueryOpen(1, kBID, kToken, kUserID, "UPDATE OGOODS SET QTY=" + nq.ToString() + ",QTY1=" + nq.ToString() + " WHERE ID=" + GetFieldAsInt(dl.Rows[0], "ID").ToString());
+                                    QueryOpen(1, kBID, kToken, kUserID, "UPDATE OGOODS SET QTY=" + nq.ToString(CultureInfo.InvariantCulture) + ",QTY1=" + nq.ToString(CultureInfo.InvariantCulture) + " WHERE ID=" + GetFieldAsInt(dl.Rows[0], "ID").ToString());
                                 }
                             }
                             else
