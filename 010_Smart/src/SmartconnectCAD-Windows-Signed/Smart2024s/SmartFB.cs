@@ -252,7 +252,7 @@ namespace Smart
 
             kHashTable["STEL"] = CutString(@kHomeNo, 50);
             kHashTable["SCONTACT"] = CutString(@kEmail, 50);
-            kHashTable["SMOBILE"] = CutString(@kCustomerName, 50);
+            kHashTable["SMOBILE"] = CutString(@kMobileNo, 50);
 
             @kStrSql = GenerateUpdateByIDStr("ORDERS", "ORDERNO", kHashTable, kOrderno);
             QueryOpen(1, kBID, kToken, kUserID, @kStrSql);
