@@ -32,15 +32,15 @@ namespace Smart {
             if (kProp == 5 || kProp == 6 || kProp == 7) {
                 int p = kPosI;
                 bool breakout = true;
-                while (p < StringList1.Count && breakout) {
+                while (p < StringList1.Count - 1 && breakout) {
                     p = p + 1;
                     dummy = StringList1[p].ToString();
                     if (dummy.IndexOf("510;")==0) breakout = false;
                 }
                 string[] xYsplit = dummy.Split(';');
-                if (kProp == 5) sValue = xYsplit[3];
-                if (kProp == 6) sValue = xYsplit[6];
-                if (kProp == 7) sValue = xYsplit[9];
+                if (kProp == 5 && !breakout) sValue = xYsplit[3];
+                if (kProp == 6 && !breakout) sValue = xYsplit[6];
+                if (kProp == 7 && !breakout) sValue = xYsplit[9];
             }
 
             //Door Hinge Horizontal
@@ -86,13 +86,13 @@ namespace Smart {
             if (kProp == 15) {
                 int p = kPosI;
                 bool breakout = true;
-                while (p < StringList1.Count && breakout) {
+                while (p < StringList1.Count - 1 && breakout) {
                     p = p + 1;
                     dummy = StringList1[p].ToString();
                     if (dummy.IndexOf("524;") == 0) breakout = false;
                 }
                 string[] xYsplit = dummy.Split(';');
-                sValue = xYsplit[2];
+                if (!breakout) sValue = xYsplit[2];
             }
             //BottomMounting
             if (kProp == 16) {
@@ -146,13 +146,13 @@ namespace Smart {
             int p = kPosI;
             bool breakout = true;
             string dummy = "";
-            while (p < StringList1.Count && breakout) {
+            while (p < StringList1.Count - 1 && breakout) {
                 p = p + 1;
                 dummy = StringList1[p].ToString();
                 if (dummy.IndexOf("424;") == 0) breakout = false;
             }
             string[] xYsplit = dummy.Split(';');
-            sValue = xYsplit[2];
+            if (!breakout) sValue = xYsplit[2];
 
             return sValue;
         }
@@ -170,7 +170,7 @@ namespace Smart {
             int p = kPosI;
             bool breakout = true;
             string dummy = "";
-            while (p < StringList1.Count && breakout) {
+            while (p < StringList1.Count - 1 && breakout) {
                 p = p + 1;
                 dummy = StringList1[p].ToString();
                 if (dummy.IndexOf("424;") == 0) breakout = false;
@@ -209,7 +209,7 @@ namespace Smart {
             int p = kPosI;
             bool breakout = true;
             string dummy = "";
-            while (p < StringList1.Count && breakout) {
+            while (p < StringList1.Count - 1 && breakout) {
                 p = p + 1;
                 dummy = StringList1[p].ToString();
                 if (dummy.IndexOf("524;") == 0) breakout = false;
