@@ -128,6 +128,10 @@ namespace PriviBex.Public_Access
             {
                 MessageBox.Show($"ProcessRemoteMessage(): There was a problem: {e.Message} reading the xml: {xml}", "PriviBex.dll Error",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
+
+                XmlResponse errorResponse = new XmlResponse();
+                errorResponse.WriteResponseErrorNode(e.Message);
+                return errorResponse.End();
             }
 
             XmlResponse response = new XmlResponse();
@@ -158,17 +162,29 @@ namespace PriviBex.Public_Access
                         // We need a local copy of command to capture by the thread start lambda
                         string capturedCommand = command;
 
+                        Exception threadException = null;
+
                         Thread t = new Thread(() =>
                         {
-                            if (!_remotelyCalledStaThreadFunctions[capturedCommand].Invoke(dataNode, response))
+                            try
                             {
-                                allOk = false;
+                                if (!_remotelyCalledStaThreadFunctions[capturedCommand].Invoke(dataNode, response))
+                                {
+                                    allOk = false;
+                                }
+                            }
+                            catch (Exception ex)
+                            {
+                                threadException = ex;
                             }
                         });
 
                         t.SetApartmentState(ApartmentState.STA);
                         t.Start();
                         t.Join();
+
+                        if (threadException != null)
+                            throw threadException;
                     }
                     else if (_remotelyCalledSameThreadFunctions.ContainsKey(command))
                     {
