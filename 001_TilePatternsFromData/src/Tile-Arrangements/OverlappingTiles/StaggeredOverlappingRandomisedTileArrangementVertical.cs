@@ -41,7 +41,7 @@ namespace TilePatternsFromData.Tile_Arrangements.OverlappingTiles
 
 			int nSubRowSnapping = mUserParameters.m_nWorldBrickSizeY + mUserParameters.m_nGroutThickness;
 			int nY = SnapToGrid( nDistanceAcrossY, nSubRowSnapping, nTextureTranslateY );
-			int nYSteps = (int)( (float)( nDistanceAcrossY + nTextureTranslateY ) / (float)( nSubRowSnapping ) );
+			int nYSteps = (int)Math.Floor( (float)( nDistanceAcrossY + nTextureTranslateY ) / (float)( nSubRowSnapping ) );
 
 			int nStaggerX = 0;
 			if( nYSteps % 2 == 0 ) {
