@@ -43,7 +43,7 @@ namespace TilePatternsFromData.Tile_Arrangements.OverlappingTiles
 
 			int nSubRowSnapping = mUserParameters.m_nVisibleWorldBrickSizeY + mUserParameters.m_nGroutThickness;
 			int nY = SnapToGrid( nDistanceAcrossY, nSubRowSnapping, nTextureTranslateY );
-			int nYSteps = (int)( (float)( nDistanceAcrossY + nTextureTranslateY ) / (float)( nSubRowSnapping ) );
+			int nYSteps = (int)System.Math.Floor( (float)( nDistanceAcrossY + nTextureTranslateY ) / (float)( nSubRowSnapping ) );
 
 			int nStaggerX = 0;
 			if( nYSteps % 2 == 0 ) {
