@@ -154,6 +154,16 @@ namespace Program.Tests.TilePatterns
         }
 
         [Fact]
+        public void TexturesAllWeightedZeroLeaveTheBrickAsGrout()
+        {
+            File.WriteAllText(Path.Combine(folder, "blits.xml"), Blits.Replace("<blitsourceimage name='red'>", "<blitsourceimage name='red' weighting='0'>"));
+            var generating = System.Threading.Tasks.Task.Run(() => Generate(new StaggeredTileArrangement(Parameters())));
+            Assert.True(generating.Wait(TimeSpan.FromSeconds(60)), "the pattern was not generated");
+            using (var image = generating.Result)
+                AssertColour(Color.FromArgb(200, 200, 200), image.GetPixel(50, 25));
+        }
+
+        [Fact]
         public void SolidColourArrangementFillsBricksWithTheTileColour()
         {
             using (var image = Generate(new StaggeredSolidColourArrangement(Parameters())))
