@@ -143,6 +143,14 @@ namespace Program.Tests.TextureEditing
         }
 
         [Fact]
+        public void AnUnreadableTextureClosesTheDialog()
+        {
+            string broken = Path.Combine(folder, "broken.png");
+            File.WriteAllText(broken, "not an image");
+            Assert.False(Launch(Path.Combine(folder, "unread.png"), form => { }, broken));
+        }
+
+        [Fact]
         public void RevertAndCancelSaveNothing()
         {
             string reverted = Path.Combine(folder, "reverted.png");
