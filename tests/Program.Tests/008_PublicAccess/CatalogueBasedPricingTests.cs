@@ -75,6 +75,9 @@ X1,Untyped extra,,0,0,0,5.00,
             var leading = new UsageSmartData("500mm Drawer pack");
             Assert.Equal(500, leading.Width);
             Assert.Equal("Drawer pack", leading.UsageDescriptionWithoutDimensions);
+
+            var unspaced = new UsageSmartData("600depth 560");
+            Assert.Equal(new[] { 600, 560, 0 }, new[] { unspaced.Width, unspaced.Depth, unspaced.Height });
         }
 
         [Fact]
