@@ -89,6 +89,14 @@ namespace Program.Tests.Part009
         }
 
         [Fact]
+        public void TransformReportReleasesSeparatorsInTheClientsDetails()
+        {
+            string edi = new EDIFACTPricingReportTransform("ORDER 7", "C1").TransformReport(string.Empty, Report.Replace("A. Sample", "O'Neill + Sons"));
+
+            Assert.Contains("NAD+BY+C1::91++O?'Neill ?+ Sons+High Street:12:Leeds+++LS1 4AB+UK'CTA+OC+:O?'Neill ?+ Sons'", edi);
+        }
+
+        [Fact]
         public void TransformReportsTransformsEachReport()
         {
             string template = Path.GetTempFileName();
