@@ -181,6 +181,26 @@ namespace Program.Tests.Smart
         }
 
         [Fact]
+        public void WinnerTransfer_without_codes_links_the_lines_to_their_style_blocks()
+        {
+            int order = NewOrder();
+            Assert.Equal(0, sm.WinnerTransfer(BID, "tok", 1, Sample("winner.txt"), 2, order, 1, Pars()));
+            Assert.Equal(new object[] { 0, 0, 11 }, Lines(order).Rows.Cast<DataRow>().Select(r => r["STYLEBLOCKID"]).ToArray());
+        }
+
+        [Fact]
+        public void WinnerTransfer_writes_a_last_item_that_has_no_style_records()
+        {
+            int order = NewOrder();
+            string file = Path.Combine(Path.GetTempPath(), "winner-nostyle.txt");
+            var lines = File.ReadAllLines(Sample("winner.txt")).ToList();
+            lines.RemoveRange(lines.Count - 4, 3);
+            File.WriteAllLines(file, lines);
+            Assert.Equal(0, sm.WinnerTransfer(BID, "tok", 1, file, 2, order, 1, Pars("CODES", "1")));
+            Assert.Equal(new[] { "B600", "DUMMY", "W600" }, Lines(order).Rows.Cast<DataRow>().Select(r => r["CODE"].ToString()).ToArray());
+        }
+
+        [Fact]
         public void WinnerTransfer_of_a_file_without_a_range_record_writes_nothing()
         {
             int order = NewOrder();
