@@ -143,6 +143,23 @@ namespace Program.Tests.Smart
         }
 
         [Fact]
+        public void Xml_transfers_of_a_door_with_decimal_sizes_write_every_line()
+        {
+            string fusion = Path.Combine(Path.GetTempPath(), "fusion-decimal.xml");
+            File.WriteAllText(fusion, File.ReadAllText(Sample("fusion.xml")).Replace("<Width>597</Width>", "<Width>597.5</Width>"));
+            int order = NewOrder();
+            sm.FusionXmlTransfer(BID, "tok", 1, fusion, 0, order, 1, Pars("CODES", "1", "PRICES", "1"));
+            Assert.Equal(10, Line(Lines(order), "DR715")["TYPEI"]);
+            Assert.Equal(3, Lines(order).Rows.Count);
+            string kps = Path.Combine(Path.GetTempPath(), "kps-decimal.xml");
+            File.WriteAllText(kps, File.ReadAllText(Sample("kps.xml")).Replace("<width>497</width>", "<width>497.5</width>"));
+            order = NewOrder();
+            sm.KPSXmlTransfer(BID, "tok", 1, kps, 0, order, 1, Pars("CODES", "1"));
+            Assert.Equal(10, Line(Lines(order), "DR715")["TYPEI"]);
+            Assert.Equal(4, Lines(order).Rows.Count);
+        }
+
+        [Fact]
         public void ArticadXmlTransfer_writes_units_doors_worktops_trims_handles_and_style_blocks()
         {
             int order = NewOrder();
