@@ -343,6 +343,14 @@ namespace Program.Tests.Smart
         }
 
         [Fact]
+        public void Price_look_ups_take_no_parameter_table()
+        {
+            Assert.Equal(100.0, sm.GetJALNETIXPrice(BID, "tok", 1, null, null, "B600", 1, 1, null, 0));
+            Assert.Equal(112.5, sm.GetJALNETIXCostQuoteBySB(BID, "tok", 1, null, null, "B600", 1, 1, null, 0)["QUOTE"]);
+            Assert.Equal(146.25, sm.GetCostQuoteByCodeBySupp(BID, "tok", 1, "B800", 1, 1, 0, 0, 0, null)["QUOTE"]);
+        }
+
+        [Fact]
         public void GetMTMDoors_prices_the_nearest_door_that_fits()
         {
             Hashtable q = sm.GetMTMDoors(BID, "tok", 1, 2, 1, 0, 0, 0, Pars(), Pars("NAME1CONTAINS", "door", "WIDTH", "490", "HEIGHT", "700"));
@@ -391,6 +399,20 @@ namespace Program.Tests.Smart
             Assert.Equal(4.0, Line(lines, "LEG")["QTY"]);
             sm.DoKnowladgeForSection(BID, "tok", 1, order, 1, 1, 1, 0, 0, Pars(), 0, 0);
             Assert.Equal(3, Lines(order).Rows.Count);
+        }
+
+        [Fact]
+        public void DoKnowladgeForSection_of_a_single_smart_supplier_takes_the_door_range_supplier_without_parameters()
+        {
+            sm.QueryOpen1(1, BID, "INSERT INTO SUPP (ID, NAME, SUPPTYPEI) VALUES (5, 'Single Smart', 1)");
+            sm.QueryOpen1(1, BID, "INSERT INTO KNOWLADGE (ID, SUPP, NAME1, CODE, QTY) VALUES (10, 2, 'glass door', 'DR715X497', 1)");
+            int order = NewOrder();
+            sm.QueryOpen1(1, BID, "INSERT INTO OGOODS (ORDERNO,WHAT,POS,CODE,NAME,NAME1,SUPP,QTY,TAXCODE,TYPEI,DISCOUNT) VALUES (" + order +
+                ",1,1,'!NOTIN!','Glass door','glass door',5,1,'T1',0,0)");
+            Assert.Equal(0, sm.DoKnowladgeForSection(BID, "tok", 1, order, 1, 5, 1, 0, 0, null, 0, 0));
+            DataRow door = Lines(order).Rows.Cast<DataRow>().Single();
+            Assert.Equal("DR715X497", door["CODE"]);
+            Assert.Equal(2, door["SUPP"]);
         }
 
         [Fact]
