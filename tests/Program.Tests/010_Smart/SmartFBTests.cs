@@ -319,6 +319,13 @@ namespace Program.Tests.Smart
         }
 
         [Fact]
+        public void GetCostQuoteByID_of_a_supplier_without_ranges_gives_no_price()
+        {
+            Hashtable q = sm.GetCostQuoteByID(BID, "tok", 1, 40, 1, 0, 0, 0, Pars());
+            Assert.Equal(0.0, q["QUOTE"]);
+        }
+
+        [Fact]
         public void GetCostQuoteByCodeBySupp_finds_the_item_by_code()
         {
             Hashtable q = sm.GetCostQuoteByCodeBySupp(BID, "tok", 1, "B800", 1, 1, 0, 0, 0, Pars());
