@@ -1,8 +1,10 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Smart;
 using Xunit;
 
@@ -364,6 +366,19 @@ namespace Program.Tests.Smart
             Assert.Equal("DR715X497", q["CODE"]);
             Assert.Equal(40.0, q["QUOTE"]);
             Assert.Null(sm.GetMTMDoors(BID, "tok", 1, 2, 1, 0, 0, 0, Pars(), Pars("NAME1CONTAINS", "door", "WIDTH", "900", "HEIGHT", "700")));
+        }
+
+        [Fact]
+        public void GetMTMDoors_finds_the_door_for_fractional_sizes_under_a_decimal_comma_culture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Hashtable q = sm.GetMTMDoors(BID, "tok", 1, 2, 1, 0, 0, 0, Pars(), Pars("NAME1CONTAINS", "door", "WIDTH", 490.5, "HEIGHT", 700.5));
+                Assert.Equal("DR715X497", q["CODE"]);
+            }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
         }
 
         [Fact]
