@@ -220,13 +220,13 @@ namespace Program.Tests.Smart
         }
 
         [Fact]
-        public void WinnerTransfer_of_a_file_without_a_range_record_writes_nothing()
+        public void WinnerTransfer_of_a_file_without_a_range_record_writes_its_lines_with_no_range()
         {
             int order = NewOrder();
             string bad = Path.Combine(Path.GetTempPath(), "winner-bad.txt");
             File.WriteAllLines(bad, File.ReadAllLines(Sample("winner.txt")).Where(l => !l.StartsWith("424;")));
             Assert.Equal(0, sm.WinnerTransfer(BID, "tok", 1, bad, 2, order, 1, Pars("CODES", "1")));
-            Assert.Equal(0, Lines(order).Rows.Count);
+            Assert.Equal(3, Lines(order).Rows.Count);
         }
 
         [Fact]
