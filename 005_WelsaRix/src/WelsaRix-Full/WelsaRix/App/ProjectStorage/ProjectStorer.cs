@@ -160,7 +160,7 @@ namespace WelsaRix.ProjectStorage
             }
 
 
-            int priceFromDatabase = projectDatabase.PricingDataSource.AllRecords.Length;
+            int priceFromDatabase = projectDatabase.PricingDataSource?.AllRecords.Length ?? 0;
             if (priceFromDatabase != 0)
             {
                 var priceNode = rootNode.SelectSingleNode("PricingData");
