@@ -112,6 +112,31 @@ namespace Program.Tests.WelsaRix
         }
 
         [Fact]
+        public void AProjectWithoutPricingIsSavedAndOpened()
+        {
+            var folder = TempFolder();
+            var path = Path.Combine(folder, "Kitchen.acp");
+            var unpriced = Path.Combine(folder, "Unpriced.acp");
+            object[] reopened = null;
+            var window = Run(w =>
+            {
+                NewFromPrices(w);
+                w.File(path);
+                w.Click("MenuSaveProjectAs");
+                File.WriteAllText(unpriced, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(path), "<PricingData>.*?</PricingData>", "", System.Text.RegularExpressions.RegexOptions.Singleline));
+                w.File(unpriced);
+                w.Click("MenuOpenProject");
+                w.Click("MenuSaveProject");
+                w.Call("EmptyData");
+                w.File(unpriced);
+                w.Click("MenuOpenProject");
+                reopened = w.Records;
+            });
+            Assert.DoesNotContain(window.Dialogs, d => d.Contains("Save Project Failure"));
+            Assert.Equal(5, reopened.Length);
+        }
+
+        [Fact]
         public void AutoBackupStoresTheProjectAndARestartRecoversIt()
         {
             var settings = WelsaRixWindow.Settings;
