@@ -507,6 +507,16 @@ namespace Program.Tests.WelsaRix
             Assert.Contains(report, line => line.StartsWith("ERROR: Unit \"Q1\"") && line.Contains("odd number of quotation marks"));
         }
 
+        [Fact]
+        public void The3dPropertyIsWrittenBackAsItWasRead()
+        {
+            Run(w =>
+            {
+                var record = ((Array)Call(FromBaseUnitLines(w, new[] { "B700,1000,title=\"Base unit 700\", 3d cabinet.3ds" }, new System.Collections.Generic.List<string>()), "GetAllRecords")).Cast<object>().Single();
+                Assert.EndsWith(", 3d cabinet.3ds", CodeLine(w, record));
+            });
+        }
+
         private static object Record(object[] records, string code) => records.Single(r => Text(r, "Code") == code);
 
         [Fact]
