@@ -517,6 +517,16 @@ namespace Program.Tests.WelsaRix
             });
         }
 
+        [Fact]
+        public void AnAppliancePropertyWithNoApplianceDoesNotStopTheReading()
+        {
+            Run(w => Assert.Equal(2, ((Array)Call(FromBaseUnitLines(w, new[]
+            {
+                "OH1,1020,title=\"Oven housing\", appl +Oven <w>",
+                "OH2,1020,title=\"Oven housing\", appl +Oven #Neff"
+            }, new System.Collections.Generic.List<string>()), "GetAllRecords")).Length));
+        }
+
         private static object Record(object[] records, string code) => records.Single(r => Text(r, "Code") == code);
 
         [Fact]
