@@ -735,6 +735,31 @@ namespace Program.Tests.WelsaRix
         }
 
         [Fact]
+        public void ACustomDoorArrangementIsReadBackAsWritten()
+        {
+            var custom = New("WelsaRix.Doors.DoorArrangementDefinition");
+            Set(custom, "IsCustom", true);
+            Set(custom, "ArrangementId", "C1");
+            var door = New("WelsaRix.Doors.DoorArrangementPropertyDefinition");
+            Set(door, "DoorArrangementId", "C1");
+            Set(door, "DoorArrangementDefinition", custom);
+            Set(door, "DoorHingingType", Enum.Parse(WelsaRix.GetType("WelsaRix.Doors.DoorHinging+DoorHingingType"), "Left"));
+            // named as the catalogue bundle names it
+            var settings = WelsaRixWindow.Settings;
+            var fileName = EditorSession.Get(settings, "InternalCustomDoorArrangementFileName");
+            Set(settings, "InternalCustomDoorArrangementFileName", "Kitchen Door Arrangements");
+            var definition = (string)Call(door, "GetDefinition");
+            Set(settings, "InternalCustomDoorArrangementFileName", fileName);
+
+            var read = New("WelsaRix.Doors.DoorArrangementPropertyDefinition");
+            var definitions = Array.CreateInstance(custom.GetType(), 1).Also(a => a.SetValue(custom, 0));
+            var report = new List<string>();
+            read.GetType().GetMethod("Parse", new[] { typeof(string), definitions.GetType(), typeof(List<string>) }).Invoke(read, new object[] { definition, definitions, report });
+            Assert.Empty(report);
+            Assert.Equal(new[] { "C1", "Left" }, new[] { EditorSession.Field(read, "DoorArrangementId"), EditorSession.Field(read, "DoorHingingType") });
+        }
+
+        [Fact]
         public void CategoriesKeepTheirSortedOrderAndNewOnesFollow()
         {
             var database = New("WelsaRix.ProjectData.ProjectDatabase");
