@@ -300,6 +300,23 @@ namespace Program.Tests.WelsaRix
         }
 
         [Fact]
+        public void TheSpreadsheetTakesANumberedPropertyFromTheUnit()
+        {
+            var folder = TempFolder();
+            var template = Path.Combine(folder, "Template.txt");
+            var csv = Path.Combine(folder, "Kitchen.csv");
+            File.WriteAllLines(template, new[] { "Code=d:Code", "Worktop=dg:bool#2", "*****", "*****" });
+            Run(w =>
+            {
+                NewFromPrices(w);
+                Set(Record(w.Records, "B500"), "WorktopDefinition", "No");
+                w.File(template).File(csv);
+                w.Click("MenuProduceSpreadsheet");
+            });
+            Assert.Contains("\"B500\",\"\"\"Has Worktop\"\" no\"", File.ReadAllLines(csv));
+        }
+
+        [Fact]
         public void RetroFitThePricePropertyToACodesFile()
         {
             var codes = Path.Combine(TempFolder(), "Kitchen.BuCode");
