@@ -339,6 +339,25 @@ namespace Program.Tests.WelsaRix
         }
 
         [Fact]
+        public void RetroFitThePricePropertyIgnoringSpacesInCodes()
+        {
+            var codes = Path.Combine(TempFolder(), "Kitchen.BuCode");
+            File.WriteAllText(codes, File.ReadAllText(Data("Kitchen.BuCode")).Replace("B500,", "B 500,"));
+            Run(w =>
+            {
+                NewFromCodes(w);
+                w.Dialog("RetroFitPricePropertyForm", f =>
+                {
+                    ((TextBox)Get(f, "_codesFileTextBox")).Text = codes;
+                    ((CheckBox)Get(f, "_ignoreSpacesCheckBox")).Checked = true;
+                });
+                w.Click("MenuRetroFitPricePropertiesToCodesFile");
+            });
+            Assert.StartsWith("B 500,1000,", File.ReadAllLines(codes)[0]);
+            Assert.Contains(",price :1 ", File.ReadAllLines(codes)[0]);
+        }
+
+        [Fact]
         public void RetroFitLayeredItemCategories()
         {
             object[] records = null;
