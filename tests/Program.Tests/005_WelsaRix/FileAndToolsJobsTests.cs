@@ -373,6 +373,13 @@ namespace Program.Tests.WelsaRix
         }
 
         [Fact]
+        public void RetroFitLayeredItemCategoriesWithNoProjectAsksForOne()
+        {
+            var window = Run(w => w.Click("MenuRetroFitLayeredItemCategories"));
+            Assert.Contains(window.Dialogs, d => d.Contains("Load in a pricing database first!"));
+        }
+
+        [Fact]
         public void EditPricingInTheCatalogueChooserAndTheEditComesBack()
         {
             var source = File.ReadAllText(Prices);
