@@ -570,6 +570,21 @@ namespace Program.Tests.WelsaRix
             }, new System.Collections.Generic.List<string>()), "GetAllRecords")).Length));
         }
 
+        [Fact]
+        public void ACodeLineIsWrittenWhenAnOverrideOfAPropertyTheUnitLacksIsRemoved()
+        {
+            string line = null;
+            Run(w =>
+            {
+                var record = ((Array)Call(FromBaseUnitLines(w, new[] { "B500,1000,title=\"Base unit 500\", handle 1, handle 2" },
+                    new System.Collections.Generic.List<string>()), "GetAllRecords")).GetValue(0);
+                Call(Get(record, "GenericPropertyOverrides"), "Remove", "handle", 0);
+                line = CodeLine(w, record);
+            });
+            Assert.Contains(", handle 2", line);
+            Assert.DoesNotContain("handle 1", line);
+        }
+
         private static object Record(object[] records, string code) => records.Single(r => Text(r, "Code") == code);
 
         [Fact]
