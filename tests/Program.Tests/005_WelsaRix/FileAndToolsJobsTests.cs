@@ -715,5 +715,24 @@ namespace Program.Tests.WelsaRix
             Assert.Contains(window.Dialogs, d => d.Contains("ERROR: Price Index [99]") && d.Contains("is out of range"));
             Assert.Single(afterBadIndex.Where(r => Get(r, "PriceRecord") == null));
         }
+
+        [Fact]
+        public void SavingAfterAFailedOpenLeavesTheFileThatFailedAsItWas()
+        {
+            var folder = TempFolder();
+            var damaged = Path.Combine(folder, "Damaged.acp");
+            File.WriteAllText(damaged, "<ManufacturersCodesProject>");
+            Run(w =>
+            {
+                w.File(Path.Combine(DataDir, "Kitchen.csv")).Dialog("PricingFileDetailsForm");
+                w.Click("FromLocalPricesFileToolStripMenuItem");
+                w.File(Path.Combine(folder, "Kitchen.acp"));
+                w.Click("MenuSaveProjectAs");
+                w.File(damaged);
+                w.Click("MenuOpenProject");
+                w.Click("MenuSaveProject");
+            });
+            Assert.Equal("<ManufacturersCodesProject>", File.ReadAllText(damaged));
+        }
     }
 }
