@@ -219,7 +219,7 @@ namespace WelsaRix.ProjectData {
 
 		public bool BuildFromCodeDefinition(string codeDefinition, UnitDefinition[] unitDefinitions, AllApplianceDefinitions applianceDefinitions, DoorArrangementDefinition[] doorArrangementDefinitions, List<string> report) {
 
-			// Issue 1860: the regex is having trouble with quotation marks when they're not in neat pairs.
+			// The regex is having trouble with quotation marks when they're not in neat pairs.
 			// As a quick fix we check for even numbers of quotation marks and abort if this is not the case. This does
 			// mean that unsatisfactory units will not even be listed in the summary, so sometimes it may be worth
 			// checking the codes XML manually at least as a first step.
@@ -694,7 +694,7 @@ namespace WelsaRix.ProjectData {
 
 		public void GuessAndAssignSilo(AutoFillConfigurationData autoFillConfigurationData) {
 
-			// Issue 1605. This is a rare case. Need to guess the silo.
+			// This is a rare case. Need to guess the silo.
 			string goodBaseMatch = null;
 			string goodWallMatch = null;
 			int baseMatchIndex = -1;
@@ -971,8 +971,6 @@ namespace WelsaRix.ProjectData {
 		public bool AbsorbGenericProperties(DoorArrangementDefinition[] doorArrangementDefinitions,
 			AllApplianceDefinitions applianceDefinitions, List<string> report) {
 			var changed = false;
-
-			// Issue 2102; door crouching.
 
 			var doorPropertyIndexes = GenericPropertyOverrides.GetPropertyIndexes("door");
 			foreach(var index in doorPropertyIndexes) {
