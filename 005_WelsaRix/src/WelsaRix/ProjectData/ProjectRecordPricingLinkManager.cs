@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
-using ArqX = CatalogueBasedPricing.PublicAccess;
+using CatalogueBasedPricing.PublicAccess;
 
 namespace WelsaRix.ProjectData
 {
@@ -19,14 +19,14 @@ namespace WelsaRix.ProjectData
 		/// <param name="updateDateTimeStamp">String representing the last updated date and time to insert into the design record. Null for no time stamping.</param>
 		/// <param name="report">Report list that can have text appended.</param>
 		/// <returns>True success.</returns>
-		public static bool GetPriceRecordForDesignRecord(ProjectDatabaseRecord designRecord, ArqX.INonJalnetixPricingDataSource pricingDataSource, bool tryExistingIndex, int indexMargin, string updateDateTimeStamp, List<string> report)
+		public static bool GetPriceRecordForDesignRecord(ProjectDatabaseRecord designRecord, INonJalnetixPricingDataSource pricingDataSource, bool tryExistingIndex, int indexMargin, string updateDateTimeStamp, List<string> report)
 		{
 			// Extract relevant quantities.
 			string designRecordCode = designRecord.Code;
 
 			// Shorthand reference this quantity.
 			var priceRecords = pricingDataSource.AllRecords;
-			ArqX.INonJalnetixPriceDataRecord[] matchingPriceDataRecords = priceRecords.Where(price => price.Code.Equals(designRecordCode, StringComparison.InvariantCultureIgnoreCase)).ToArray();
+			INonJalnetixPriceDataRecord[] matchingPriceDataRecords = priceRecords.Where(price => price.Code.Equals(designRecordCode, StringComparison.InvariantCultureIgnoreCase)).ToArray();
 
 			// Possibly just one match is found for the room set design record.
 			if (matchingPriceDataRecords.Any())
@@ -63,7 +63,7 @@ namespace WelsaRix.ProjectData
 				int index_upper = Math.Min(priceRecords.Length - 1, index + indexMargin);
 				int index_count = index_upper - index_lower + 1;
 				int max_char = Math.Max(0, designRecordCode.Length - indexMargin);
-				ArqX.INonJalnetixPriceDataRecord bestPriceRecord = null;
+				INonJalnetixPriceDataRecord bestPriceRecord = null;
 				var designChars = designRecordCode.ToLowerInvariant().ToCharArray();
 				for (int record_index = 0; record_index < index_count; record_index++)
 				{
@@ -276,7 +276,7 @@ namespace WelsaRix.ProjectData
 				int index_upper = Math.Min(priceRecords.Length - 1, index + indexMargin);
 				int index_count = index_upper - index_lower + 1;
 				int max_char = Math.Max(0, designRecordCode.Length - indexMargin);
-				ArqX.INonJalnetixPriceDataRecord bestPriceRecord = null;
+				INonJalnetixPriceDataRecord bestPriceRecord = null;
 				var designChars = designRecordCode.ToLowerInvariant().ToCharArray();
 				for (int record_index = 0; record_index < index_count; record_index++)
 				{
