@@ -763,7 +763,7 @@ namespace WelsaRix.UserInterface.Forms
 
             // To avoid loss of accuracy of the Tick time, use counter of ticks to index phase in a cycle. This avoids rounding errors.
             int phaseInCycleMs = timerCount * _updateButtonFlashTimer.Interval % UpdateButtonFlashPeriod;
-            double blend = phaseInCycleMs / 1500.0;
+            double blend = (double)phaseInCycleMs / UpdateButtonFlashPeriod;
             if (blend > 0.5) blend = 1.0 - blend;
             blend *= 2;
 
