@@ -392,9 +392,9 @@ namespace Smart
                                     kChilds[kChildCount]["NAME1"] = GetFieldAsString(kDoorDataTable.Rows[0], "NAME1");
                                     if (@kRequiredType == "Glass" || @kRequiredType == "Frame")
                                     {
-                                        string gurst = GetFieldAsString(kDoorDataTable.Rows[0], "NAME1");
+                                        string kDoorName = GetFieldAsString(kDoorDataTable.Rows[0], "NAME1");
                                         // Don't add g if already ends in g
-                                        if (gurst.Substring(gurst.Length - 1, 1) != "g") kChilds[kChildCount]["NAME1"] = gurst + "g";
+                                        if (kDoorName.Substring(kDoorName.Length - 1, 1) != "g") kChilds[kChildCount]["NAME1"] = kDoorName + "g";
                                     }
                                 }
                                 else

@@ -319,7 +319,7 @@ namespace Smart {
 
 
             // PDW
-            Hashtable PDWlooptement = new Hashtable();
+            Hashtable PDWPropertiesAdded = new Hashtable();
             foreach (DataRow dr in dtPDGroups.Rows) {
                 string SPropValueShortName = "N/S";
                 string SPropValueWideName = "Not Selected";
@@ -370,10 +370,10 @@ namespace Smart {
                 insarr["SUPP"] = kSupp;
                 insarr["BLOCKID"] = 0;
 
-                if (!PDWlooptement.ContainsKey(GetFieldAsString(dr, "SHORTPROPERTYNAME"))) {
+                if (!PDWPropertiesAdded.ContainsKey(GetFieldAsString(dr, "SHORTPROPERTYNAME"))) {
                     string mystrINS2 = GenerateInsertStr("STYLEBLOCKS", "ID", insarr);
                     QueryOpen(1, kBID, kToken, kUserID, mystrINS2);
-                    PDWlooptement[GetFieldAsString(dr, "SHORTPROPERTYNAME")] = 1;
+                    PDWPropertiesAdded[GetFieldAsString(dr, "SHORTPROPERTYNAME")] = 1;
                 }
             }
 
