@@ -91,7 +91,7 @@ namespace CatalogueBasedPricing.NonJalnetixDataSources
 
         /// <summary>
         /// The price of the record for a range: a made-to-measure override for it in <paramref name="sizeData"/> wins,
-        /// then the range's own price, then the record's price.
+        /// then the range's own price; a record with range prices has none for a range it doesn't list, else it has the record's price.
         /// </summary>
         public BasicPricingCalculationResult GetPriceInCentsIncorporatingSizeAndRange(SmartKnowledgeFilterData sizeData, string rangeName)
         {
