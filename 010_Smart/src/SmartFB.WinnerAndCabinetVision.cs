@@ -502,6 +502,7 @@ namespace Smart
                         sw.WriteLine(DateTime.Now.ToString() + ";" + (ex.InnerException != null ? ex.InnerException.Message : ex.Message) + ";" + tblQ);
                     }
                 }
+                throw;
             }
             return 0;
         }

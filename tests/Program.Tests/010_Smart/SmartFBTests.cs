@@ -230,6 +230,27 @@ namespace Program.Tests.Smart
         }
 
         [Fact]
+        public void The_database_login_is_taken_from_ISC_USER_and_ISC_PASSWORD()
+        {
+            Environment.SetEnvironmentVariable("ISC_PASSWORD", "not the password");
+            try
+            {
+                Assert.ThrowsAny<Exception>(() => sm.GetSubTypes(BID, "tok", 1, 1));
+                Assert.ThrowsAny<Exception>(() => sm.QueryOpen1(1, BID, "SELECT 1 FROM RDB$DATABASE"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ISC_PASSWORD", null);
+            }
+        }
+
+        [Fact]
+        public void WinnerTransfer_to_an_order_that_does_not_exist_fails()
+        {
+            Assert.ThrowsAny<Exception>(() => sm.WinnerTransfer(BID, "tok", 1, Sample("winner.txt"), 2, 999999, 1, Pars("CODES", "1")));
+        }
+
+        [Fact]
         public void CabinetVisionOrdTransfer_writes_one_line_per_cabinet()
         {
             int order = NewOrder();
