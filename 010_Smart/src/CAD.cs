@@ -253,8 +253,8 @@ namespace Smart
                 FbDataAdapter fb;
                 FbConnectionStringBuilder FBstrbuilder = new FbConnectionStringBuilder();
 
-                FBstrbuilder.UserID = "SYSDBA";
-                FBstrbuilder.Password = "masterkey";
+                FBstrbuilder.UserID = FBUser;
+                FBstrbuilder.Password = FBPassword;
                 FBstrbuilder.Pooling = true;
                 FBstrbuilder.MinPoolSize = 0;
                 FBstrbuilder.MaxPoolSize = 100;
@@ -346,8 +346,8 @@ namespace Smart
             FbDataAdapter fb;
             FbConnectionStringBuilder FBstrbuilder = new FbConnectionStringBuilder();
 
-            FBstrbuilder.UserID = "SYSDBA";
-            FBstrbuilder.Password = "masterkey";
+            FBstrbuilder.UserID = FBUser;
+            FBstrbuilder.Password = FBPassword;
             FBstrbuilder.Pooling = true;
             FBstrbuilder.Database = tConnStr;
 

@@ -14,6 +14,10 @@ namespace Smart
 {
     public partial class SmartFB
     {
+        // The Firebird login: Firebird's client settings ISC_USER and ISC_PASSWORD, else SYSDBA/masterkey.
+        private static string FBUser => Environment.GetEnvironmentVariable("ISC_USER") ?? "SYSDBA";
+        private static string FBPassword => Environment.GetEnvironmentVariable("ISC_PASSWORD") ?? "masterkey";
+
         private string ReadFile(string kBID, int Line)
         {
             string sLine = "";
@@ -284,8 +288,8 @@ namespace Smart
             int iPort = GetConnectionPort(kConnStr);
 
             string sBID = "";
-            objFBConn.UserID = "SYSDBA";
-            objFBConn.Password = "masterkey";
+            objFBConn.UserID = FBUser;
+            objFBConn.Password = FBPassword;
             objFBConn.Pooling = true;
             objFBConn.Database = kConnStr;
             objFBConn.ServerType = FbServerType.Default;
@@ -369,8 +373,8 @@ namespace Smart
             int iPort = GetConnectionPort(kConnStr);
 
             string sBID = "";
-            objFBConn.UserID = "SYSDBA";
-            objFBConn.Password = "masterkey";
+            objFBConn.UserID = FBUser;
+            objFBConn.Password = FBPassword;
             objFBConn.Pooling = true;
             objFBConn.Database = kConnStr;
             objFBConn.ServerType = FbServerType.Default;
@@ -476,8 +480,8 @@ namespace Smart
             int iPort = GetConnectionPort(result);
 
             string sBID = "";
-            objFBConn.UserID = "SYSDBA";
-            objFBConn.Password = "masterkey";
+            objFBConn.UserID = FBUser;
+            objFBConn.Password = FBPassword;
             objFBConn.Pooling = true;
             objFBConn.Database = result;
             objFBConn.ServerType = FbServerType.Default;
@@ -725,8 +729,8 @@ namespace Smart
             FbDataAdapter objFBDataAdapter;
             FbConnectionStringBuilder objFBConn = new FbConnectionStringBuilder();
 
-            objFBConn.UserID = "SYSDBA";
-            objFBConn.Password = "masterkey";
+            objFBConn.UserID = FBUser;
+            objFBConn.Password = FBPassword;
             objFBConn.Pooling = true;
             objFBConn.MinPoolSize = 0;
             objFBConn.MaxPoolSize = 100;
