@@ -140,6 +140,7 @@ namespace Program.Tests.Part009
                     Assert.Null(client.getOrderStatus(header, "ORDER-2001", null, out OrderListData status));
                     Assert.False(status.existNewMessage);
                     Assert.NotNull(client.getOrderStatus(header, "ORDER-9999", null, out _));
+                    Assert.EndsWith("refused: 100 customerOrderNo and orderData are required", Assert.Throws<Exception>(() => Export(Report, transmit: true, orderNumber: "")).Message);
                 }
                 finally
                 {

@@ -33,7 +33,9 @@ namespace EDIGraphImportExport.WebServiceOrdering{
             var endpointAddress = new EndpointAddress(address);
             var portTypeClient = new PublicEComServicePortTypeClient(binding, endpointAddress);
             try {
-                portTypeClient.sendOrder(requestMessage, data, out var responseData);
+                var errorMessage = portTypeClient.sendOrder(requestMessage, data, out var responseData);
+                if (errorMessage != null)
+                    throw new Exception($"Order {_orderNumber} was refused: {errorMessage.errorCode} {errorMessage.errorText}");
             }
             catch (Exception) {
                 throw;
