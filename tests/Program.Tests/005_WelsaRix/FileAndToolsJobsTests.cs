@@ -137,6 +137,28 @@ namespace Program.Tests.WelsaRix
         }
 
         [Fact]
+        public void TheAppliancePricingOfAnOpenedProjectTakesItsSavedPricingTypes()
+        {
+            var folder = TempFolder();
+            var path = Path.Combine(folder, "Kitchen.acp");
+            var types = Path.Combine(folder, "Project.PricingTypes");
+            File.WriteAllText(types, "Oven\nHob\n");
+            string[] applianceTypes = null;
+            Run(w =>
+            {
+                NewFromCodes(w);
+                w.File(path);
+                w.Click("MenuSaveProjectAs");
+                File.WriteAllText(path, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(path), "<PricingTypesFilePath\\s*/>|<PricingTypesFilePath>.*?</PricingTypesFilePath>", "<PricingTypesFilePath>" + types + "</PricingTypesFilePath>"));
+                w.Call("EmptyData");
+                w.File(path);
+                w.Click("MenuOpenProject");
+                applianceTypes = ((Array)Get(w.Get("_appliancePricingDataSource"), "PricingTypes")).Cast<object>().Select(t => t.ToString()).ToArray();
+            });
+            Assert.Equal(new[] { "Oven", "Hob" }, applianceTypes);
+        }
+
+        [Fact]
         public void AutoBackupStoresTheProjectAndARestartRecoversIt()
         {
             var settings = WelsaRixWindow.Settings;

@@ -283,14 +283,6 @@ namespace WelsaRix.ProjectStorage
             catalogueAppliancesFilePath = projectNode.GetNodeText("CatalogueAppliancesFilePath", "");
             catalogueAppliancesFileContent = projectNode.GetNodeText("CatalogueAppliancesFileContent", "");
 
-            //Load up the appliance pricing data. It might not be there, if we are dealing with an ancient saved file.
-            XmlNode appliancePricingDataNode = projectNode.SelectSingleNode("AppliancePricing/PricingData");
-            if (appliancePricingDataNode != null)
-                appliancePricingDataSource = NonJalnetixPriceDataCreator.CreateFromXmlNode(appliancePricingDataNode, pricingTypesFilePath, report);
-
-            if (catalogueAppliancesFilePath != string.Empty) 
-                loadInManufacturersApplianceData();
-
             XmlNode pricingTypesFilePathNode = projectNode.SelectSingleNode("PricingTypesFilePath");
             if (pricingTypesFilePathNode != null)
             {
@@ -298,6 +290,14 @@ namespace WelsaRix.ProjectStorage
                 if (!string.IsNullOrEmpty(pricingTypesFileUnderConsideration) && System.IO.File.Exists(pricingTypesFileUnderConsideration))
                     pricingTypesFilePath = pricingTypesFileUnderConsideration;
             }
+
+            //Load up the appliance pricing data. It might not be there, if we are dealing with an ancient saved file.
+            XmlNode appliancePricingDataNode = projectNode.SelectSingleNode("AppliancePricing/PricingData");
+            if (appliancePricingDataNode != null)
+                appliancePricingDataSource = NonJalnetixPriceDataCreator.CreateFromXmlNode(appliancePricingDataNode, pricingTypesFilePath, report);
+
+            if (catalogueAppliancesFilePath != string.Empty) 
+                loadInManufacturersApplianceData();
 
             codesDatabase.ImportFromXml(projectNode, pricingTypesFilePath, report);
 
