@@ -401,12 +401,12 @@ namespace CatalogueApplianceReader.Forms
             Dictionary<string, string> materialsSelections = ParseMaterialsSelections(materialsSelectionFilename);
             Dictionary<string, XElement> materialsLibrary = ParseMaterialsLibrary(materialsLibraryFilename, out string libraryGlobalId, out string libraryNiceName);
 
-            // Reset to start
-            Dictionary<string, string> outputSelections = new Dictionary<string, string>();
-            List<XElement> libraryOutput = new List<XElement>();
-
             foreach (string filename in filenames)
             {
+                // Reset to start
+                Dictionary<string, string> outputSelections = new Dictionary<string, string>();
+                List<XElement> libraryOutput = new List<XElement>();
+
                 string filenameNoPath = Path.GetFileNameWithoutExtension(filename);
 
                 List<string> libraryTextures = new List<string>();

@@ -201,6 +201,22 @@ namespace Program.Tests.CatalogueApplianceReading
         }
 
         [Fact]
+        public void Materials_OfTwoFilesKeepsEachFilesMaterialsApart()
+        {
+            File.WriteAllText(Path.Combine(room, "Nordherd.APP"), "NH-B600 Einbaubackofen, 1");
+            File.WriteAllText(Path.Combine(room, "Spuelform.APP"), "SP-500 Spuele, 1");
+            var output = Path.Combine(folder, "out");
+
+            Call("MaterialsProcess", new[] { Path.Combine(room, "Nordherd.materials"), Path.Combine(room, "Spuelform.materials") }, output, new List<string>(), new Progress<int>());
+
+            var materials = Path.Combine(output, "Spuelform", "Materials Files");
+            var selections = File.ReadAllText(Path.Combine(materials, "Spuelform.Supplemental.MaterialsSelections"));
+            Assert.Contains("<Context>Sink Steel</Context>", selections);
+            Assert.DoesNotContain("Appliance Glass", selections);
+            Assert.DoesNotContain("white-gloss", File.ReadAllText(Path.Combine(materials, "Spuelform.Supplemental.MaterialsLibrary")));
+        }
+
+        [Fact]
         public void Refresh_CopiesReferenceGraphicsAndReportsTheMissing()
         {
             var devData = Path.Combine(folder, "dev");
