@@ -87,6 +87,21 @@ namespace MelsaRexTests
 
             connector.Init("localhost", "melsarex", "wrong password");
             Assert.StartsWith("Could not connect to database server localhost", Assert.Throws<SqlServerManagerException>(() => connector.ConnectToSqlDatabase("MelsaRexQuery")).Why());
+
+            using (var form = new MelsaRex.UserInterface.SqlConnectionForm())
+            {
+                FindControl(form, "ServerTextBox").Text = "localhost";
+                ((RadioButton)FindControl(form, "SqlServerAuthenticationRadioButton")).Checked = true;
+                FindControl(form, "UserNameTextBox").Text = "melsarex";
+                FindControl(form, "PasswordTextBox").Text = "wrong password";
+                var databases = (ComboBox)FindControl(form, "DatabaseNameComboBox");
+                var dropDown = typeof(ComboBox).GetMethod("OnDropDown", BindingFlags.NonPublic | BindingFlags.Instance);
+                dropDown.Invoke(databases, new object[] { EventArgs.Empty });
+                Assert.Empty(databases.Items);
+                FindControl(form, "PasswordTextBox").Text = "melsarex";
+                dropDown.Invoke(databases, new object[] { EventArgs.Empty });
+                Assert.Contains("MelsaRexQuery", databases.Items.Cast<object>());
+            }
         }
 
         [Fact]

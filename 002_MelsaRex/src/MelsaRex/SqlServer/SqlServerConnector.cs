@@ -94,10 +94,10 @@ namespace MelsaRex.SqlServer {
             return result;
         }
 
-        public static object[] GetDbNames(string serverUrl) {
-            var serverConnection = new ServerConnection {
+        public static object[] GetDbNames(string serverUrl, string userName = null, string password = null) {
+            var serverConnection = userName == null ? new ServerConnection {
                 ServerInstance = serverUrl
-            };
+            } : new ServerConnection(serverUrl, userName, password);
             var server = new Server(serverConnection);
             try {
                 server.ConnectionContext.Connect();  // Connect to the server initially to pass authentication to it.

@@ -73,7 +73,7 @@ namespace MelsaRex.UserInterface
         private void DatabaseNameComboBox_DropDown(object sender, EventArgs e)
         {
             _databaseNameComboBox.Items.Clear();
-            _databaseNameComboBox.Items.AddRange(SqlServerConnector.GetDbNames(_serverTextBox.Text));
+            _databaseNameComboBox.Items.AddRange(SqlServerConnector.GetDbNames(_serverTextBox.Text, _sqlServerAuthenticationRadioButton.Checked ? _userNameTextBox.Text : null, Password));
         }
 
         private void OkButton_Click(object sender, EventArgs e)
